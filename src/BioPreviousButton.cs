@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Sends a click on this button to the bio screen panel's previous handler.
+/// </summary>
+public class BioPreviousButton : MonoBehaviour
+{
+	public BioScreenPanel bioScreenPanel;
+	
+	void Awake()
+	{	
+		if(!bioScreenPanel)
+		{
+			Debug.LogError("bioScreenPanel need to be set!", gameObject);
+		}
+	}
+
+	void OnClick()
+	{	
+		if(bioScreenPanel)
+		{
+			bioScreenPanel.BioPreviousButtonPressed();
+		}
+	}
+}
