@@ -191,7 +191,7 @@ public class BattleManagerLogic : MonoBehaviour
 			_currentBattleEnemyindex = nextEnemyIndex;
 			nextEnemyIndex++;
 			
-			GlobalPointer.gameCameraMovement.MoveTo(enemyCameraPosition);
+			GlobalPointer.gameCameraMovement.MoveTo(enemyCameraPosition, 0f, UITweener.Method.Linear);
 		}
 	}
 	

@@ -62,7 +62,7 @@ public class ComicManagerLogic : MonoBehaviour {
 	#region state FadingToComic
 	void GoToFadingToComicState() {
 		currentState = ComicState.FadingToComic;
-		FadeScreen fadeScreen = FadeScreen.SpawnFadeScreen(fadeDuration, 0f, FadeScreen.FadeType.TransparentToOpaque, Color.black);
+		FadeScreen fadeScreen = FadeScreen.SpawnFadeScreen(fadeDuration, 0f, FadeScreen.FadeType.TransparentToOpaque, Color.black, false);
 		if (fadeScreen) {
 			fadescreenWidget = fadeScreen.GetComponentInChildren<UIWidget>();
 		}

@@ -326,7 +326,7 @@ public class FoodTruckAttackLogic : EnemyAttackLogic
     {
         if (!GlobalPointer.battleManager.isFinalBoss) {
             // This is a normal enemy
-            GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn);
+            GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn, true);
             // Once the enemy turn ends, the battle manager is told to end the wait turn half a
             // second later.
             Invoke("CancelWaitTurnAfterSauceAttack", 0.5f);
@@ -368,7 +368,7 @@ public class FoodTruckAttackLogic : EnemyAttackLogic
     {
         if (!GlobalPointer.battleManager.isFinalBoss) {
             // This is a normal enemy
-            GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn);
+            GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn, true);
             Invoke("CancelWaitTurnAfterFoodAttack", 0.5f);
             GoToWaitingForAttackState();
         }

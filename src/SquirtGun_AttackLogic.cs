@@ -245,7 +245,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		currentAttackState = SquirtGunAttackState.WaitingForAttack;
 		
 		//set idle animation
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle, false);
 	}
 	
 	private void UpdateWaitingForAttackState()
@@ -378,7 +378,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		if(!GlobalPointer.battleManager.isFinalBoss)
 		{
 			//done with the battle turn for this enemy, manually set turn to WaitTurn otherwise it can trigger a new attack
-			GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn);
+			GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn, true);
 			// The turn goes to the enemy-turn-done state, and after the delay it is forced to
 			// WaitTurn so Update does not start a new attack in the meantime.
 			Invoke("CancelWaitTurnAfterGunAttack", 0.5f);
@@ -405,7 +405,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		currentAttackState = SquirtGunAttackState.DashAttack;
 				
 		//set dash animation
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackDash);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackDash, false);
 		
 		//delay camera move
 		Invoke("MoveCameraDuringDash", timeBeforeStartingDashCamera);
@@ -449,7 +449,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		if(!GlobalPointer.battleManager.isFinalBoss)
 		{
 			//done with the battle turn for this enemy, manually set turn to WaitTurn otherwise it can trigger a new attack
-			GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn);
+			GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn, true);
 			// The WaitTurn reset waits for the camera to finish moving back to the enemy view.
 			Invoke("CancelWaitTurnAfterDashAttack", cameraMoveTimeDuringDash);
 
@@ -528,7 +528,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		currentAttackState = SquirtGunAttackState.MovingOut;
 		
 		//set idle animation
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle, false);
 		
 		healthLogic.SetHealthUIPositionObject(healthUI_Position, true);
 		
@@ -616,7 +616,7 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 	{
 		transform.position = waitingForBossOrderPosition;
 		
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunIdle, false);
 
 		//move in
 		GoToMovingInState();

@@ -80,7 +80,7 @@ public class SquirtGun_DefenseLogic : EnemyDefenseLogic
 		//player animation only if not dead
 		if(validAttackType && !enemyHealthLogic.isDead)
 		{
-			animationPlayer.RequestCrossfade(hitAnimationType);
+			animationPlayer.RequestCrossfade(hitAnimationType, false);
 		}
 	}
 }

@@ -113,7 +113,7 @@ public class SquirtGun_GunAttack : MonoBehaviour
 	{
 		currentAttackState = AttackState.Starting;
 	
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtStart);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtStart, false);
 	}
 	
 	private void UpdateStartingState()
@@ -143,7 +143,7 @@ public class SquirtGun_GunAttack : MonoBehaviour
 		
 		currentAttackState = AttackState.FiringHigh;
 	
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtUp);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtUp, false);
 	}
 	
 	private void UpdateFiringHighState()
@@ -192,7 +192,7 @@ public class SquirtGun_GunAttack : MonoBehaviour
 		
 		currentAttackState = AttackState.FiringLow;
 	
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtDown);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtDown, false);
 	}
 	
 	private void UpdateFiringLowState()
@@ -249,7 +249,7 @@ public class SquirtGun_GunAttack : MonoBehaviour
 	{
 		currentAttackState = AttackState.Ending;
 	
-		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtEnd);
+		animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunAttackSquirtEnd, false);
 	}
 
 	private void UpdateEndingState()

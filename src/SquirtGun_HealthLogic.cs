@@ -42,7 +42,7 @@ public class SquirtGun_HealthLogic : EnemyHealthLogic
 		SquirtGun_AnimationPlayer animationPlayer = GetComponent<SquirtGun_AnimationPlayer>();
 		if(animationPlayer)
 		{
-			animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunDefeated);
+			animationPlayer.RequestCrossfade(SquirtGun_AnimationPlayer.SquirtGunAnimationType.SquirtGunDefeated, false);
 		}
 	}
 }

@@ -1,0 +1,356 @@
+// Stand-in for Unity's GameObject (3.5 API: per-object `active` flag, SetActiveRecursively).
+// `internal static List<GameObject> GameObject.Live` holds every live, non-asset GameObject of the scene
+// (active or not), in creation order; assets (prefabs/resources, see Engine.MakeAsset) are not in it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal static List<GameObject> Live = new List<GameObject>();
+
+		internal List<Component> components = new List<Component>();
+		internal bool activeFlag = true;
+		internal bool isAsset;
+		internal bool keptOnLoad;
+		Transform cachedTransform;
+		string tagName = "Untagged";
+		int layerIndex;
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			cachedTransform = (Transform)AddComponentInternal(typeof(Transform));
+			Live.Add(this);
+		}
+
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (Type t in components)
+			{
+				AddComponent(t);
+			}
+		}
+
+		// Used by Instantiate: an empty object whose components are filled in by the cloner.
+		internal GameObject(bool bare)
+		{
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public Transform transform
+		{
+			get { return cachedTransform; }
+		}
+
+		public bool active
+		{
+			get { return activeFlag; }
+			set { Engine.SetActive(this, value); }
+		}
+
+		public void SetActiveRecursively(bool state)
+		{
+			Engine.SetActive(this, state);
+			foreach (Transform child in transform.children.ToArray())
+			{
+				child.gameObject.SetActiveRecursively(state);
+			}
+		}
+
+		public string tag
+		{
+			get { return tagName; }
+			set { tagName = value; }
+		}
+
+		public int layer
+		{
+			get { return layerIndex; }
+			set { layerIndex = value; }
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return tagName == tag;
+		}
+
+		public Animation animation
+		{
+			get { return GetComponent<Animation>(); }
+		}
+
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
+		public Renderer renderer
+		{
+			get { return GetComponent<Renderer>(); }
+		}
+
+		internal void SetTransform(Transform t)
+		{
+			cachedTransform = t;
+		}
+
+		internal Component AddComponentInternal(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.go = this;
+			components.Add(c);
+			if (c is Transform)
+			{
+				cachedTransform = (Transform)c;
+			}
+			return c;
+		}
+
+		public Component AddComponent(Type type)
+		{
+			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				{
+					if (req != null && GetComponent(req) == null)
+					{
+						AddComponent(req);
+					}
+				}
+			}
+			Component c = AddComponentInternal(type);
+			Engine.ComponentAdded(c);
+			return c;
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+			{
+				if (type.IsInstanceOfType(c))
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		public T GetComponent<T>() where T : Component
+		{
+			return GetComponent(typeof(T)) as T;
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> found = new List<Component>();
+			foreach (Component c in components)
+			{
+				if (type.IsInstanceOfType(c))
+				{
+					found.Add(c);
+				}
+			}
+			return found.ToArray();
+		}
+
+		public T[] GetComponents<T>() where T : Component
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in components)
+			{
+				if (c is T)
+				{
+					found.Add((T)c);
+				}
+			}
+			return found.ToArray();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			if (activeFlag)
+			{
+				Component c = GetComponent(type);
+				if (c != null)
+				{
+					return c;
+				}
+			}
+			foreach (Transform child in transform.children)
+			{
+				Component c = child.gameObject.GetComponentInChildren(type);
+				if (c != null)
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		public T GetComponentInChildren<T>() where T : Component
+		{
+			return GetComponentInChildren(typeof(T)) as T;
+		}
+
+		internal void CollectInChildren(Type type, bool includeInactive, List<Component> found)
+		{
+			if (includeInactive || activeFlag)
+			{
+				foreach (Component c in components)
+				{
+					if (type.IsInstanceOfType(c))
+					{
+						found.Add(c);
+					}
+				}
+			}
+			foreach (Transform child in transform.children)
+			{
+				child.gameObject.CollectInChildren(type, includeInactive, found);
+			}
+		}
+
+		public Component[] GetComponentsInChildren(Type type)
+		{
+			return GetComponentsInChildren(type, false);
+		}
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			List<Component> found = new List<Component>();
+			CollectInChildren(type, includeInactive, found);
+			return found.ToArray();
+		}
+
+		public T[] GetComponentsInChildren<T>() where T : Component
+		{
+			return GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		{
+			List<Component> found = new List<Component>();
+			CollectInChildren(typeof(T), includeInactive, found);
+			return found.ConvertAll(c => (T)c).ToArray();
+		}
+
+		public void SendMessage(string methodName)
+		{
+			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			SendMessage(methodName, null, options);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = Messages.Send(this, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		public void BroadcastMessage(string methodName)
+		{
+			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter)
+		{
+			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			BroadcastMessage(methodName, null, options);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			bool received = Broadcast(methodName, parameter);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		// Inactive objects get nothing, but their children (each with its own flag) are still visited.
+		bool Broadcast(string methodName, object parameter)
+		{
+			bool received = Messages.Send(this, methodName, parameter);
+			foreach (Transform child in transform.children.ToArray())
+			{
+				received |= child.gameObject.Broadcast(methodName, parameter);
+			}
+			return received;
+		}
+
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Live)
+			{
+				if (go.activeFlag && !go.destroyed && Matches(go, name))
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+
+		static bool Matches(GameObject go, string path)
+		{
+			bool rooted = path.StartsWith("/");
+			string[] parts = path.TrimStart('/').Split('/');
+			Transform t = go.transform;
+			for (int i = parts.Length - 1; i >= 0; i--)
+			{
+				if (t == null || t.gameObject.name != parts[i])
+				{
+					return false;
+				}
+				t = t.parent;
+			}
+			return !rooted || t == null;
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			return FindGameObjectWithTag(tag);
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in Live)
+			{
+				if (go.activeFlag && !go.destroyed && go.tagName == tag)
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,47 @@
+// Shared by the tests: each test boots a new world through the player, with its own prefs file, and
+// drives it with the commands a user types.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class PlayerTest : IDisposable
+{
+	protected readonly string prefsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+	protected readonly StringBuilder output = new StringBuilder();
+
+	protected PlayerTest()
+	{
+		Engine.Output = line => output.AppendLine(line);
+		Host.Boot(prefsPath);
+	}
+
+	/// <summary>
+	/// Feeds the commands to the player; false once the program has ended.
+	/// </summary>
+	protected bool Run(params string[] commands)
+	{
+		foreach (string command in commands)
+		{
+			if (!Host.Command(command))
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	protected string Screen()
+	{
+		return Host.Show();
+	}
+
+	public void Dispose()
+	{
+		Engine.Output = Console.WriteLine;
+		File.Delete(prefsPath);
+	}
+}
