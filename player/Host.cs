@@ -19,6 +19,7 @@ public static class Host
 		Engine.Reset();
 		Engine.PlayerPrefsPath = prefsPath;
 		TitleLevels.Register();
+		MainLevel.Register();
 		Application.LoadLevel(StartLevel);
 		Engine.Step();
 	}
