@@ -31,7 +31,7 @@ public class LoaderManager : MonoBehaviour
             applicationProbe = null;
     }
 
-    void OnDisabled()
+    void OnDisable()
     {
         // Resets the statics to their defaults so the next load does not reuse this request.
         LoaderManager.sceneToLoad = LoadingScene.Title;
