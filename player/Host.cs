@@ -20,6 +20,7 @@ public static class Host
 		Engine.PlayerPrefsPath = prefsPath;
 		TitleLevels.Register();
 		MainLevel.Register();
+		Bosses.Register();
 		Application.LoadLevel(StartLevel);
 		Engine.Step();
 	}

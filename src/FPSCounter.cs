@@ -22,8 +22,8 @@ public class FPSCounter : MonoBehaviour
 	
 	/// <summary>
 	/// Reads StringBuilder's internal string through reflection so the label can reuse it without
-	/// allocating new text. If the runtime has no such field, sFps stays null and the label is
-	/// never updated.
+	/// allocating new text. If the runtime has no such field, sFps stays null and the label takes
+	/// the builder's text instead.
 	/// </summary>
 	void Awake()
 	{
@@ -77,9 +77,9 @@ public class FPSCounter : MonoBehaviour
 			accum = 0.0f;
 			frames = 0;
 			
-			if(fpsLabel && sFps != null)
+			if(fpsLabel)
 			{
-				fpsLabel.text = sFps;
+				fpsLabel.text = sFps ?? sFpsBuilder.ToString();
 				fpsLabel.UpdateColor(color.r, color.g, color.b, color.a);
 				fpsLabel.MarkAsChanged();
 			}

@@ -84,9 +84,8 @@ public class FadeScreen : MonoBehaviour {
 		}
 		
 		if(doneAfterDuration) {
-			// The despawn timer counts fadeDuration only and ignores fadeDelay; negative durations
-			// clamp to 0.
-			this.Invoke("FadeScreenDone", Mathf.Max(0, fadeDuration));
+			// The despawn timer counts the delay and the duration; negative totals clamp to 0.
+			this.Invoke("FadeScreenDone", Mathf.Max(0, fadeDelay + fadeDuration));
 		}
 	}
 

@@ -110,7 +110,8 @@ namespace UnityEngine
 		{
 		}
 
-		// Every GameObject (scene and assets), their components and the registered resources of that type.
+		// Every GameObject (scene and assets), their components, the other live objects (clips, textures,
+		// materials...) and the registered resources of that type.
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -128,6 +129,14 @@ namespace UnityEngine
 					{
 						found.Add(c);
 					}
+				}
+			}
+			Object.loose.RemoveAll(o => o.destroyed);
+			foreach (Object o in Object.loose)
+			{
+				if (type.IsInstanceOfType(o))
+				{
+					found.Add(o);
 				}
 			}
 			foreach (Object o in Engine.resources.Values)

@@ -77,6 +77,7 @@ namespace UnityEngine
 				o.destroyed = true;
 			}
 			GameObject.Live.Clear();
+			Object.loose.Clear();
 			assets.Clear();
 			resources.Clear();
 			levels.Clear();

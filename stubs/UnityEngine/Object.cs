@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object: base of every engine object. A destroyed object compares
 // equal to null and converts to false; Destroy happens at the end of the frame; Instantiate deep-copies.
+// Every object that is not a GameObject or Component is kept in a list for Resources.FindObjectsOfTypeAll.
 using System;
 using System.Collections.Generic;
 
@@ -9,9 +10,21 @@ namespace UnityEngine
 	{
 		static int nextInstanceId;
 
+		// Objects that are neither GameObjects nor Components (clips, textures, materials, meshes,
+		// shaders), for Resources.FindObjectsOfTypeAll; Engine.Reset empties it.
+		internal static List<Object> loose = new List<Object>();
+
 		internal int instanceId = NewInstanceId();
 		internal bool destroyed;
 		string objectName = "";
+
+		public Object()
+		{
+			if (!(this is GameObject) && !(this is Component))
+			{
+				loose.Add(this);
+			}
+		}
 
 		internal static int NewInstanceId()
 		{

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The developer tools of the Main level (jobs D1 to D7).
+public class DebugTests : PlayerTest
+{
+	public DebugTests()
+	{
+		Application.LoadLevel(GlobalValues.mainLevelName);
+	}
+
+	// The debug interface shows from the frame after the pause menu opens.
+	void Pause(float after)
+	{
+		Run("wait " + after, "click PauseButton", "wait 0.1");
+	}
+
+	[Fact]
+	public void GodModeHoldsTheRunnersSpeed()
+	{
+		Pause(8);
+		Run("click GodModeCheckbox");
+		Assert.Contains("GodModeCheckbox: sprite GodModeCheckbox, checked", Screen());
+		Assert.Contains("GodModeSlider: slider 0.80", Screen());
+
+		// Past the tutorial's hits, which lower the target speed without god mode.
+		Run("click ResumeButton", "wait 17");
+		Assert.Equal(8f, GlobalPointer.runnerMovement.targetSpeedInKph, 3);
+		Assert.Equal(8f, GlobalPointer.runnerMovement.currentSpeedInKph, 3);
+	}
+
+	[Fact]
+	public void TimeScaleSlowsTheGameAndStopsItWhilePaused()
+	{
+		Pause(1);
+		Run("click TimeScaleCheckbox", "click ResumeButton");
+		float start = Time.time;
+		Run("wait 2");
+		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Equal(1f, Time.time - start, 1);
+
+		Pause(0);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void FpsCounterLabelShowsTheRate()
+	{
+		// The frames of each half-second window at 30 frames a second (its bounds vary by a frame).
+		Run("wait 1");
+		string rate = Regex.Match(Screen(), "FPSCounter: \"(\\d+)\"").Groups[1].Value;
+		Assert.InRange(int.Parse(rate), 29, 31);
+	}
+
+	[Fact]
+	public void ScreenshotKeyWritesAPngOfTheScreen()
+	{
+		DateTime start = DateTime.Now.AddSeconds(-1);
+		Run("wait 1", "key 1");
+		Assert.DoesNotContain("FPSCounter", Screen());
+		Run("wait 0.2");
+		Assert.Contains("FPSCounter", Screen());
+
+		string file = Directory.GetFiles(Application.dataPath + "/../Screenshots/", "Screenshot_*.png")
+			.Single(f => File.GetLastWriteTime(f) >= start);
+		byte[] png = File.ReadAllBytes(file);
+		File.Delete(file);
+		Assert.Equal("PNG", Encoding.ASCII.GetString(png, 1, 3));
+		Assert.Equal(UnityEngine.Screen.width, png[18] << 8 | png[19]);
+		Assert.Equal(UnityEngine.Screen.height, png[22] << 8 | png[23]);
+	}
+
+	[Fact]
+	public void LoadedObjectsReportPrintsCountsAndSizes()
+	{
+		TextWriter console = Console.Out;
+		StringWriter report = new StringWriter();
+		Console.SetOut(report);
+		try
+		{
+			Run("wait 1", "click List Loaded Sounds");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("Number loaded UnityEngine.AudioClip : 1", report.ToString());
+		Assert.Contains("0. MainMusic ( 20671  KB)", report.ToString());
+		Assert.Contains("TOTAL MEM : 20671 KB", report.ToString());
+	}
+
+	[Fact]
+	public void LightsAreLoggedByName()
+	{
+		Run("wait 0.1");
+		Assert.Contains("DirectionalLight", output.ToString().Split(Environment.NewLine));
+	}
+
+	[Fact]
+	public void DemoEndButtonsSwapTheEndScreenAndTheLeaderboard()
+	{
+		Pause(1);
+		Run("click DemoLeaderboardButton");
+		string leaderboard = Screen();
+		Run("click DemoEndScreenButton");
+		string endScreen = Screen();
+
+		Assert.Contains("Row1Time: \"15:00\"", leaderboard);
+		Assert.DoesNotContain("AcceptButtonDisabled", leaderboard);
+		Assert.Contains("AcceptButtonDisabled", endScreen);
+		Assert.DoesNotContain("Row1Time", endScreen);
+	}
+}

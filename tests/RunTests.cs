@@ -1,0 +1,418 @@
+// The run (level Main), jobs M1 to M10, played from the title's Play button. The obstacles are not on
+// the interface, so where a test dodges it watches them in the world as a player watches the screen.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : PlayerTest
+{
+	GameManagerLogic Game { get { return GlobalPointer.gameManager; } }
+	Runner_Movement Runner { get { return GlobalPointer.runnerMovement; } }
+
+	void RunUntil(Func<bool> condition, float maxSeconds)
+	{
+		bool met = condition();
+		for (float t = 0; t < maxSeconds && !met; t += Engine.StepSeconds)
+		{
+			Run("wait 0.0333");
+			met = condition();
+		}
+		Assert.True(met, "condition not met within " + maxSeconds + " s");
+	}
+
+	/// <summary>
+	/// PC start, title, Play: the Main level loaded. With tutorialPlayed, the settings' tutorial
+	/// toggle has been turned off before (as T8 does).
+	/// </summary>
+	void Play(bool tutorialPlayed)
+	{
+		if (tutorialPlayed)
+		{
+			GlobalPointer.userDataManager.ResetTutorial(true, true);
+		}
+		Run("click StartButton", "wait 3", "click PlayButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
+	}
+
+	/// <summary>
+	/// Plays (dodging if asked) until a hit lowers the target speed; returns the speed it had.
+	/// </summary>
+	float RunUntilHit(bool dodge, float maxSeconds)
+	{
+		float before = Runner.targetSpeedInKph;
+		RunUntil(() =>
+		{
+			before = Runner.targetSpeedInKph;
+			if (dodge)
+			{
+				DodgeStep();
+			}
+			else
+			{
+				Run("wait 0.0333");
+			}
+			return Runner.targetSpeedInKph < before - 1f;
+		}, maxSeconds);
+		return before;
+	}
+
+	void RunUntilMode(GameManagerLogic.GameModeType mode, float maxSeconds)
+	{
+		RunUntil(() => Game.currentActiveGameMode == mode, maxSeconds);
+	}
+
+	// ---- a player who swipes each obstacle away in time ----
+
+	HashSet<GameObject> swiped = new HashSet<GameObject>();
+	int swipes;
+
+	/// <summary>
+	/// One frame of play: the swipe due for the nearest obstacle, if any, else a frame's wait.
+	/// </summary>
+	void DodgeStep()
+	{
+		float runnerX = GlobalPointer.runnerObject.transform.position.x;
+		float speed = Mathf.Abs(GlobalPointer.gameSpeedManager.GetBackgroundSpeed());
+		foreach (MonoBehaviour mover in FindMovers())
+		{
+			GameObject obstacle = mover.gameObject;
+			float x = obstacle.transform.position.x - runnerX;
+			if (x < -3f)
+			{
+				swiped.Remove(obstacle);
+			}
+			if (swiped.Contains(obstacle) || x < -1f)
+			{
+				continue;
+			}
+			string swipe = DueSwipe(obstacle, x, speed);
+			if (swipe != null)
+			{
+				swiped.Add(obstacle);
+				swipes++;
+				Run("swipe " + swipe);
+				return;
+			}
+		}
+		Run("wait 0.0333");
+	}
+
+	static List<MonoBehaviour> FindMovers()
+	{
+		List<MonoBehaviour> movers = new List<MonoBehaviour>();
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(ObstacleBasicMovement)))
+		{
+			movers.Add((MonoBehaviour)o);
+		}
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(HangGliderMovement)))
+		{
+			movers.Add((MonoBehaviour)o);
+		}
+		return movers;
+	}
+
+	// The swipe for that obstacle once it is near enough: x ahead of the runner, at that scroll
+	// speed, for the move to be under way when the obstacle (or what it drops) arrives.
+	static string DueSwipe(GameObject obstacle, float x, float speed)
+	{
+		if (obstacle.GetComponent<ManHoleBasicHit>())
+		{
+			return x < 1f + 0.25f * speed ? "up" : null;
+		}
+		if (obstacle.GetComponent<RoadBlockHit>())
+		{
+			return x < 1f + 0.25f * speed ? "down" : null;
+		}
+		if (obstacle.GetComponent<HangGliderMovement>())
+		{
+			return x < 1f + 0.25f * Mathf.Max(8f, speed) ? "down" : null;
+		}
+		if (obstacle.GetComponent<LampPostLogic>())
+		{
+			return x < 2.5f - (0.5f - 0.04f * speed) * speed ? "left" : null;
+		}
+		if (obstacle.GetComponent<AppleTreeLogic>())
+		{
+			return x < 2.5f - 0.08f * speed ? "right" : null;
+		}
+		return null;
+	}
+
+	void DodgeFor(float seconds)
+	{
+		float end = Time.realtimeSinceStartup + seconds;
+		while (Time.realtimeSinceStartup < end)
+		{
+			DodgeStep();
+		}
+	}
+
+	// ---- M1 to M10 ----
+
+	[Fact]
+	public void M1_CountdownFadesInCountsDownAndStartsTheTutorialOnTheFirstRun()
+	{
+		Play(false);
+		Run("wait 0.1");
+		Assert.Equal(GameManagerLogic.GameModeType.CountdownMode, Game.currentActiveGameMode);
+		Assert.Contains("CountdownLabel: \"3\"", Screen());
+
+		// The fade in (0.5 s delay, 0.75 s) stays until it is clear.
+		Run("wait 0.9");
+		Assert.True(FadeScreen.currentSpawnedFadeScreen);
+		Assert.InRange(FadeScreen.currentSpawnedFadeScreen.fadeScreenTexture.color.a, 0.1f, 0.7f);
+		Run("wait 0.4");
+		Assert.False(FadeScreen.currentSpawnedFadeScreen);
+
+		RunUntil(() => Screen().Contains("CountdownLabel: \"GO!\""), 5);
+		Assert.True(Runner.waitingForStart);
+		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 2);
+		Assert.False(Runner.waitingForStart);
+		Assert.Equal(3f, Runner.currentSpeedInKph);
+		Assert.DoesNotContain("CountdownLabel", Screen());
+	}
+
+	[Fact]
+	public void M2_SpeedRisesToTheMaximumAndTheHudFollows()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		Transform swatch = ((SwatchBasicLife)UnityEngine.Object.FindObjectsOfType(typeof(SwatchBasicLife))[0]).transform;
+		float swatchX = swatch.position.x;
+		Run("wait 0.5");
+		Assert.True(swatch.position.x < swatchX);
+		RunUntil(() => { DodgeStep(); return Runner.currentSpeedInKph == 10f; }, 15);
+
+		string screen = Screen();
+		Assert.Contains("SpeedBar: slider 1.00", screen);
+		Assert.Contains("SpeedTargetBar: sprite , fill 1.00", screen);
+		TimeSpan clock = TimeSpan.FromSeconds(Runner.currentTime);
+		Assert.True(clock.TotalSeconds > 5);
+		Assert.Contains(string.Format("Clock: \"{0:D2}:{1:D2}\"", clock.Minutes, clock.Seconds), screen);
+		Assert.True(GlobalPointer.hudDistanceBar.sliderValue > 0f);
+		Assert.Equal(GlobalPointer.hudDistanceBar.sliderValue, Runner.currentDistanceInKm / Game.marathonDistanceInKm, 3);
+	}
+
+	[Fact]
+	public void M3_ObstaclesComeFromTheirPoolAndUnlockTheirBios()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		UserDataManager userData = GlobalPointer.userDataManager;
+		Assert.False(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
+		DodgeFor(15);
+
+		Assert.True(PoolManager.Pools[GlobalValues.obstacleSpawnPool].group.childCount >= 2);
+		Assert.True(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
+		Assert.True(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.RoadBlock));
+		Assert.Equal(1, PlayerPrefs.GetInt("unlockedRoadBlock"));
+		// The lamp post, the apple tree and the hang glider wait for the first and second bosses.
+		Assert.False(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.LampPost));
+		Assert.False(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.HangGlider));
+	}
+
+	[Fact]
+	public void M4_TheRightSwipeInTimeLetsEachObstaclePass()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		RunUntil(() => { DodgeStep(); return Runner.targetSpeedInKph == 10f; }, 15);
+		int before = swipes;
+		float end = Time.realtimeSinceStartup + 8;
+		while (Time.realtimeSinceStartup < end)
+		{
+			DodgeStep();
+			// At full speed, no obstacle takes any of it.
+			Assert.Equal(10f, Runner.targetSpeedInKph);
+		}
+		Assert.True(swipes >= before + 3);
+		Assert.Equal(GameManagerLogic.GameModeType.ObstacleMode, Game.currentActiveGameMode);
+	}
+
+	[Fact]
+	public void M5_AHitLowersTheTargetSpeed()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		float before = RunUntilHit(false, 10);
+
+		Assert.Equal(before - 2f, Runner.targetSpeedInKph, 1);
+		Assert.True(GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashFront)
+			|| GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashBack)
+			|| GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitDrop));
+	}
+
+	[Fact]
+	public void M6_DodgesInARowShowTheStreakPopup()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		Assert.Equal(10, GlobalPointer.runnerStamina.currentStamina);
+		RunUntil(() => { DodgeStep(); return Screen().Contains("TextPopupLabel: \"X3\""); }, 20);
+
+		// Stamina starts full, so the bonus keeps every box full.
+		Assert.Equal(10, GlobalPointer.runnerStamina.currentStamina);
+		Assert.Equal(10, CountOccurrences(Screen(), "StaminaFull: sprite StaminaFull"));
+	}
+
+	static int CountOccurrences(string text, string part)
+	{
+		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
+	}
+
+	[Fact]
+	public void M7_TheTutorialShowsItsPopupsSavesItsFlagAndEndsIntoTheObstacleSection()
+	{
+		Play(false);
+		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 6);
+		RunUntil(() => Screen().Contains("TutorialJumpPopup(Clone): sprite TutorialJumpPopup"), 10);
+		Run("swipe up");
+		RunUntil(() => Screen().Contains("TutorialSlidePopup(Clone): sprite TutorialSlidePopup"), 10);
+		Run("swipe down");
+		Assert.False(GlobalPointer.userDataManager.playedDodgeTutorialPart1);
+
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
+		Assert.True(GlobalPointer.userDataManager.playedDodgeTutorialPart1);
+		Assert.Equal(1, PlayerPrefs.GetInt("playedDodgeTutorialPart1"));
+		Assert.False(GlobalPointer.userDataManager.playedDodgeTutorialPart2);
+		// In the tutorial the speed stayed at the start.
+		Assert.True(Runner.targetSpeedInKph < 4f);
+	}
+
+	[Fact]
+	public void M8_AtZeroSpeedTheGameOverScreenShowsTheRunAndGoesToTheTitle()
+	{
+		Play(true);
+		RunUntil(() => Game.gameOver, 60);
+		Assert.Equal(0f, Runner.targetSpeedInKph);
+		Run("wait 2.5");
+		Assert.Contains("GameOverTitle: sprite RunOver", Screen());
+		Assert.Equal(0f, Time.timeScale);
+
+		Run("wait 4");
+		string screen = Screen();
+		TimeSpan runTime = TimeSpan.FromSeconds(Game.gameEndTime);
+		Assert.Contains(string.Format("GameOverRunTime: \"{0:D2}:{1:D2}\"", runTime.Minutes, runTime.Seconds), screen);
+		Assert.True(Game.gameEndDistance > 0f);
+		Assert.Contains("GameOverRestartButton", screen);
+
+		Run("click GameOverTitleButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.titleScreenLevelName, 10);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void M9_CrossingTheFinishLineSavesTheBestTimeAndShowsTheLeaderboard()
+	{
+		Play(true);
+		// A level set for a short run: the finish line comes as soon as the race starts.
+		Game.marathonDistanceInKm = 0.03f;
+		RunUntilMode(GameManagerLogic.GameModeType.FinishLineMode, 20);
+		RunUntilMode(GameManagerLogic.GameModeType.RunEndMode, 20);
+		Run("wait 4");
+		TimeSpan runTime = TimeSpan.FromSeconds(Game.gameEndTime);
+		string time = string.Format("{0:D2}:{1:D2}", runTime.Minutes, runTime.Seconds);
+		Assert.Contains("RunTime: \"" + time + "\"", Screen());
+		Assert.Contains("AcceptButtonDisabled", Screen());
+
+		Run("click IconButton3", "click AcceptButton", "wait 0.2");
+		string screen = Screen();
+		Assert.Contains("Row1Time: \"" + time + "\"", screen);
+		Assert.Contains("Row1Icon3: sprite RunIcon3", screen);
+		Assert.Contains("Row1Glow: sprite Glow", screen);
+		Assert.Contains("Row2Time: \"15:00\"", screen);
+		Assert.DoesNotContain("Row2Glow", screen);
+
+		Run("click LeaderboardDoneButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.titleScreenLevelName, 10);
+		Host.Boot(prefsPath);
+		Assert.Equal(time, GlobalPointer.userDataManager.GetHighscoreString(0));
+		Assert.Equal(3, GlobalPointer.userDataManager.GetHighscoreIconIndex(0));
+	}
+
+	[Fact]
+	public void M10_PauseStopsTimeAndMusicAndItsMenuResumesRestartsAndExits()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		AudioSource music = GlobalPointer.musicManager.GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+
+		Run("key escape");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(music.isPlaying);
+		string clock = GlobalPointer.hudTimeDisplay.text;
+		Run("wait 2");
+		Assert.Equal(clock, GlobalPointer.hudTimeDisplay.text);
+		Assert.Contains("ResumeButton", Screen());
+		Assert.DoesNotContain("PauseButton", Screen());
+
+		Run("click SoundOffButton");
+		Assert.False(GlobalPointer.userDataManager.soundIsOn);
+		Assert.Contains("SoundOffButtonChecked: sprite ToggleOn", Screen());
+		Run("click SoundOnButton", "click ResumeButton", "wait 0.5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(music.isPlaying);
+		Assert.Contains("PauseButton", Screen());
+
+		Run("click PauseButton", "click RestartButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName && Game.currentActiveGameMode == GameManagerLogic.GameModeType.CountdownMode, 10);
+		Assert.Equal(1f, Time.timeScale);
+
+		// Escape pauses; escape again, in the menu, exits to the title.
+		Run("wait 1", "key escape", "key escape");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.titleScreenLevelName, 10);
+	}
+
+	// ---- rules the jobs rest on ----
+
+	[Fact]
+	public void AWrongOrLateSwipeCostsAHitButNotInTheTutorial()
+	{
+		Play(false);
+		// Tutorial: the wrong swipe for the manhole; the hit plays but takes no speed.
+		RunUntil(() => Screen().Contains("TutorialJumpPopup(Clone)"), 12);
+		Run("swipe down");
+		RunUntil(() => GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashFront), 2);
+		Assert.Equal(3f, Runner.targetSpeedInKph);
+
+		// Obstacle section: a late swipe, after the obstacle has met the runner, does not save it.
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 15);
+		float before = RunUntilHit(false, 10);
+		Run("swipe up", "swipe down", "wait 0.3");
+		Assert.True(Runner.targetSpeedInKph < before - 1f);
+	}
+
+	[Fact]
+	public void AHitBreaksTheDodgeStreak()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		// Two dodges, one obstacle let through, two more dodges: no streak of three yet.
+		RunUntil(() => { DodgeStep(); return swipes == 2; }, 20);
+		RunUntil(() => { Run("wait 0.0333"); return NearestObstacle() != null; }, 5);
+		GameObject letThrough = NearestObstacle();
+		swiped.Add(letThrough);
+		RunUntilHit(true, 10);
+		RunUntil(() => { DodgeStep(); return swipes == 4; }, 20);
+		Run("wait 0.5");
+		Assert.DoesNotContain("TextPopupLabel", Screen());
+		RunUntil(() => { DodgeStep(); return Screen().Contains("TextPopupLabel: \"X3\""); }, 20);
+		Assert.Equal(5, swipes);
+	}
+
+	GameObject NearestObstacle()
+	{
+		GameObject nearest = null;
+		foreach (MonoBehaviour mover in FindMovers())
+		{
+			float x = mover.transform.position.x;
+			if (x > 3f && !swiped.Contains(mover.gameObject) && (!nearest || x < nearest.transform.position.x))
+			{
+				nearest = mover.gameObject;
+			}
+		}
+		return nearest;
+	}
+}
