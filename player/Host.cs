@@ -117,7 +117,8 @@ public static class Host
 			List<string> parts = new List<string>();
 			foreach (UIWidget widget in go.GetComponents<UIWidget>())
 			{
-				if (!widget.enabled)
+				// What is switched off, transparent or scaled to nothing is not on the screen.
+				if (!widget.enabled || widget.alpha <= 0f || widget.transform.lossyScale.x == 0f)
 				{
 					continue;
 				}
@@ -125,7 +126,7 @@ public static class Host
 				{
 					parts.Add("\"" + ((UILabel)widget).text + "\"");
 				}
-				if (widget is UISprite)
+				if (widget is UISprite && !string.IsNullOrEmpty(((UISprite)widget).spriteName))
 				{
 					parts.Add("sprite " + ((UISprite)widget).spriteName);
 				}

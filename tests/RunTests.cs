@@ -186,7 +186,7 @@ public class RunTests : PlayerTest
 
 		string screen = Screen();
 		Assert.Contains("SpeedBar: slider 1.00", screen);
-		Assert.Contains("SpeedTargetBar: sprite , fill 1.00", screen);
+		Assert.Contains("SpeedTargetBar: fill 1.00", screen);
 		TimeSpan clock = TimeSpan.FromSeconds(Runner.currentTime);
 		Assert.True(clock.TotalSeconds > 5);
 		Assert.Contains(string.Format("Clock: \"{0:D2}:{1:D2}\"", clock.Minutes, clock.Seconds), screen);
