@@ -2,7 +2,6 @@
 // puddles, shadows and effects; the VS screens loaded by VS_Manager; and, for the Main level's builder, the
 // battle parts of the HUD and the runner's critical attack cameras. Clips are blank placeholders that carry
 // the animation events the scripts wait for.
-using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -11,12 +10,18 @@ public static class Bosses
 	/// <summary>
 	/// BattleManagerLogic.enemyPrefabResourceNames: in the order of UserDataManager.GetUnlockedBioTypeForBoss.
 	/// </summary>
-	public static readonly string[] ResourceNames = { "Boss_SquirtGun", "Boss_PizzaGuy", "Boss_Carriage", "Boss_TruckHelicopter", "Boss_FoodTruck", "Boss_FinalBoss" };
+	public static readonly string[] ResourceNames =
+	{
+		"Boss_SquirtGun", "Boss_PizzaGuy", "Boss_Carriage", "Boss_TruckHelicopter", "Boss_FoodTruck", "Boss_FinalBoss",
+	};
 
 	/// <summary>
 	/// VS_Manager.enemyVsScreenResourceName, in the same order.
 	/// </summary>
-	public static readonly string[] VsScreenNames = { "VS_SquirtGun", "VS_PizzaGuy", "VS_Carriage", "VS_TruckHelicopter", "VS_FoodTruck", "VS_FinalBoss" };
+	public static readonly string[] VsScreenNames =
+	{
+		"VS_SquirtGun", "VS_PizzaGuy", "VS_Carriage", "VS_TruckHelicopter", "VS_FoodTruck", "VS_FinalBoss",
+	};
 
 	// Where the runner stands in battle (the bosses' sprays and jets reach it there).
 	const float runnerX = 0f;
@@ -190,17 +195,17 @@ public static class Bosses
 	}
 
 	/// <summary>
-	/// The boss's root: its Animation, the battle info, its bio, the hint events, a trigger tagged Enemy
+	/// The boss's root: its Animation, the battle info, its bio, a trigger tagged Enemy
 	/// where the runner's attacks land, the health bar's anchor and the enemy's shadow.
 	/// </summary>
-	static GameObject BossRoot(string name, EnemyBattleManagerInfo.BossType bossType, UserDataManager.UnlockedBioType bioType, params AnimationClip[] clips)
+	static GameObject BossRoot(string name, EnemyBattleManagerInfo.BossType bossType, UserDataManager.UnlockedBioType bioType,
+		params AnimationClip[] clips)
 	{
 		GameObject go = Obj(name, null, Vector3.zero);
 		go.layer = LayerMask.NameToLayer(GlobalValues.enemyLayerName);
 		Anim(go, clips);
 		go.AddComponent<EnemyBattleManagerInfo>().bossType = bossType;
 		go.AddComponent<UnlockCharacterBio>().bioType = bioType;
-		go.AddComponent<EnemyBasicAnimationEvents>();
 		GameObject damageArea = Obj("DamageArea", go, Vector3.zero);
 		damageArea.tag = GlobalValues.enemyTag;
 		damageArea.layer = go.layer;
@@ -312,7 +317,8 @@ public static class Bosses
 		thrower.highThrowAttackPrefab = Pizza("PizzaGuy_Pizza", shadow, trail);
 		thrower.lowThrowAttackPrefab = Pizza("PizzaGuy_RollingPizza", shadow, trail);
 		PizzaGuySuperThrowAttack superThrower = go.AddComponent<PizzaGuySuperThrowAttack>();
-		superThrower.pizzaAttachBone = hand.transform;
+		// The super throw is thrown from over the head, above where a dodge takes the runner.
+		superThrower.pizzaAttachBone = Obj("SuperThrowAttachBone", go, new Vector3(-0.4f, 2.3f, 0f)).transform;
 		superThrower.pizzaPrefab = SuperThrowPizza(shadow, trail);
 		go.AddComponent<PizzaGuyAttackLogic>().healthUI_Position = Child(go, "HealthUI_Position");
 		go.AddComponent<PizzaGuyDefenseLogic>();
@@ -340,6 +346,8 @@ public static class Bosses
 		go.AddComponent<SpawnPoolObject>();
 		Trigger(go, Vector3.zero, new Vector3(0.5f, 0.3f, 0.5f));
 		PizzaGuySuperThrowPizza pizza = go.AddComponent<PizzaGuySuperThrowPizza>();
+		// Thrown up steeply, out of the runner's reach until it drops.
+		pizza.initialYSpeed = 8f;
 		pizza.pizzaShadowProjectorPrefab = shadow;
 		pizza.pizzaSauceTrailPrefab = trail;
 		pizza.hitEffectFrontPrefab = Effect("PizzaGuy_SuperThrowHitFront");
@@ -376,7 +384,8 @@ public static class Bosses
 			Build.Clip("FlowerCake_Loop_Duplicated", 1f, WrapMode.Loop),
 			Clip("FlowerCake_End_Duplicated", 0.5f),
 			Clip("ChampBouquet_Start_Duplicated", 0.5f),
-			Clip("ChampBouquet_Champagne_Duplicated", 1.5f, 0.2f, "AnimationEvent_SpawnChampagne", 0.5f, "AnimationEvent_FireChampagne", 1.2f, "AnimationEvent_DespawnChampagne"),
+			Clip("ChampBouquet_Champagne_Duplicated", 1.5f, 0.2f, "AnimationEvent_SpawnChampagne", 0.5f, "AnimationEvent_FireChampagne",
+				1.2f, "AnimationEvent_DespawnChampagne"),
 			Clip("ChampBouquet_BouquetToss_Duplicated", 1f, 0.2f, "AnimationEvent_SpawnBouquet", 0.5f, "AnimationEvent_ThrowBouquet"),
 			Build.Clip("ChampBouquet_Loop_Duplicated", 1f, WrapMode.Loop),
 			Clip("ChampBouquet_End_Duplicated", 0.5f),
@@ -491,7 +500,8 @@ public static class Bosses
 
 	static GameObject TruckHelicopter()
 	{
-		GameObject go = BossRoot("Boss_TruckHelicopter", EnemyBattleManagerInfo.BossType.TruckHelicopter, UserDataManager.UnlockedBioType.Helicopter, TruckClips());
+		GameObject go = BossRoot("Boss_TruckHelicopter", EnemyBattleManagerInfo.BossType.TruckHelicopter,
+			UserDataManager.UnlockedBioType.Helicopter, TruckClips());
 		go.AddComponent<TruckAnimationPlayer>();
 		go.AddComponent<TruckHelicopterManager>().helicopterPrefab = Helicopter();
 		TruckBackForwardAttack backForward = go.AddComponent<TruckBackForwardAttack>();
@@ -811,12 +821,18 @@ public static class Bosses
 		buttons.dashButton = AttackButton("DashButton", buttons.transform, GlobalValues.RunnerAttackType.RunnerAttackTypeDash);
 		buttons.stompButton = AttackButton("StompButton", buttons.transform, GlobalValues.RunnerAttackType.RunnerAttackTypeStomp);
 		buttons.restButton = AttackButton("RestButton", buttons.transform, GlobalValues.RunnerAttackType.RunnerAttackTypeRest);
-		buttons.throwDisabledButton = Build.Sprite("ThrowButtonDisabled", buttons.transform, "ThrowButtonDisabled").gameObject.AddComponent<UIImageButton>();
-		buttons.dashDisabledButton = Build.Sprite("DashButtonDisabled", buttons.transform, "DashButtonDisabled").gameObject.AddComponent<UIImageButton>();
-		buttons.stompDisabledButton = Build.Sprite("StompButtonDisabled", buttons.transform, "StompButtonDisabled").gameObject.AddComponent<UIImageButton>();
+		buttons.throwDisabledButton = DisabledButton("ThrowButtonDisabled", buttons.transform);
+		buttons.dashDisabledButton = DisabledButton("DashButtonDisabled", buttons.transform);
+		buttons.stompDisabledButton = DisabledButton("StompButtonDisabled", buttons.transform);
 		buttons.restButtonDisabled = Build.Sprite("RestButtonDisabled", buttons.transform, "RestButtonDisabled");
-		buttons.objectToActivateAtStart = new GameObject[] { Build.Sprite("AttackButtonsBackground", buttons.transform, "AttackButtonsBackground").gameObject };
+		GameObject background = Build.Sprite("AttackButtonsBackground", buttons.transform, "AttackButtonsBackground").gameObject;
+		buttons.objectToActivateAtStart = new GameObject[] { background };
 		return buttons;
+	}
+
+	static UIImageButton DisabledButton(string name, Transform parent)
+	{
+		return Build.Sprite(name, parent, name).gameObject.AddComponent<UIImageButton>();
 	}
 
 	static UIImageButton AttackButton(string name, Transform parent, GlobalValues.RunnerAttackType attackType)
@@ -925,7 +941,8 @@ public static class Bosses
 		{
 			thrower.normalHatProjectilePrefab = NormalHat();
 		}
-		thrower.criticalHatProjectilePrefab = CriticalHat(thrower.boneForHatProjectile ? thrower.boneForHatProjectile.position : runner.transform.position + Vector3.up);
+		Vector3 hand = thrower.boneForHatProjectile ? thrower.boneForHatProjectile.position : runner.transform.position + Vector3.up;
+		thrower.criticalHatProjectilePrefab = CriticalHat(hand);
 		runner.GetComponent<Runner_Attack_Minigame_Dash>().criticalDashAttackCameraPrefab = DashCamera();
 		Runner_Attack_Minigame_Stomp stomper = runner.GetComponent<Runner_Attack_Minigame_Stomp>();
 		stomper.stompCameraPrefab = StompCamera();
@@ -935,7 +952,8 @@ public static class Bosses
 		{
 			dashAttack.clip.AddEvent(Event(dashAttack.clip.length / 2f, "AnimationEvent_DashAttackHit", 0));
 		}
-		stomper.timeScaleValueAnim = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0.3f), new Keyframe(3f, 0.3f), new Keyframe(3.5f, 1f));
+		stomper.timeScaleValueAnim = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0.3f), new Keyframe(3f, 0.3f),
+			new Keyframe(3.5f, 1f));
 	}
 
 	static Transform NormalHat()
@@ -971,7 +989,8 @@ public static class Bosses
 		GameObject go = Obj("CriticalDashCamera", null, new Vector3(1.95f, 1.15f, -9.75f));
 		GameObject animated = Obj("CameraAnim", go, Vector3.zero);
 		animated.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-		AnimationClip clip = Clip("CriticalDash_Camera", 3f, 2.6f, "AnimationEvent_UseEnemyCameraDelta", 2.9f, "AnimationEvent_DoNotUseEnemyCameraDelta");
+		AnimationClip clip = Clip("CriticalDash_Camera", 3f, 2.6f, "AnimationEvent_UseEnemyCameraDelta",
+			2.9f, "AnimationEvent_DoNotUseEnemyCameraDelta");
 		clip.AddEvent(Event(1f, "AnimationEvent_PauseAnimUntilNextZoneHit", 1));
 		clip.AddEvent(Event(2f, "AnimationEvent_PauseAnimUntilNextZoneHit", 2));
 		Anim(animated, clip);
