@@ -33,7 +33,6 @@ public static partial class MainLevel
 			{
 				Engine.RegisterResource(popupName, Prefab(TutorialPopup(popupName)));
 			}
-			RegisterBossResources();
 		});
 	}
 
@@ -770,9 +769,6 @@ public static partial class MainLevel
 	}
 
 	// ---- hooks for the boss battles (player/Bosses.cs) ----
-
-	// Registers what the battles load by name: enemies, VS screens, comics.
-	static partial void RegisterBossResources();
 
 	// Adds the battle HUD under the HUD root and hands it to SetHudGlobalPointers: enemy health bars,
 	// max damage popup, attack buttons, minigames, VS manager.

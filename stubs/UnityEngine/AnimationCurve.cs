@@ -18,14 +18,6 @@ namespace UnityEngine
 			inTangent = 0f;
 			outTangent = 0f;
 		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -38,11 +30,6 @@ namespace UnityEngine
 			this.keys = keys;
 		}
 
-		public AnimationCurve()
-		{
-			m_Keys = new Keyframe[0];
-		}
-
 		public Keyframe[] keys
 		{
 			get { return (Keyframe[])m_Keys.Clone(); }
@@ -51,14 +38,6 @@ namespace UnityEngine
 				m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
 				Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
 			}
-		}
-
-		public int length { get { return m_Keys.Length; } }
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
 		}
 
 		public float Evaluate(float time)

@@ -2,7 +2,7 @@
 // keeps its play state. A source that is playing stays playing for its clip's length (forever when
 // looping), counted in unscaled frame time x pitch, and holds still while AudioListener.pause is set.
 // Pause keeps the position and a later Play resumes from it. Deactivating the object or disabling the
-// source stops it, as in Unity. playOnAwake is kept as state only (nothing starts by itself).
+// source stops it, as in Unity.
 // Host API (no Unity counterpart): AudioClip.Create(string name, float length) makes a clip of that
 // length in seconds.
 using System;
@@ -38,7 +38,6 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake = true;
 
 		bool playing;
 		bool paused;

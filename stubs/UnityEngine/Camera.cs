@@ -169,22 +169,6 @@ namespace UnityEngine
 			return new Ray(from, to - from);
 		}
 
-		// The first enabled camera on an active object tagged "MainCamera".
-		public static Camera main
-		{
-			get
-			{
-				foreach (Camera c in LiveCameras())
-				{
-					if (c.go.CompareTag("MainCamera"))
-					{
-						return c;
-					}
-				}
-				return null;
-			}
-		}
-
 		static List<Camera> LiveCameras()
 		{
 			List<Camera> found = new List<Camera>();

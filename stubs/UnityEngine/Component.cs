@@ -52,11 +52,6 @@ namespace UnityEngine
 			get { return go.GetComponent<Rigidbody>(); }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return go.CompareTag(tag);
-		}
-
 		public Component GetComponent(Type type)
 		{
 			return go.GetComponent(type);
@@ -65,11 +60,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return go.GetComponent<T>();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return go.GetComponents(type);
 		}
 
 		public T[] GetComponents<T>() where T : Component
@@ -87,16 +77,6 @@ namespace UnityEngine
 			return go.GetComponentInChildren<T>();
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return go.GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return go.GetComponentsInChildren(type, includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return go.GetComponentsInChildren<T>(false);
@@ -105,46 +85,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, null, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			go.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			go.BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			go.BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			go.BroadcastMessage(methodName, parameter, options);
 		}
 
 		internal virtual void OnEngineFrame()

@@ -29,14 +29,6 @@ namespace UnityEngine
 			Live.Add(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
 		// Used by Instantiate: an empty object whose components are filled in by the cloner.
 		internal GameObject(bool bare)
 		{
@@ -79,24 +71,9 @@ namespace UnityEngine
 			set { layerIndex = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
 		public Animation animation
 		{
 			get { return GetComponent<Animation>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
-		public Renderer renderer
-		{
-			get { return GetComponent<Renderer>(); }
 		}
 
 		internal void SetTransform(Transform t)
@@ -153,19 +130,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return GetComponent(typeof(T)) as T;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					found.Add(c);
-				}
-			}
-			return found.ToArray();
 		}
 
 		public T[] GetComponents<T>() where T : Component
@@ -225,18 +189,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> found = new List<Component>();
-			CollectInChildren(type, includeInactive, found);
-			return found.ToArray();
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return GetComponentsInChildren<T>(false);
@@ -247,16 +199,6 @@ namespace UnityEngine
 			List<Component> found = new List<Component>();
 			CollectInChildren(typeof(T), includeInactive, found);
 			return found.ConvertAll(c => (T)c).ToArray();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -271,21 +213,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Rect, Bounds, Ray, Plane and GeometryUtility: plain geometry structs and the
-// frustum helpers (planes point inward, ordered left, right, bottom, top, near, far as in Unity).
+// frustum test TestPlanesAABB (planes point inward, as in Unity).
 using System;
 using System.Globalization;
 
@@ -18,22 +18,6 @@ namespace UnityEngine
 			this.y = y;
 			this.width = width;
 			this.height = height;
-		}
-
-		public float xMin { get { return x; } set { width += x - value; x = value; } }
-		public float yMin { get { return y; } set { height += y - value; y = value; } }
-		public float xMax { get { return x + width; } set { width = value - x; } }
-		public float yMax { get { return y + height; } set { height = value - y; } }
-		public Vector2 center { get { return new Vector2(x + width * 0.5f, y + height * 0.5f); } }
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
 		}
 
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
@@ -76,12 +60,6 @@ namespace UnityEngine
 			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
 		public bool Contains(Vector3 point)
 		{
 			Vector3 lo = min, hi = max;
@@ -92,12 +70,6 @@ namespace UnityEngine
 		{
 			Vector3 a0 = min, a1 = max, b0 = other.min, b1 = other.max;
 			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab test; distance is 0 when the ray starts inside.
@@ -137,9 +109,6 @@ namespace UnityEngine
 			distance = tMin;
 			return true;
 		}
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Bounds b && b.m_Center.Equals(m_Center) && b.m_Extents.Equals(m_Extents); }
 		public override int GetHashCode() { return HashCode.Combine(m_Center, m_Extents); }
@@ -181,20 +150,7 @@ namespace UnityEngine
 		Vector3 m_Normal;
 		float m_Distance;
 
-		public Plane(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = -Vector3.Dot(m_Normal, inPoint);
-		}
-
-		public Plane(Vector3 inNormal, float d)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = d;
-		}
-
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
 		{
@@ -215,33 +171,6 @@ namespace UnityEngine
 
 	public sealed class GeometryUtility
 	{
-		public static Plane[] CalculateFrustumPlanes(Camera camera)
-		{
-			return CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix);
-		}
-
-		// Gribb-Hartmann extraction from a world-to-clip matrix (clip z in -w..w).
-		public static Plane[] CalculateFrustumPlanes(Matrix4x4 m)
-		{
-			Plane[] planes = new Plane[6];
-			planes[0] = FromRows(m.m30 + m.m00, m.m31 + m.m01, m.m32 + m.m02, m.m33 + m.m03);
-			planes[1] = FromRows(m.m30 - m.m00, m.m31 - m.m01, m.m32 - m.m02, m.m33 - m.m03);
-			planes[2] = FromRows(m.m30 + m.m10, m.m31 + m.m11, m.m32 + m.m12, m.m33 + m.m13);
-			planes[3] = FromRows(m.m30 - m.m10, m.m31 - m.m11, m.m32 - m.m12, m.m33 - m.m13);
-			planes[4] = FromRows(m.m30 + m.m20, m.m31 + m.m21, m.m32 + m.m22, m.m33 + m.m23);
-			planes[5] = FromRows(m.m30 - m.m20, m.m31 - m.m21, m.m32 - m.m22, m.m33 - m.m23);
-			return planes;
-		}
-
-		static Plane FromRows(float a, float b, float c, float d)
-		{
-			float len = (float)Math.Sqrt(a * a + b * b + c * c);
-			Plane p = new Plane();
-			p.normal = new Vector3(a / len, b / len, c / len);
-			p.distance = d / len;
-			return p;
-		}
-
 		// True unless the box lies wholly on the outer side of some plane.
 		public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
 		{

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Input: keys, mouse buttons and mouse position, set by the host for the next frame.
 // Host API:
 //   Input.HostKeyDown(string name)  a key (Unity's key name: "escape", "space", "1", "`", ...) is pressed
-//   Input.HostKeyDown(KeyCode key)  during the next frame (GetKeyDown true for that frame only)
+//                                   during the next frame (GetKeyDown true for that frame only)
 //   Input.HostMouse(int button, bool down, Vector3 position)  press or release a mouse button at a
 //                                   screen position; the next frame sees GetMouseButtonDown/Up once
 //   Input.HostMousePosition(Vector3 position)  move the mouse
@@ -50,11 +50,6 @@ namespace UnityEngine
 		public static void HostKeyDown(string name)
 		{
 			pendingKeys.Add(name.ToLowerInvariant());
-		}
-
-		public static void HostKeyDown(KeyCode key)
-		{
-			pendingKeys.Add(KeyName(key));
 		}
 
 		public static void HostMouse(int button, bool down, Vector3 position)

@@ -1,9 +1,9 @@
-// Stand-in for Unity's ParticleSystem: no particles, only the timing. After Play the system emits for
+// Stand-in for Unity's ParticleSystem: no particles, only the timing. Once playing the system emits for
 // `duration` seconds (forever when `loop`) and its last particles live `startLifetime` more, so IsAlive is
 // true for duration + startLifetime (scaled time). Stop ends the emission (the particles already out
-// still live startLifetime); Clear removes them. With playOnAwake (Unity's default) the system plays when
-// its object becomes active (new, instantiated or reactivated). Play, Stop, Clear and IsAlive act on the
-// child systems too, as Unity's default withChildren does.
+// still live startLifetime). With playOnAwake (Unity's default) the system plays when its object becomes
+// active (new, instantiated or reactivated). Stop and IsAlive act on the child systems too, as Unity's
+// default withChildren does.
 using System;
 
 namespace UnityEngine
@@ -15,43 +15,16 @@ namespace UnityEngine
 		public bool loop = true;
 		public bool playOnAwake = true;
 
-		bool playing;
 		bool emitting;
 		float time;
 		float particlesEnd;
 		int seenFrame = -10;
-
-		public bool isPlaying
-		{
-			get
-			{
-				Sync();
-				return Live && playing && (emitting || time < particlesEnd);
-			}
-		}
-
-		public void Play()
-		{
-			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
-			{
-				ps.PlaySelf();
-			}
-		}
 
 		public void Stop()
 		{
 			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
 			{
 				ps.StopSelf();
-			}
-		}
-
-		public void Clear()
-		{
-			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
-			{
-				ps.Sync();
-				ps.particlesEnd = ps.time;
 			}
 		}
 
@@ -76,7 +49,6 @@ namespace UnityEngine
 			}
 			particlesEnd = Math.Max(particlesEnd - time, startLifetime);
 			time = 0f;
-			playing = true;
 			emitting = true;
 		}
 
@@ -88,7 +60,6 @@ namespace UnityEngine
 				emitting = false;
 				particlesEnd = time + startLifetime;
 			}
-			playing = false;
 		}
 
 		bool AliveSelf()
@@ -113,7 +84,6 @@ namespace UnityEngine
 			}
 			if (seenFrame < (Engine.inFrame ? Time.frameCount - 1 : Time.frameCount))
 			{
-				playing = false;
 				emitting = false;
 				time = 0f;
 				particlesEnd = 0f;
@@ -146,7 +116,6 @@ namespace UnityEngine
 
 		internal override void OnCloned()
 		{
-			playing = false;
 			emitting = false;
 			time = 0f;
 			particlesEnd = 0f;

@@ -116,16 +116,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 
 		public Rigidbody rigidbody { get; internal set; }
-
-		public GameObject gameObject
-		{
-			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
 	}
 
 	public struct RaycastHit

@@ -93,23 +93,9 @@ namespace UnityEngine
 			floats[propertyName] = value;
 		}
 
-		public float GetFloat(string propertyName)
-		{
-			float value;
-			floats.TryGetValue(propertyName, out value);
-			return value;
-		}
-
 		public void SetVector(string propertyName, Vector4 vector)
 		{
 			vectors[propertyName] = vector;
-		}
-
-		public Vector4 GetVector(string propertyName)
-		{
-			Vector4 value;
-			vectors.TryGetValue(propertyName, out value);
-			return value;
 		}
 
 		public void SetTexture(string propertyName, Texture texture)
@@ -277,10 +263,6 @@ namespace UnityEngine
 		public bool useMipMap;
 
 		public static RenderTexture active;
-
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default)
-		{
-		}
 
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{

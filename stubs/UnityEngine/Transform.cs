@@ -66,11 +66,6 @@ namespace UnityEngine
 			get { return children.Count; }
 		}
 
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToArray().GetEnumerator();
@@ -109,12 +104,6 @@ namespace UnityEngine
 		public Vector3 lossyScale
 		{
 			get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 localEulerAngles

@@ -9,12 +9,6 @@ public class IgnoreTimeScale : MonoBehaviour
 	float mTimeDelta = 0f;
 	bool mTimeStarted = false;
 
-	// Real time that passed between the last two UpdateRealTimeDelta calls.
-	public float realTimeDelta
-	{
-		get { return mTimeDelta; }
-	}
-
 	// Time.realtimeSinceStartup as of the last UpdateRealTimeDelta call.
 	protected float realTime
 	{

@@ -38,12 +38,6 @@ public abstract class UIWidget : MonoBehaviour
 		set { mColor.a = value; }
 	}
 
-	public Pivot pivot
-	{
-		get { return mPivot; }
-		set { mPivot = value; }
-	}
-
 	public virtual Material material
 	{
 		get { return mMat; }

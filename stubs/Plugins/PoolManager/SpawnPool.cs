@@ -5,8 +5,6 @@
 //                              and broadcasts OnSpawned(poolName) to it.
 //   Despawn(instance)          for a copy this pool spawned: broadcasts OnDespawned(false) to it, then
 //                              deactivates its tree; anything else is ignored.
-// Host API: Preload(prefab, amount) makes that many copies ready, each getting OnDespawned(true) before it
-// is deactivated.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -69,19 +67,6 @@ namespace PathologicalGames
 			despawned.Add(instance);
 			instance.gameObject.BroadcastMessage("OnDespawned", false, SendMessageOptions.DontRequireReceiver);
 			instance.gameObject.SetActiveRecursively(false);
-		}
-
-		public void Preload(Transform prefab, int amount)
-		{
-			for (int i = 0; i < amount; i++)
-			{
-				Transform inst = Create(prefab, prefab.position, prefab.rotation);
-				inst.parent = group;
-				inst.gameObject.SetActiveRecursively(true);
-				despawned.Add(inst);
-				inst.gameObject.BroadcastMessage("OnDespawned", true, SendMessageOptions.DontRequireReceiver);
-				inst.gameObject.SetActiveRecursively(false);
-			}
 		}
 
 		Transform Create(Transform prefab, Vector3 pos, Quaternion rot)
