@@ -4,8 +4,8 @@
 // OnTriggerEnter/Stay/Exit(Collider) when either collider is a trigger and either side has a Rigidbody (on its
 // object or a parent), OnCollisionEnter/Stay/Exit(Collision) between two solid colliders when either side has
 // a non-kinematic Rigidbody. Each message goes to the collider's object and, if the Rigidbody sits on a
-// parent, to the Rigidbody's object too. A pair that stops overlapping, or whose collider is disabled,
-// deactivated or destroyed, gets Exit (sent to the sides still active).
+// parent, to the Rigidbody's object too. A pair that stops overlapping gets Exit; one whose collider is
+// disabled, deactivated or destroyed gets none (as in Unity 3.5), and Enter again once it is back.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -144,10 +144,8 @@ namespace UnityEngine
 			List<Collider> colliders = new List<Collider>();
 			List<Bounds> boxes = new List<Bounds>();
 			List<Rigidbody> bodies = new List<Rigidbody>();
-			HashSet<GameObject> live = new HashSet<GameObject>();
 			foreach (GameObject go in GameObject.Live)
 			{
-				live.Add(go);
 				if (!go.activeFlag || go.destroyed)
 				{
 					continue;
@@ -199,19 +197,13 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				// An object dropped from the scene without being destroyed (Engine.Reset, MakeAsset) is forgotten.
-				if (Dropped(c.a, live) || Dropped(c.b, live))
+				// As in Unity 3.5, a collider that was disabled, deactivated or destroyed sends no Exit.
+				if (!colliders.Contains(c.a) || !colliders.Contains(c.b))
 				{
 					continue;
 				}
 				Send(c, "Exit");
 			}
-		}
-
-		static bool Dropped(Collider c, HashSet<GameObject> live)
-		{
-			GameObject go = c.gameObject;
-			return !go.destroyed && !live.Contains(go);
 		}
 
 		static Contact Find(List<Contact> list, Contact c)
