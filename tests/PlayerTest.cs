@@ -43,5 +43,7 @@ public abstract class PlayerTest : IDisposable
 	{
 		Engine.Output = Console.WriteLine;
 		File.Delete(prefsPath);
+		// A script's exception is printed and the frame goes on, as in the engine: no job may raise one.
+		Assert.DoesNotContain("Exception:", output.ToString());
 	}
 }

@@ -10,7 +10,7 @@
 //   Engine.RegisterResource(name, o)   what Resources.Load(name) returns
 //   Engine.SendToAll(message, arg)     send a message to every enabled behaviour of every active object
 //                                      (as the engine sends OnGUI, OnApplicationPause)
-//   Engine.PlayerPrefsPath, Engine.QuitRequested, Engine.Output, Engine.RethrowExceptions
+//   Engine.PlayerPrefsPath, Engine.QuitRequested, Engine.Output
 // Application.LoadLevel called from the host (outside Step) loads at once; from a script, at the end of
 // the frame.
 // Frame order: Start of new behaviours, FixedUpdate + Physics.Simulate (not when timeScale is 0), Update,
@@ -27,8 +27,6 @@ namespace UnityEngine
 		public static string PlayerPrefsPath = "playerprefs.txt";
 		public static bool QuitRequested;
 		public static Action<string> Output = Console.WriteLine;
-		// When true, an exception thrown by a script propagates out of Step instead of being printed.
-		public static bool RethrowExceptions;
 
 		internal class Invocation
 		{
@@ -59,7 +57,7 @@ namespace UnityEngine
 		static string pendingLevel;
 
 		// Everything of the old scene and assets compares equal to null afterwards (no messages are sent).
-		// The host's settings (StepSeconds, PlayerPrefsPath, Output, RethrowExceptions) are kept.
+		// The host's settings (StepSeconds, PlayerPrefsPath, Output) are kept.
 		public static void Reset()
 		{
 			List<GameObject> all = new List<GameObject>(GameObject.Live);
@@ -185,10 +183,6 @@ namespace UnityEngine
 
 		internal static void ReportException(Exception e)
 		{
-			if (RethrowExceptions)
-			{
-				throw new Exception("Script exception", e);
-			}
 			Output("Exception: " + e);
 		}
 
