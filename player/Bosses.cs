@@ -30,25 +30,19 @@ public static class Bosses
 	{
 		Engine.Build(delegate
 		{
-			GameObject squirtGun = Asset(SquirtGun());
-			GameObject pizzaGuy = Asset(PizzaGuy());
-			GameObject carriage = Asset(Carriage());
-			GameObject truck = Asset(TruckHelicopter());
-			GameObject foodTruck = Asset(FoodTruck());
-			GameObject finalBoss = Asset(FinalBoss(squirtGun, pizzaGuy, carriage, truck, foodTruck));
+			GameObject squirtGun = Build.Prefab(SquirtGun());
+			GameObject pizzaGuy = Build.Prefab(PizzaGuy());
+			GameObject carriage = Build.Prefab(Carriage());
+			GameObject truck = Build.Prefab(TruckHelicopter());
+			GameObject foodTruck = Build.Prefab(FoodTruck());
+			GameObject finalBoss = Build.Prefab(FinalBoss(squirtGun, pizzaGuy, carriage, truck, foodTruck));
 			GameObject[] bosses = { squirtGun, pizzaGuy, carriage, truck, foodTruck, finalBoss };
 			for (int i = 0; i < bosses.Length; i++)
 			{
 				Engine.RegisterResource(ResourceNames[i], bosses[i]);
-				Engine.RegisterResource(VsScreenNames[i], Asset(VsScreen(VsScreenNames[i])).GetComponent<VS_Screen>());
+				Engine.RegisterResource(VsScreenNames[i], Build.Prefab(VsScreen(VsScreenNames[i])).GetComponent<VS_Screen>());
 			}
 		});
-	}
-
-	static GameObject Asset(GameObject go)
-	{
-		Engine.MakeAsset(go);
-		return go;
 	}
 
 	#region shared parts
@@ -117,7 +111,7 @@ public static class Bosses
 		Anim(art, Clip(name, length));
 		go.AddComponent<SpawnPoolObject>().animationObject = art;
 		go.AddComponent<KillObjectWhenAnimEnd>();
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static GameObject Effect(string name)
@@ -170,7 +164,7 @@ public static class Bosses
 		GameObject go = Obj(name, null, Vector3.zero);
 		go.AddComponent<Projector>();
 		ProjectileShadowProjector shadow = go.AddComponent<ProjectileShadowProjector>();
-		Asset(go);
+		Build.Prefab(go);
 		return shadow;
 	}
 
@@ -180,7 +174,7 @@ public static class Bosses
 		go.AddComponent<Projector>();
 		Obj("ShadowPlane", go, Vector3.zero).AddComponent<FallingProjectileShadowPlane>();
 		FallingProjectileShadowProjector shadow = go.AddComponent<FallingProjectileShadowProjector>();
-		Asset(go);
+		Build.Prefab(go);
 		return shadow;
 	}
 
@@ -190,7 +184,7 @@ public static class Bosses
 		go.AddComponent<Projector>();
 		Obj("ShadowPlane", go, Vector3.zero).AddComponent<PizzaShadowPlane>();
 		PizzaShadowProjector shadow = go.AddComponent<PizzaShadowProjector>();
-		Asset(go);
+		Build.Prefab(go);
 		return shadow;
 	}
 
@@ -279,7 +273,7 @@ public static class Bosses
 	{
 		GameObject go = Spray(name, height);
 		go.AddComponent<SquirtGun_GunEffectCollider>().waterSplashPrefab = splash;
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static GameObject Puddle()
@@ -288,7 +282,7 @@ public static class Bosses
 		SquirtGun_WaterPuddle puddle = go.AddComponent<SquirtGun_WaterPuddle>();
 		puddle.hitEffectPrefab = Effect("SquirtGun_PuddleHit");
 		puddle.splatEffectPrefab = Effect("SquirtGun_PuddleSplat");
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 	#endregion
 
@@ -336,7 +330,7 @@ public static class Bosses
 		pizza.pizzaSauceTrailPrefab = trail;
 		pizza.hitEffectPrefab = Effect(name + "_Hit");
 		pizza.hitSplashEffectPrefab = Effect(name + "_Splash");
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static PizzaGuySuperThrowPizza SuperThrowPizza(PizzaShadowProjector shadow, GameObject trail)
@@ -354,7 +348,7 @@ public static class Bosses
 		pizza.hitEffectBackPrefab = Effect("PizzaGuy_SuperThrowHitBack");
 		pizza.hitSplashEffectPrefab = Effect("PizzaGuy_SuperThrowSplash");
 		pizza.groundHitPizzaPrefab = PizzaGroundHit(shadow);
-		Asset(go);
+		Build.Prefab(go);
 		return pizza;
 	}
 
@@ -365,7 +359,7 @@ public static class Bosses
 		go.AddComponent<SpawnPoolObject>();
 		PizzaGuyGroundHit groundHit = go.AddComponent<PizzaGuyGroundHit>();
 		groundHit.pizzaShadowProjectorPrefab = shadow;
-		Asset(go);
+		Build.Prefab(go);
 		return groundHit;
 	}
 	#endregion
@@ -419,7 +413,7 @@ public static class Bosses
 		flower.pedalTrailPrefab = Effect("Carriage_PetalTrail", 1f);
 		flower.hitEffectPrefab = Effect("Carriage_FlowerHit");
 		flower.hitPetalExplosionEffectPrefab = Effect("Carriage_PetalExplosion");
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static GameObject Cake(ProjectileShadowProjector shadow)
@@ -441,21 +435,21 @@ public static class Bosses
 		cake.shadowProjectorPrefab = shadow;
 		cake.hitEffectPrefab = Effect("Carriage_CakeHit");
 		cake.hitSplatterEffectPrefab = Effect("Carriage_CakeSplatter");
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static GameObject Champagne()
 	{
 		GameObject spray = Spray("Carriage_ChampagneSpray", 0f);
 		spray.AddComponent<CarriageChampagneCollider>().champagneSplashPrefab = Effect("Carriage_ChampagneSplash");
-		Asset(spray);
+		Build.Prefab(spray);
 
 		GameObject go = Obj("Carriage_Champagne", null, Vector3.zero);
 		Art(go, "Carriage_Champagne");
 		CarriageChampagne champagne = go.AddComponent<CarriageChampagne>();
 		champagne.fxSpawnTransform = Obj("FxSpawn", go, new Vector3(-0.3f, 0f, 0f)).transform;
 		champagne.champagneAttackPrefab = spray;
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 
 	static GameObject Bouquet(FallingProjectileShadowProjector shadow)
@@ -465,7 +459,7 @@ public static class Bosses
 		groundHitObject.AddComponent<SpawnPoolObject>();
 		CarriageBouquetGroundHit groundHit = groundHitObject.AddComponent<CarriageBouquetGroundHit>();
 		groundHit.shadowProjectorPrefab = shadow;
-		Asset(groundHitObject);
+		Build.Prefab(groundHitObject);
 
 		GameObject go = Obj("Carriage_Bouquet", null, Vector3.zero);
 		Art(go, "Carriage_Bouquet");
@@ -477,7 +471,7 @@ public static class Bosses
 		bouquet.hitPetalExplosionEffectPrefab = Effect("Carriage_BouquetPetals");
 		bouquet.pedalTrailPrefab = Effect("Carriage_BouquetTrail", 1f);
 		bouquet.groundHitBouquetPrefab = groundHit;
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 	#endregion
 
@@ -541,7 +535,7 @@ public static class Bosses
 		Vector3 high = new Vector3(runnerX, 1.5f, 0f);
 		Vector3 middle = new Vector3(runnerX, 0.9f, 0f);
 		passes.passPositions = new Vector3[] { low, high, high, low, middle, middle, middle, middle };
-		return Asset(go);
+		return Build.Prefab(go);
 	}
 	#endregion
 
@@ -592,18 +586,18 @@ public static class Bosses
 		GameObject splash = Effect("FoodTruck_KetchupSplash");
 		GameObject sprayUp = Spray("FoodTruck_KetchupSpray", 0f);
 		sprayUp.AddComponent<FoodTruckKetchupCollider>().ketchupSplashPrefab = splash;
-		ketchup.ketchupSprayAttackPrefab = Asset(sprayUp);
+		ketchup.ketchupSprayAttackPrefab = Build.Prefab(sprayUp);
 		GameObject sprayDown = Spray("FoodTruck_KetchupSprayDown", -1f);
 		sprayDown.AddComponent<FoodTruckKetchupCollider>().ketchupSplashPrefab = splash;
-		ketchup.ketchupSprayDownAttackPrefab = Asset(sprayDown);
+		ketchup.ketchupSprayDownAttackPrefab = Build.Prefab(sprayDown);
 		GameObject puddleObject = GroundPuddle("FoodTruck_KetchupPuddle");
 		FoodTruckKetchupPuddle puddle = puddleObject.AddComponent<FoodTruckKetchupPuddle>();
 		puddle.hitEffectPrefab = Effect("FoodTruck_KetchupPuddleHit");
 		puddle.splatEffectPrefab = Effect("FoodTruck_KetchupPuddleSplat");
-		Asset(puddleObject);
+		Build.Prefab(puddleObject);
 		ketchup.ketchupPuddlePrefab = puddle;
 		ketchup.shadowProjectorPrefab = shadow;
-		Asset(go);
+		Build.Prefab(go);
 		return ketchup;
 	}
 
@@ -617,15 +611,15 @@ public static class Bosses
 		GameObject splash = Effect("FoodTruck_MustardSplash");
 		GameObject sprayUp = Spray("FoodTruck_MustardSpray", 0f);
 		sprayUp.AddComponent<FoodTruckMustardCollider>().mustardSplashPrefab = splash;
-		mustard.mustardSprayAttackPrefab = Asset(sprayUp);
+		mustard.mustardSprayAttackPrefab = Build.Prefab(sprayUp);
 		GameObject sprayDown = Spray("FoodTruck_MustardSprayDown", -1f);
 		sprayDown.AddComponent<FoodTruckMustardCollider>().mustardSplashPrefab = splash;
-		mustard.mustardSprayDownAttackPrefab = Asset(sprayDown);
+		mustard.mustardSprayDownAttackPrefab = Build.Prefab(sprayDown);
 		GameObject puddleObject = GroundPuddle("FoodTruck_MustardPuddle");
 		FoodTruckMustardPuddle puddle = puddleObject.AddComponent<FoodTruckMustardPuddle>();
 		puddle.hitEffectPrefab = Effect("FoodTruck_MustardPuddleHit");
 		puddle.splatEffectPrefab = Effect("FoodTruck_MustardPuddleSplat");
-		Asset(puddleObject);
+		Build.Prefab(puddleObject);
 		mustard.mustardPuddlePrefab = puddle;
 		mustard.shadowProjectorPrefab = shadow;
 		mustard.hitEffectFrontPrefab = Effect("FoodTruck_MustardHitFront");
@@ -635,9 +629,9 @@ public static class Bosses
 		groundHitObject.AddComponent<SpawnPoolObject>();
 		FoodTruckMustardGroundHit groundHit = groundHitObject.AddComponent<FoodTruckMustardGroundHit>();
 		groundHit.shadowProjectorPrefab = shadow;
-		Asset(groundHitObject);
+		Build.Prefab(groundHitObject);
 		mustard.groundHitMustardBottlePrefab = groundHit;
-		Asset(go);
+		Build.Prefab(go);
 		return mustard;
 	}
 
@@ -649,7 +643,7 @@ public static class Bosses
 		FoodTruckHotDog hotDog = go.AddComponent<FoodTruckHotDog>();
 		hotDog.shadowProjectorPrefab = shadow;
 		hotDog.hitEffectPrefab = Effect("FoodTruck_HotDogHit");
-		Asset(go);
+		Build.Prefab(go);
 		return hotDog;
 	}
 
@@ -669,7 +663,7 @@ public static class Bosses
 		iceCream.shadowProjectorPrefab = shadow;
 		iceCream.hitEffectPrefab = Effect("FoodTruck_IceCreamHit");
 		iceCream.splatEffectPrefab = Effect("FoodTruck_IceCreamSplat");
-		Asset(go);
+		Build.Prefab(go);
 		return iceCream;
 	}
 
@@ -687,9 +681,9 @@ public static class Bosses
 		groundHitObject.AddComponent<SpawnPoolObject>();
 		FoodTruckPretzelHitGround groundHit = groundHitObject.AddComponent<FoodTruckPretzelHitGround>();
 		groundHit.shadowProjectorPrefab = shadow;
-		Asset(groundHitObject);
+		Build.Prefab(groundHitObject);
 		pretzel.groundHitPretzelPrefab = groundHit;
-		Asset(go);
+		Build.Prefab(go);
 		return pretzel;
 	}
 	#endregion
@@ -770,7 +764,7 @@ public static class Bosses
 		go.AddComponent<Rigidbody>().isKinematic = true;
 		go.AddComponent<FollowTransform>();
 		PhysicsDelegate physicsDelegate = go.AddComponent<PhysicsDelegate>();
-		Asset(go);
+		Build.Prefab(go);
 		return physicsDelegate;
 	}
 
@@ -902,18 +896,10 @@ public static class Bosses
 	}
 
 	/// <summary>
-	/// The rest of the battle in the level: the floor that falling projectiles land on, the comic panel
-	/// under the comic camera, the enemy's dash collider in the prefab container, and the runner's attacks.
+	/// The rest of the battle in the level: the comic panel under the comic camera, the enemy's dash collider in the prefab container, and the runner's attacks.
 	/// </summary>
 	public static void BuildBattleLevel(GameObject runner)
 	{
-		GameObject floor = Build.Obj("Floor", null);
-		floor.tag = GlobalValues.floorColliderTag;
-		BoxCollider floorBox = floor.AddComponent<BoxCollider>();
-		floorBox.isTrigger = true;
-		floorBox.center = new Vector3(0f, -0.51f, 0f);
-		floorBox.size = new Vector3(40f, 1f, 10f);
-		floor.AddComponent<Rigidbody>().isKinematic = true;
 		foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
 		{
 			if (camera.name == "ComicCamera")
@@ -962,7 +948,7 @@ public static class Bosses
 		Trigger(go, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
 		Obj("HatMesh", go, Vector3.zero).AddComponent<MeshRenderer>();
 		go.AddComponent<NormalHatProjectile>().hitEffectPrefab = Effect("HatHit").transform;
-		Asset(go);
+		Build.Prefab(go);
 		return go.transform;
 	}
 
@@ -977,7 +963,7 @@ public static class Bosses
 		Critical_Trow_Attack attack = go.AddComponent<Critical_Trow_Attack>();
 		attack.hatTransform = hat.transform;
 		attack.initialCameraLocalPositionDelta = new Vector3(-0.5f, 0.3f, -1.5f);
-		Asset(go);
+		Build.Prefab(go);
 		return go.transform;
 	}
 
@@ -996,7 +982,7 @@ public static class Bosses
 		Anim(animated, clip);
 		CriticalDashAttack attack = go.AddComponent<CriticalDashAttack>();
 		animated.AddComponent<CriticalDashAttack_AnimEvent>().criticalDashAttackParent = attack;
-		Asset(go);
+		Build.Prefab(go);
 		return attack;
 	}
 
@@ -1009,7 +995,7 @@ public static class Bosses
 			1.6f, "AnimationEvent_UnhideEnemyRender", 1.8f, "AnimationEvent_FadeInEnemyBar"));
 		animated.AddComponent<CriticalStompAttack_AnimEvent>();
 		go.AddComponent<Critical_Stomp_Attack>();
-		Asset(go);
+		Build.Prefab(go);
 		return go.transform;
 	}
 	#endregion

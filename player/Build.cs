@@ -13,6 +13,30 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>
+	/// Makes the tree a prefab (an asset, out of the scene) and returns it.
+	/// </summary>
+	public static GameObject Prefab(GameObject go)
+	{
+		Engine.MakeAsset(go);
+		return go;
+	}
+
+	public static T Prefab<T>(T component) where T : Component
+	{
+		Engine.MakeAsset(component.gameObject);
+		return component;
+	}
+
+	public static void SetLayer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform)
+		{
+			SetLayer(child.gameObject, layer);
+		}
+	}
+
 	public static T Add<T>(string name, Transform parent) where T : Component
 	{
 		return Obj(name, parent).AddComponent<T>();

@@ -57,7 +57,7 @@ public static class DebugTools
 
 		DemoEnd(root.transform);
 
-		SetLayer(root.transform, DebugLayer);
+		global::Build.SetLayer(root.gameObject, DebugLayer);
 		root.gameObject.SetActiveRecursively(false);
 		return root;
 	}
@@ -90,14 +90,6 @@ public static class DebugTools
 		message.functionName = functionName;
 	}
 
-	static void SetLayer(Transform t, int layer)
-	{
-		t.gameObject.layer = layer;
-		foreach (Transform child in t)
-		{
-			SetLayer(child, layer);
-		}
-	}
 
 	// The level's T (none of these types is in a registered resource).
 	static T Find<T>() where T : Component

@@ -31,31 +31,16 @@ public static partial class MainLevel
 		{
 			foreach (string popupName in TutorialPopupNames)
 			{
-				Engine.RegisterResource(popupName, Prefab(TutorialPopup(popupName)));
+				Engine.RegisterResource(popupName, Build.Prefab(TutorialPopup(popupName)));
 			}
 		});
-	}
-
-	/// <summary>
-	/// Makes the tree a prefab (an asset, out of the scene) and returns it.
-	/// </summary>
-	static GameObject Prefab(GameObject go)
-	{
-		Engine.MakeAsset(go);
-		return go;
-	}
-
-	static T Prefab<T>(T component) where T : Component
-	{
-		Engine.MakeAsset(component.gameObject);
-		return component;
 	}
 
 	static SimpleAnimatedSpritePopup TutorialPopup(string name)
 	{
 		SimpleAnimatedSpritePopup popup = Build.Add<SimpleAnimatedSpritePopup>(name, null);
 		popup.gameObject.AddComponent<UISprite>().spriteName = name;
-		SetLayer(popup.gameObject, HudLayer);
+		Build.SetLayer(popup.gameObject, HudLayer);
 		return popup;
 	}
 
@@ -127,8 +112,8 @@ public static partial class MainLevel
 		Transform tutorialPopups = Build.Obj("TutorialPopups", hud).transform;
 
 		PrefabContainer prefabs = Build.Add<PrefabContainer>("PrefabContainer", null);
-		prefabs.fadeScreen = Prefab(FadeScreenPrefab());
-		prefabs.simpleDisplayTextPopup = Prefab(TextPopupPrefab());
+		prefabs.fadeScreen = Build.Prefab(FadeScreenPrefab());
+		prefabs.simpleDisplayTextPopup = Build.Prefab(TextPopupPrefab());
 		prefabs.tutorialPopupAttachParent = tutorialPopups;
 		prefabs.tutorialJumpPopupResourceName = TutorialPopupNames[0];
 		prefabs.tutorialSlidePopupResourceName = TutorialPopupNames[1];
@@ -153,7 +138,7 @@ public static partial class MainLevel
 		pointers.distanceBarSlider = distanceBar;
 
 		StaminaCounter stamina = Build.Add<StaminaCounter>("Stamina", hud);
-		stamina.staminaBoxPrefab = Prefab(StaminaBoxPrefab());
+		stamina.staminaBoxPrefab = Build.Prefab(StaminaBoxPrefab());
 		pools[GlobalValues.staminaHudBoxSpawnPool].transform.parent = stamina.transform;
 
 		// The pause menu before its button, so that the escape that opens it is not also seen by the
@@ -171,7 +156,7 @@ public static partial class MainLevel
 
 		BuildBossHud(hud, pointers);
 
-		SetLayer(root.gameObject, HudLayer);
+		Build.SetLayer(root.gameObject, HudLayer);
 		return root;
 	}
 
@@ -189,7 +174,7 @@ public static partial class MainLevel
 	{
 		FadeScreen fade = Build.Add<FadeScreen>("FadeScreen", null);
 		fade.fadeScreenTexture = Build.Add<UITexture>("FadeScreenTexture", fade.transform);
-		SetLayer(fade.gameObject, HudLayer);
+		Build.SetLayer(fade.gameObject, HudLayer);
 		return fade;
 	}
 
@@ -197,7 +182,7 @@ public static partial class MainLevel
 	{
 		SimpleDisplayTextPopup popup = Build.Add<SimpleDisplayTextPopup>("TextPopup", null);
 		popup.textLabel = Build.Label("TextPopupLabel", popup.transform, "");
-		SetLayer(popup.gameObject, HudLayer);
+		Build.SetLayer(popup.gameObject, HudLayer);
 		return popup;
 	}
 
@@ -205,7 +190,7 @@ public static partial class MainLevel
 	{
 		CountdownPopup countdown = Build.Add<CountdownPopup>("Countdown", null);
 		countdown.textLabel = Build.Label("CountdownLabel", countdown.transform, "");
-		SetLayer(countdown.gameObject, HudLayer);
+		Build.SetLayer(countdown.gameObject, HudLayer);
 		return countdown;
 	}
 
@@ -214,7 +199,7 @@ public static partial class MainLevel
 		StaminaBox box = Build.Add<StaminaBox>("StaminaBox", null);
 		box.emptyBox = Build.Sprite("StaminaEmpty", box.transform, "StaminaEmpty");
 		box.fullBox = Build.Sprite("StaminaFull", box.transform, "StaminaFull");
-		SetLayer(box.gameObject, HudLayer);
+		Build.SetLayer(box.gameObject, HudLayer);
 		return box;
 	}
 
@@ -304,7 +289,7 @@ public static partial class MainLevel
 		defense.runnerSpineBone = spine.transform;
 		runner.AddComponent<RunnerBones>().bone = spine.GetComponent<BoxCollider>();
 
-		SetLayer(runner, LayerMask.NameToLayer(GlobalValues.playerLayerName));
+		Build.SetLayer(runner, LayerMask.NameToLayer(GlobalValues.playerLayerName));
 		return runner;
 	}
 
@@ -350,10 +335,10 @@ public static partial class MainLevel
 	{
 		GameObject background = Build.Obj("Background", null);
 		BackgroundManagerLogic manager = background.AddComponent<BackgroundManagerLogic>();
-		manager.swatchParkPrefabs = new SwatchBasicLife[] { Prefab(Swatch("SwatchPark")) };
-		manager.swatchParkToTownPrefabs = new SwatchBasicLife[] { Prefab(Swatch("SwatchParkToTown")) };
-		manager.swatchTownPrefabs = new SwatchBasicLife[] { Prefab(Swatch("SwatchTown")) };
-		manager.swatchTownToParkPrefabs = new SwatchBasicLife[] { Prefab(Swatch("SwatchTownToPark")) };
+		manager.swatchParkPrefabs = new SwatchBasicLife[] { Build.Prefab(Swatch("SwatchPark")) };
+		manager.swatchParkToTownPrefabs = new SwatchBasicLife[] { Build.Prefab(Swatch("SwatchParkToTown")) };
+		manager.swatchTownPrefabs = new SwatchBasicLife[] { Build.Prefab(Swatch("SwatchTown")) };
+		manager.swatchTownToParkPrefabs = new SwatchBasicLife[] { Build.Prefab(Swatch("SwatchTownToPark")) };
 		BackgroundViewLogic view = background.AddComponent<BackgroundViewLogic>();
 		view.EnvironmentCamera = cameras["Environment"].gameObject;
 		view.Battle_2D_Camera = cameras["Battle2D"].gameObject;
@@ -430,7 +415,7 @@ public static partial class MainLevel
 		}
 		Build.Button("LeaderboardDoneButton", leaderboard.transform).AddComponent<EndGameLeaderboardAcceptButton>();
 
-		SetLayer(endGame.gameObject, EndGameLayer);
+		Build.SetLayer(endGame.gameObject, EndGameLayer);
 		return endGame;
 	}
 
@@ -476,7 +461,7 @@ public static partial class MainLevel
 		results.watchSprite = Build.Sprite("GameOverWatch", results.transform, "Watch");
 		results.runTimeLabel = Build.Label("GameOverRunTime", results.transform, "");
 
-		SetLayer(gameOver.gameObject, GameOverLayer);
+		Build.SetLayer(gameOver.gameObject, GameOverLayer);
 		return gameOver;
 	}
 
@@ -514,20 +499,20 @@ public static partial class MainLevel
 		// A run of minutes: 1.5 km at the runner's 10 kph is about nine minutes.
 		game.marathonDistanceInKm = 1.5f;
 
-		manager.AddComponent<CountdownToStartManagerLogic>().countdownHud = Prefab(CountdownPrefab());
+		manager.AddComponent<CountdownToStartManagerLogic>().countdownHud = Build.Prefab(CountdownPrefab());
 
-		ObstacleDetectionCollider groundDetection = Prefab(Detection("GroundObstacleDetection", ObstacleDetectionCollider.ObstacleType.Manhole, 3f));
-		ObstacleDetectionCollider barDetection = Prefab(Detection("BarObstacleDetection", ObstacleDetectionCollider.ObstacleType.Roadblock, 3f));
-		ObstacleDetectionCollider dropDetection = Prefab(Detection("DropObstacleDetection", ObstacleDetectionCollider.ObstacleType.WaterBalloon, 12f));
-		ObstacleDetectionCollider appleDetection = Prefab(Detection("AppleObstacleDetection", ObstacleDetectionCollider.ObstacleType.AppleTree, 12f));
-		ObstacleDetectionCollider gliderDetection = Prefab(Detection("GliderObstacleDetection", ObstacleDetectionCollider.ObstacleType.HangGlider, 3f));
-		GameObject hitEffect = Prefab(HitEffect());
+		ObstacleDetectionCollider groundDetection = Build.Prefab(Detection("GroundObstacleDetection", ObstacleDetectionCollider.ObstacleType.Manhole, 3f));
+		ObstacleDetectionCollider barDetection = Build.Prefab(Detection("BarObstacleDetection", ObstacleDetectionCollider.ObstacleType.Roadblock, 3f));
+		ObstacleDetectionCollider dropDetection = Build.Prefab(Detection("DropObstacleDetection", ObstacleDetectionCollider.ObstacleType.WaterBalloon, 12f));
+		ObstacleDetectionCollider appleDetection = Build.Prefab(Detection("AppleObstacleDetection", ObstacleDetectionCollider.ObstacleType.AppleTree, 12f));
+		ObstacleDetectionCollider gliderDetection = Build.Prefab(Detection("GliderObstacleDetection", ObstacleDetectionCollider.ObstacleType.HangGlider, 3f));
+		GameObject hitEffect = Build.Prefab(HitEffect());
 
-		Transform manhole = Prefab(Manhole(groundDetection, hitEffect)).transform;
-		Transform roadblock = Prefab(Roadblock(barDetection, hitEffect)).transform;
-		Transform lampPost = Prefab(LampPost(dropDetection)).transform;
-		Transform appleTree = Prefab(AppleTree(appleDetection)).transform;
-		Transform hangGlider = Prefab(HangGlider(gliderDetection, hitEffect)).transform;
+		Transform manhole = Build.Prefab(Manhole(groundDetection, hitEffect)).transform;
+		Transform roadblock = Build.Prefab(Roadblock(barDetection, hitEffect)).transform;
+		Transform lampPost = Build.Prefab(LampPost(dropDetection)).transform;
+		Transform appleTree = Build.Prefab(AppleTree(appleDetection)).transform;
+		Transform hangGlider = Build.Prefab(HangGlider(gliderDetection, hitEffect)).transform;
 
 		TutorialManagerLogic tutorial = manager.AddComponent<TutorialManagerLogic>();
 		tutorial.part1Steps = new TutorialManagerLogic.TutorialStep[] {
@@ -554,7 +539,7 @@ public static partial class MainLevel
 
 		BattleManagerLogic battle = manager.AddComponent<BattleManagerLogic>();
 		battle.enemyPrefabResourceNames = new string[0];
-		manager.AddComponent<FinishLineManagerLogic>().finishLinePrefab = Prefab(FinishLinePrefab());
+		manager.AddComponent<FinishLineManagerLogic>().finishLinePrefab = Build.Prefab(FinishLinePrefab());
 		ComicManagerLogic comic = manager.AddComponent<ComicManagerLogic>();
 		manager.AddComponent<GameSpeedMananagerLogic>();
 		MusicManagerLogic music = manager.AddComponent<MusicManagerLogic>();
@@ -699,7 +684,7 @@ public static partial class MainLevel
 		Transform attach;
 		GameObject lampPost = Dropper("LampPost", UserDataManager.UnlockedBioType.LampPost, FingerGestures.SwipeDirection.Left, out attach);
 		LampPostLogic logic = lampPost.AddComponent<LampPostLogic>();
-		logic.dropObjectPrefab = Prefab(WaterBalloonPrefab()).transform;
+		logic.dropObjectPrefab = Build.Prefab(WaterBalloonPrefab()).transform;
 		LampPostHit hit = lampPost.AddComponent<LampPostHit>();
 		hit.detectionColliderPrefab = detection;
 		hit.detectionColliderAttach = attach;
@@ -712,7 +697,7 @@ public static partial class MainLevel
 		Transform attach;
 		GameObject appleTree = Dropper("AppleTree", UserDataManager.UnlockedBioType.AppleTree, FingerGestures.SwipeDirection.Right, out attach);
 		AppleTreeLogic logic = appleTree.AddComponent<AppleTreeLogic>();
-		logic.appleObjectPrefab = Prefab(ApplePrefab()).transform;
+		logic.appleObjectPrefab = Build.Prefab(ApplePrefab()).transform;
 		AppleTreeHit hit = appleTree.AddComponent<AppleTreeHit>();
 		hit.detectionColliderPrefab = detection;
 		hit.detectionColliderAttach = attach;
@@ -757,15 +742,6 @@ public static partial class MainLevel
 		box.center = new Vector3(0f, 2f, 0f);
 		box.size = new Vector3(0.5f, 4f, 4f);
 		return line;
-	}
-
-	static void SetLayer(GameObject go, int layer)
-	{
-		go.layer = layer;
-		foreach (Transform child in go.transform)
-		{
-			SetLayer(child.gameObject, layer);
-		}
 	}
 
 	// ---- hooks for the boss battles (player/Bosses.cs) ----
