@@ -379,8 +379,8 @@ public class SquirtGun_AttackLogic : EnemyAttackLogic
 		{
 			//done with the battle turn for this enemy, manually set turn to WaitTurn otherwise it can trigger a new attack
 			GlobalPointer.battleManager.BattleTurnDone(BattleManagerLogic.BattleTurnType.EnemyTurn, true);
-			// The turn goes to the enemy-turn-done state, and after the delay it is forced to
-			// WaitTurn so Update does not start a new attack in the meantime.
+			// The turn waits, so Update does not start a new attack in the meantime, and after the
+			// delay the wait ends into the runner's turn.
 			Invoke("CancelWaitTurnAfterGunAttack", 0.5f);
 			
 			GoToWaitingForAttackState();		
