@@ -159,13 +159,23 @@ public static class Bosses
 		return art;
 	}
 
+	/// <summary>
+	/// What a thrown thing leaves where it lands: a pooled prefab with its art.
+	/// </summary>
+	static T GroundHit<T>(string name) where T : Component
+	{
+		GameObject go = Obj(name, null, Vector3.zero);
+		Art(go, name);
+		go.AddComponent<SpawnPoolObject>();
+		return Build.Prefab(go.AddComponent<T>());
+	}
+
 	static ProjectileShadowProjector Shadow(string name)
 	{
 		GameObject go = Obj(name, null, Vector3.zero);
 		go.AddComponent<Projector>();
 		ProjectileShadowProjector shadow = go.AddComponent<ProjectileShadowProjector>();
-		Build.Prefab(go);
-		return shadow;
+		return Build.Prefab(shadow);
 	}
 
 	static FallingProjectileShadowProjector FallingShadow(string name)
@@ -174,8 +184,7 @@ public static class Bosses
 		go.AddComponent<Projector>();
 		Obj("ShadowPlane", go, Vector3.zero).AddComponent<FallingProjectileShadowPlane>();
 		FallingProjectileShadowProjector shadow = go.AddComponent<FallingProjectileShadowProjector>();
-		Build.Prefab(go);
-		return shadow;
+		return Build.Prefab(shadow);
 	}
 
 	static PizzaShadowProjector PizzaShadow()
@@ -184,8 +193,7 @@ public static class Bosses
 		go.AddComponent<Projector>();
 		Obj("ShadowPlane", go, Vector3.zero).AddComponent<PizzaShadowPlane>();
 		PizzaShadowProjector shadow = go.AddComponent<PizzaShadowProjector>();
-		Build.Prefab(go);
-		return shadow;
+		return Build.Prefab(shadow);
 	}
 
 	/// <summary>
@@ -347,20 +355,9 @@ public static class Bosses
 		pizza.hitEffectFrontPrefab = Effect("PizzaGuy_SuperThrowHitFront");
 		pizza.hitEffectBackPrefab = Effect("PizzaGuy_SuperThrowHitBack");
 		pizza.hitSplashEffectPrefab = Effect("PizzaGuy_SuperThrowSplash");
-		pizza.groundHitPizzaPrefab = PizzaGroundHit(shadow);
-		Build.Prefab(go);
-		return pizza;
-	}
-
-	static PizzaGuyGroundHit PizzaGroundHit(PizzaShadowProjector shadow)
-	{
-		GameObject go = Obj("PizzaGuy_GroundHitPizza", null, Vector3.zero);
-		Art(go, "PizzaGuy_GroundHitPizza");
-		go.AddComponent<SpawnPoolObject>();
-		PizzaGuyGroundHit groundHit = go.AddComponent<PizzaGuyGroundHit>();
-		groundHit.pizzaShadowProjectorPrefab = shadow;
-		Build.Prefab(go);
-		return groundHit;
+		pizza.groundHitPizzaPrefab = GroundHit<PizzaGuyGroundHit>("PizzaGuy_GroundHitPizza");
+		pizza.groundHitPizzaPrefab.pizzaShadowProjectorPrefab = shadow;
+		return Build.Prefab(pizza);
 	}
 	#endregion
 
@@ -454,12 +451,8 @@ public static class Bosses
 
 	static GameObject Bouquet(FallingProjectileShadowProjector shadow)
 	{
-		GameObject groundHitObject = Obj("Carriage_GroundHitBouquet", null, Vector3.zero);
-		Art(groundHitObject, "Carriage_GroundHitBouquet");
-		groundHitObject.AddComponent<SpawnPoolObject>();
-		CarriageBouquetGroundHit groundHit = groundHitObject.AddComponent<CarriageBouquetGroundHit>();
+		CarriageBouquetGroundHit groundHit = GroundHit<CarriageBouquetGroundHit>("Carriage_GroundHitBouquet");
 		groundHit.shadowProjectorPrefab = shadow;
-		Build.Prefab(groundHitObject);
 
 		GameObject go = Obj("Carriage_Bouquet", null, Vector3.zero);
 		Art(go, "Carriage_Bouquet");
@@ -594,11 +587,9 @@ public static class Bosses
 		FoodTruckKetchupPuddle puddle = puddleObject.AddComponent<FoodTruckKetchupPuddle>();
 		puddle.hitEffectPrefab = Effect("FoodTruck_KetchupPuddleHit");
 		puddle.splatEffectPrefab = Effect("FoodTruck_KetchupPuddleSplat");
-		Build.Prefab(puddleObject);
-		ketchup.ketchupPuddlePrefab = puddle;
+		ketchup.ketchupPuddlePrefab = Build.Prefab(puddle);
 		ketchup.shadowProjectorPrefab = shadow;
-		Build.Prefab(go);
-		return ketchup;
+		return Build.Prefab(ketchup);
 	}
 
 	static FoodTruckMustard Mustard(FallingProjectileShadowProjector shadow)
@@ -619,20 +610,13 @@ public static class Bosses
 		FoodTruckMustardPuddle puddle = puddleObject.AddComponent<FoodTruckMustardPuddle>();
 		puddle.hitEffectPrefab = Effect("FoodTruck_MustardPuddleHit");
 		puddle.splatEffectPrefab = Effect("FoodTruck_MustardPuddleSplat");
-		Build.Prefab(puddleObject);
-		mustard.mustardPuddlePrefab = puddle;
+		mustard.mustardPuddlePrefab = Build.Prefab(puddle);
 		mustard.shadowProjectorPrefab = shadow;
 		mustard.hitEffectFrontPrefab = Effect("FoodTruck_MustardHitFront");
 		mustard.hitEffectBackPrefab = Effect("FoodTruck_MustardHitBack");
-		GameObject groundHitObject = Obj("FoodTruck_GroundHitMustard", null, Vector3.zero);
-		Art(groundHitObject, "FoodTruck_GroundHitMustard");
-		groundHitObject.AddComponent<SpawnPoolObject>();
-		FoodTruckMustardGroundHit groundHit = groundHitObject.AddComponent<FoodTruckMustardGroundHit>();
-		groundHit.shadowProjectorPrefab = shadow;
-		Build.Prefab(groundHitObject);
-		mustard.groundHitMustardBottlePrefab = groundHit;
-		Build.Prefab(go);
-		return mustard;
+		mustard.groundHitMustardBottlePrefab = GroundHit<FoodTruckMustardGroundHit>("FoodTruck_GroundHitMustard");
+		mustard.groundHitMustardBottlePrefab.shadowProjectorPrefab = shadow;
+		return Build.Prefab(mustard);
 	}
 
 	static FoodTruckHotDog HotDog(ProjectileShadowProjector shadow)
@@ -643,8 +627,7 @@ public static class Bosses
 		FoodTruckHotDog hotDog = go.AddComponent<FoodTruckHotDog>();
 		hotDog.shadowProjectorPrefab = shadow;
 		hotDog.hitEffectPrefab = Effect("FoodTruck_HotDogHit");
-		Build.Prefab(go);
-		return hotDog;
+		return Build.Prefab(hotDog);
 	}
 
 	static FoodTruckIceCream IceCream(ProjectileShadowProjector shadow)
@@ -663,8 +646,7 @@ public static class Bosses
 		iceCream.shadowProjectorPrefab = shadow;
 		iceCream.hitEffectPrefab = Effect("FoodTruck_IceCreamHit");
 		iceCream.splatEffectPrefab = Effect("FoodTruck_IceCreamSplat");
-		Build.Prefab(go);
-		return iceCream;
+		return Build.Prefab(iceCream);
 	}
 
 	static FoodTruckPretzel Pretzel(FallingProjectileShadowProjector shadow)
@@ -676,15 +658,9 @@ public static class Bosses
 		pretzel.shadowProjectorPrefab = shadow;
 		pretzel.hitEffectFrontPrefab = Effect("FoodTruck_PretzelHitFront");
 		pretzel.hitEffectBackPrefab = Effect("FoodTruck_PretzelHitBack");
-		GameObject groundHitObject = Obj("FoodTruck_GroundHitPretzel", null, Vector3.zero);
-		Art(groundHitObject, "FoodTruck_GroundHitPretzel");
-		groundHitObject.AddComponent<SpawnPoolObject>();
-		FoodTruckPretzelHitGround groundHit = groundHitObject.AddComponent<FoodTruckPretzelHitGround>();
-		groundHit.shadowProjectorPrefab = shadow;
-		Build.Prefab(groundHitObject);
-		pretzel.groundHitPretzelPrefab = groundHit;
-		Build.Prefab(go);
-		return pretzel;
+		pretzel.groundHitPretzelPrefab = GroundHit<FoodTruckPretzelHitGround>("FoodTruck_GroundHitPretzel");
+		pretzel.groundHitPretzelPrefab.shadowProjectorPrefab = shadow;
+		return Build.Prefab(pretzel);
 	}
 	#endregion
 
@@ -764,31 +740,27 @@ public static class Bosses
 		go.AddComponent<Rigidbody>().isKinematic = true;
 		go.AddComponent<FollowTransform>();
 		PhysicsDelegate physicsDelegate = go.AddComponent<PhysicsDelegate>();
-		Build.Prefab(go);
-		return physicsDelegate;
+		return Build.Prefab(physicsDelegate);
 	}
 
 	/// <summary>
 	/// The battle parts of the HUD under parent (the HUD's root, whose layer they take), given to the
-	/// HUD's SetHudGlobalPointers: the boss's health bar (unless the HUD has one), the attack buttons, the
+	/// HUD's SetHudGlobalPointers: the boss's health bar, the attack buttons, the
 	/// max damage popup, the throw, dash and stomp minigames, the VS screen holder, and the battle
 	/// background with the victory banner.
 	/// </summary>
 	public static void BuildBattleHud(Transform parent, SetHudGlobalPointers hud)
 	{
-		if (!hud.enemyHealthBar)
-		{
-			UISlider healthBar = Build.Add<UISlider>("EnemyHealthBar", parent);
-			healthBar.transform.localPosition = new Vector3(0f, 250f, 0f);
-			UIFilledSprite trail = Build.Add<UIFilledSprite>("EnemyHealthBarTrail", healthBar.transform);
-			trail.spriteName = "EnemyHealthBarTrail";
-			healthBar.foreground = trail.transform;
-			UIFilledSprite target = Build.Add<UIFilledSprite>("EnemyHealthBarFill", healthBar.transform);
-			target.spriteName = "EnemyHealthBarFill";
-			healthBar.gameObject.AddComponent<UIRelativePositionToTarget>();
-			hud.enemyHealthBar = healthBar;
-			hud.enemyHealthTargetBar = target;
-		}
+		UISlider healthBar = Build.Add<UISlider>("EnemyHealthBar", parent);
+		healthBar.transform.localPosition = new Vector3(0f, 250f, 0f);
+		UIFilledSprite trail = Build.Add<UIFilledSprite>("EnemyHealthBarTrail", healthBar.transform);
+		trail.spriteName = "EnemyHealthBarTrail";
+		healthBar.foreground = trail.transform;
+		UIFilledSprite target = Build.Add<UIFilledSprite>("EnemyHealthBarFill", healthBar.transform);
+		target.spriteName = "EnemyHealthBarFill";
+		healthBar.gameObject.AddComponent<UIRelativePositionToTarget>();
+		hud.enemyHealthBar = healthBar;
+		hud.enemyHealthTargetBar = target;
 		hud.chooseAttackButtons = AttackButtons(parent);
 		hud.maxDamagePopup = Build.Add<MaxDamagePopup>("MaxDamagePopup", parent);
 		Build.Sprite("MaxDamageBanner", hud.maxDamagePopup.transform, "MaxDamage");
@@ -898,17 +870,11 @@ public static class Bosses
 	/// <summary>
 	/// The rest of the battle in the level: the comic panel under the comic camera, the enemy's dash collider in the prefab container, and the runner's attacks.
 	/// </summary>
-	public static void BuildBattleLevel(GameObject runner)
+	public static void BuildBattleLevel(Camera comicCamera, GameObject runner)
 	{
-		foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
-		{
-			if (camera.name == "ComicCamera")
-			{
-				GameObject comicPanel = Build.Obj("ComicPanel", camera.transform);
-				comicPanel.AddComponent<UIPanel>();
-				comicPanel.AddComponent<ComicsPanel>();
-			}
-		}
+		GameObject comicPanel = Build.Obj("ComicPanel", comicCamera.transform);
+		comicPanel.AddComponent<UIPanel>();
+		comicPanel.AddComponent<ComicsPanel>();
 		foreach (PrefabContainer prefabs in Object.FindObjectsOfType(typeof(PrefabContainer)))
 		{
 			prefabs.enemyAttackSphereColliderDelegate = EnemyAttackSphereCollider();
@@ -923,21 +889,14 @@ public static class Bosses
 	static void BuildRunnerAttacks(GameObject runner)
 	{
 		Runner_Attack_Minigame_Throw thrower = runner.GetComponent<Runner_Attack_Minigame_Throw>();
-		if (!thrower.normalHatProjectilePrefab)
-		{
-			thrower.normalHatProjectilePrefab = NormalHat();
-		}
-		Vector3 hand = thrower.boneForHatProjectile ? thrower.boneForHatProjectile.position : runner.transform.position + Vector3.up;
-		thrower.criticalHatProjectilePrefab = CriticalHat(hand);
+		thrower.normalHatProjectilePrefab = NormalHat();
+		thrower.criticalHatProjectilePrefab = CriticalHat(runner.transform.position + Vector3.up);
 		runner.GetComponent<Runner_Attack_Minigame_Dash>().criticalDashAttackCameraPrefab = DashCamera();
 		Runner_Attack_Minigame_Stomp stomper = runner.GetComponent<Runner_Attack_Minigame_Stomp>();
 		stomper.stompCameraPrefab = StompCamera();
 		// The dash attack's clip lands the blow halfway.
-		AnimationState dashAttack = runner.GetComponent<Animation>()["Dash_Attack_Duplicated"];
-		if (dashAttack != null)
-		{
-			dashAttack.clip.AddEvent(Event(dashAttack.clip.length / 2f, "AnimationEvent_DashAttackHit", 0));
-		}
+		AnimationClip dashAttack = runner.GetComponent<Animation>()["Dash_Attack_Duplicated"].clip;
+		dashAttack.AddEvent(Event(dashAttack.length / 2f, "AnimationEvent_DashAttackHit", 0));
 		stomper.timeScaleValueAnim = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0.3f), new Keyframe(3f, 0.3f),
 			new Keyframe(3.5f, 1f));
 	}
@@ -948,8 +907,7 @@ public static class Bosses
 		Trigger(go, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
 		Obj("HatMesh", go, Vector3.zero).AddComponent<MeshRenderer>();
 		go.AddComponent<NormalHatProjectile>().hitEffectPrefab = Effect("HatHit").transform;
-		Build.Prefab(go);
-		return go.transform;
+		return Build.Prefab(go.transform);
 	}
 
 	static Transform CriticalHat(Vector3 position)
@@ -963,8 +921,7 @@ public static class Bosses
 		Critical_Trow_Attack attack = go.AddComponent<Critical_Trow_Attack>();
 		attack.hatTransform = hat.transform;
 		attack.initialCameraLocalPositionDelta = new Vector3(-0.5f, 0.3f, -1.5f);
-		Build.Prefab(go);
-		return go.transform;
+		return Build.Prefab(go.transform);
 	}
 
 	/// <summary>
@@ -982,8 +939,7 @@ public static class Bosses
 		Anim(animated, clip);
 		CriticalDashAttack attack = go.AddComponent<CriticalDashAttack>();
 		animated.AddComponent<CriticalDashAttack_AnimEvent>().criticalDashAttackParent = attack;
-		Build.Prefab(go);
-		return attack;
+		return Build.Prefab(attack);
 	}
 
 	static Transform StompCamera()
@@ -995,30 +951,9 @@ public static class Bosses
 			1.6f, "AnimationEvent_UnhideEnemyRender", 1.8f, "AnimationEvent_FadeInEnemyBar"));
 		animated.AddComponent<CriticalStompAttack_AnimEvent>();
 		go.AddComponent<Critical_Stomp_Attack>();
-		Build.Prefab(go);
-		return go.transform;
+		return Build.Prefab(go.transform);
 	}
 	#endregion
-}
-
-// The Main level's hooks for the battles (declared in MainLevel.cs).
-public static partial class MainLevel
-{
-	static partial void BuildBossHud(Transform hud, SetHudGlobalPointers pointers)
-	{
-		Bosses.BuildBattleHud(hud, pointers);
-	}
-
-	static partial void ConfigureBattle(BattleManagerLogic battle, ComicManagerLogic comic)
-	{
-		battle.enemyPrefabResourceNames = Bosses.ResourceNames;
-		comic.comicResourceName = TitleLevels.ComicNames;
-	}
-
-	static partial void BuildBossLevel(UIRoot hudRoot, GameObject runner)
-	{
-		Bosses.BuildBattleLevel(runner);
-	}
 }
 
 /// <summary>

@@ -53,6 +53,18 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>
+	/// A button that sends functionName to target through UIButtonMessage.
+	/// </summary>
+	public static GameObject MessageButton(string name, Transform parent, GameObject target, string functionName)
+	{
+		GameObject button = Button(name, parent);
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = functionName;
+		return button;
+	}
+
 	public static UILabel Label(string name, Transform parent, string text)
 	{
 		UILabel label = Add<UILabel>(name, parent);

@@ -1,19 +1,15 @@
-// The developer tools of the "Main" level, built at the end of the Main builder (MainLevel calls
-// DebugTools.Build inside its Engine.Build, once the level's other objects exist): the DEBUG-tagged
+// The developer tools of the "Main" level, built at the end of the Main builder: the DEBUG-tagged
 // object with DebugGameplayOption and its interface (shown while the pause menu is), the FPS counter
 // label, DebugCapture, DebugLoadedObjects, PrintAllObjectOfType and DemoEndScript.
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static class DebugTools
 {
 	// The debug interface's layer, seen by its own camera only.
 	public const int DebugLayer = 13;
 
-	public static void Build()
+	public static void Build(RenderingManager renderingManager, EndGameLogic endGame)
 	{
-		RenderingManager renderingManager = Find<RenderingManager>();
-
 		// The FPS counter: its label shows the rate the counter computes.
 		GameObject fpsCounter = global::Build.Obj("FPSCounter", null);
 		fpsCounter.AddComponent<FPSCounter>().fpsLabel = fpsCounter.AddComponent<UILabel>();
@@ -21,7 +17,7 @@ public static class DebugTools
 		GameObject debug = global::Build.Obj("Debug", null);
 		debug.tag = GlobalValues.debugTag;
 		DebugGameplayOption option = debug.AddComponent<DebugGameplayOption>();
-		option.debugUIRoot = DebugInterface(renderingManager);
+		option.debugUIRoot = DebugInterface(renderingManager, endGame);
 
 		DebugCapture capture = debug.AddComponent<DebugCapture>();
 		capture.fpsCounter = fpsCounter;
@@ -38,7 +34,7 @@ public static class DebugTools
 	/// and time scale checkboxes and sliders, and the demo end buttons. It starts hidden;
 	/// DebugGameplayOption shows it while the pause menu is up.
 	/// </summary>
-	static UIRoot DebugInterface(RenderingManager renderingManager)
+	static UIRoot DebugInterface(RenderingManager renderingManager, EndGameLogic endGame)
 	{
 		UIRoot root = global::Build.Add<UIRoot>("DebugUI", null);
 		GameObject camera = global::Build.Obj("DebugCamera", root.transform);
@@ -55,7 +51,7 @@ public static class DebugTools
 		timeScale.gameObject.AddComponent<TimeScaleCheckbox>();
 		global::Build.Add<UISlider>("TimeScaleSlider", root.transform).gameObject.AddComponent<TimeScaleSlider>();
 
-		DemoEnd(root.transform);
+		DemoEnd(root.transform, endGame);
 
 		global::Build.SetLayer(root.gameObject, DebugLayer);
 		root.gameObject.SetActiveRecursively(false);
@@ -66,14 +62,13 @@ public static class DebugTools
 	/// DemoEndScript swaps the end game's entry screen and its leaderboard; two buttons reach its
 	/// methods through UIButtonMessage.
 	/// </summary>
-	static void DemoEnd(Transform parent)
+	static void DemoEnd(Transform parent, EndGameLogic endGame)
 	{
-		EndGameLogic endGame = Find<EndGameLogic>();
 		DemoEndScript demoEnd = global::Build.Add<DemoEndScript>("DemoEnd", null);
 		demoEnd.endScreen = endGame.leaderboardEntry.gameObject;
 		demoEnd.leaderboardScreen = endGame.leaderboardScreen.gameObject;
-		MessageButton("DemoLeaderboardButton", parent, demoEnd.gameObject, "ShowLeaderboard");
-		MessageButton("DemoEndScreenButton", parent, demoEnd.gameObject, "OnLeaderboardDone");
+		global::Build.MessageButton("DemoLeaderboardButton", parent, demoEnd.gameObject, "ShowLeaderboard");
+		global::Build.MessageButton("DemoEndScreenButton", parent, demoEnd.gameObject, "OnLeaderboardDone");
 	}
 
 	static UICheckbox Checkbox(string name, Transform parent, string functionName)
@@ -81,19 +76,5 @@ public static class DebugTools
 		UICheckbox checkbox = global::Build.Button(name, parent).AddComponent<UICheckbox>();
 		checkbox.functionName = functionName;
 		return checkbox;
-	}
-
-	static void MessageButton(string name, Transform parent, GameObject target, string functionName)
-	{
-		UIButtonMessage message = global::Build.Button(name, parent).AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-	}
-
-
-	// The level's T (none of these types is in a registered resource).
-	static T Find<T>() where T : Component
-	{
-		return (T)Resources.FindObjectsOfTypeAll(typeof(T))[0];
 	}
 }

@@ -1,6 +1,5 @@
 // Builder of the "Main" level: the run, from countdown to finish line. Boss parts (enemies, comics, VS
-// screens, attack buttons and minigames, battle background) come through the partial hooks at the end of
-// this file, which player/Bosses.cs may implement.
+// screens, attack buttons and minigames, battle background) come from player/Bosses.cs.
 //
 // The world: the runner stands at x 0 facing +x, obstacles come in from x 16 (off camera) and scroll to
 // -x; the game camera looks down +z from obstacleCameraPosition. Interface layers: HUD 5 (UI), end game
@@ -9,7 +8,7 @@ using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 
-public static partial class MainLevel
+public static class MainLevel
 {
 	public const int HudLayer = 5;
 	public const int EndGameLayer = 11;
@@ -90,8 +89,8 @@ public static partial class MainLevel
 
 		BuildGameManager(gameOver);
 
-		BuildBossLevel(hudRoot, runner);
-		DebugTools.Build();
+		Bosses.BuildBattleLevel(cameras["Comic"], runner);
+		DebugTools.Build(renderingManager, endGame);
 	}
 
 	// ---- HUD ----
@@ -154,7 +153,7 @@ public static partial class MainLevel
 		pointers.pauseMenuUI = pauseMenu;
 		pointers.pauseMenuButton = Build.Button("PauseButton", hud).AddComponent<PauseButtonHandler>();
 
-		BuildBossHud(hud, pointers);
+		Bosses.BuildBattleHud(hud, pointers);
 
 		Build.SetLayer(root.gameObject, HudLayer);
 		return root;
@@ -387,7 +386,7 @@ public static partial class MainLevel
 		endGame.leaderboardEntryPanel = entry.gameObject.AddComponent<UIPanel>();
 		entry.runTime = Build.Label("RunTime", entryRoot, "").gameObject.AddComponent<LeaderboardCurrentRunTime>();
 		entry.runTimeIcon = RunTimeIcon("RunIcon", entryRoot);
-		for (int i = 1; i < RunIconCount; i++)
+		for (int i = 1; i < TitleLevels.RunIconCount; i++)
 		{
 			EndGameLeaderboardEntryIconButton iconButton = Build.Button("IconButton" + i, entryRoot).AddComponent<EndGameLeaderboardEntryIconButton>();
 			iconButton.selectedIcon = entry.runTimeIcon;
@@ -419,14 +418,11 @@ public static partial class MainLevel
 		return endGame;
 	}
 
-	// Icon 0 is "none"; the others are the icons a runner picks.
-	const int RunIconCount = 4;
-
 	static LeaderboardRunTimeIcon RunTimeIcon(string name, Transform parent)
 	{
 		LeaderboardRunTimeIcon icon = Build.Add<LeaderboardRunTimeIcon>(name, parent);
-		icon.iconArray = new UIWidget[RunIconCount];
-		for (int i = 0; i < RunIconCount; i++)
+		icon.iconArray = new UIWidget[TitleLevels.RunIconCount];
+		for (int i = 0; i < TitleLevels.RunIconCount; i++)
 		{
 			icon.iconArray[i] = Build.Sprite(name + i, icon.transform, "RunIcon" + i);
 		}
@@ -445,8 +441,8 @@ public static partial class MainLevel
 		gameOver.hudRoot = hudRoot;
 
 		// Restart and GoToMainMenu are private: the buttons reach them by message.
-		gameOver.restartRaceButton = MessageButton("GameOverRestartButton", root, gameOver.gameObject, "Restart");
-		gameOver.backToTitleButton = MessageButton("GameOverTitleButton", root, gameOver.gameObject, "GoToMainMenu");
+		gameOver.restartRaceButton = Build.MessageButton("GameOverRestartButton", root, gameOver.gameObject, "Restart");
+		gameOver.backToTitleButton = Build.MessageButton("GameOverTitleButton", root, gameOver.gameObject, "GoToMainMenu");
 		gameOver.gameOverTitle = Build.Sprite("GameOverTitle", root, "RunOver").gameObject;
 		gameOver.fadeScreen = Build.Sprite("GameOverFade", root, "Black").gameObject;
 
@@ -463,15 +459,6 @@ public static partial class MainLevel
 
 		Build.SetLayer(gameOver.gameObject, GameOverLayer);
 		return gameOver;
-	}
-
-	static GameObject MessageButton(string name, Transform parent, GameObject target, string functionName)
-	{
-		GameObject button = Build.Button(name, parent);
-		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-		return button;
 	}
 
 	// One icon per boss, hidden until the results show them.
@@ -538,9 +525,10 @@ public static partial class MainLevel
 		};
 
 		BattleManagerLogic battle = manager.AddComponent<BattleManagerLogic>();
-		battle.enemyPrefabResourceNames = new string[0];
+		battle.enemyPrefabResourceNames = Bosses.ResourceNames;
 		manager.AddComponent<FinishLineManagerLogic>().finishLinePrefab = Build.Prefab(FinishLinePrefab());
 		ComicManagerLogic comic = manager.AddComponent<ComicManagerLogic>();
+		comic.comicResourceName = TitleLevels.ComicNames;
 		manager.AddComponent<GameSpeedMananagerLogic>();
 		MusicManagerLogic music = manager.AddComponent<MusicManagerLogic>();
 		music.music = AudioClip.Create("MainMusic", 120f);
@@ -551,8 +539,6 @@ public static partial class MainLevel
 		{
 			section.enabled = false;
 		}
-
-		ConfigureBattle(battle, comic);
 	}
 
 	static TutorialManagerLogic.TutorialStep TutorialStep(Transform obstacle, TutorialManagerLogic.TutorialPopupType popup)
@@ -743,18 +729,6 @@ public static partial class MainLevel
 		box.size = new Vector3(0.5f, 4f, 4f);
 		return line;
 	}
-
-	// ---- hooks for the boss battles (player/Bosses.cs) ----
-
-	// Adds the battle HUD under the HUD root and hands it to SetHudGlobalPointers: enemy health bars,
-	// max damage popup, attack buttons, minigames, VS manager.
-	static partial void BuildBossHud(Transform hud, SetHudGlobalPointers pointers);
-
-	// Fills in the battle and comic managers (enemyPrefabResourceNames, comics).
-	static partial void ConfigureBattle(BattleManagerLogic battle, ComicManagerLogic comic);
-
-	// Adds the rest of the battle level: battle background, enemy colliders, critical attack prefabs.
-	static partial void BuildBossLevel(UIRoot hudRoot, GameObject runner);
 }
 
 /// <summary>

@@ -1,6 +1,5 @@
 // The player: starts the game and reads the user's commands from standard input, one a line.
 using System;
-using UnityEngine;
 
 public static class Program
 {

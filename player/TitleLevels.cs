@@ -66,7 +66,7 @@ public static class TitleLevels
 		UIAtlas atlas = Build.Add<UIAtlas>("PlaceholderAtlas", null);
 		atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 		atlas.spriteMaterial.mainTexture = new Texture2D(1, 1);
-		Engine.MakeAsset(atlas.gameObject);
+		Build.Prefab(atlas);
 
 		for (int i = 0; i < BioContainerNames.Length; i++)
 		{
@@ -77,8 +77,7 @@ public static class TitleLevels
 			bio.lockedSprite.atlas = atlas;
 			bio.unlockedSprite = Build.Sprite(name + "Unlocked", bio.transform, name + "Unlocked");
 			bio.unlockedSprite.atlas = atlas;
-			Engine.MakeAsset(bio.gameObject);
-			Engine.RegisterResource(name, bio.gameObject);
+			Engine.RegisterResource(name, Build.Prefab(bio.gameObject));
 		}
 
 		foreach (string name in ComicNames)
@@ -93,8 +92,7 @@ public static class TitleLevels
 				sprite.gameObject.layer = ComicLayer;
 				comic.comicPagesArray[page] = sprite.gameObject.AddComponent<ComicPage>();
 			}
-			Engine.MakeAsset(comic.gameObject);
-			Engine.RegisterResource(name, comic.gameObject);
+			Engine.RegisterResource(name, Build.Prefab(comic.gameObject));
 		}
 	}
 

@@ -2,7 +2,6 @@
 // is shortened as the game keeps it: the obstacle section's distance to the next boss is reached at
 // once, and for a later boss the count of bosses met is set. The battle itself is played through the
 // player; where a test dodges it watches the boss as a player watches the screen.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -10,25 +9,8 @@ using Xunit;
 
 public class BossTests : PlayerTest
 {
-	GameManagerLogic Game { get { return GlobalPointer.gameManager; } }
 	BattleManagerLogic Battle { get { return GlobalPointer.battleManager; } }
-	Runner_Movement Runner { get { return GlobalPointer.runnerMovement; } }
 	Runner_Stamina Stamina { get { return GlobalPointer.runnerStamina; } }
-
-	/// <summary>
-	/// Frames until the condition holds (checked once a frame; it may play a frame itself).
-	/// </summary>
-	void RunUntil(Func<bool> condition, float maxSeconds)
-	{
-		float end = Time.realtimeSinceStartup + maxSeconds;
-		bool met = condition();
-		while (!met && Time.realtimeSinceStartup < end)
-		{
-			Run("wait 0.0333");
-			met = condition();
-		}
-		Assert.True(met, "condition not met within " + maxSeconds + " s");
-	}
 
 	static void SetField(object target, string name, object value)
 	{
@@ -51,7 +33,7 @@ public class BossTests : PlayerTest
 		userData.SaveDataValues();
 		Run("click StartButton", "wait 3", "click PlayButton");
 		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.ObstacleMode, 10);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
 		SetField(Battle, "_nextEnemyindex", bossIndex);
 		SetField(Game, "startPositionOfNextEnemyInKm", 0f);
 	}
@@ -79,9 +61,14 @@ public class BossTests : PlayerTest
 	/// <summary>
 	/// The runner's turn, with its attack buttons shown.
 	/// </summary>
+	bool AttackButtonsShown()
+	{
+		return GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite ThrowButton");
+	}
+
 	void RunUntilAttackButtons(float maxSeconds)
 	{
-		RunUntil(() => GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite ThrowButton"), maxSeconds);
+		RunUntil(AttackButtonsShown, maxSeconds);
 	}
 
 	static bool Starting(Animation animation, string state)
@@ -145,7 +132,7 @@ public class BossTests : PlayerTest
 		while (Time.time < end && !Game.gameOver && !seen.IsSupersetOf(expected))
 		{
 			float speed = Runner.targetSpeedInKph;
-			Run(GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite ThrowButton") ? "click ThrowButton" : "wait 0.0333");
+			Run(AttackButtonsShown() ? "click ThrowButton" : "wait 0.0333");
 			if (Runner.targetSpeedInKph < speed)
 			{
 				hits++;
@@ -161,13 +148,13 @@ public class BossTests : PlayerTest
 	public void B1_TheSectionEndsIntoTheComicTheVsScreenAndTheBossAtFullHealth()
 	{
 		PlayToBoss(0, false);
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.ComicMode, 5);
+		RunUntilMode(GameManagerLogic.GameModeType.ComicMode, 5);
 		RunUntil(() => Screen().Contains("ComicSquirtGunPage1: sprite ComicSquirtGunPage1"), 5);
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.VsScreenMode, 15);
+		RunUntilMode(GameManagerLogic.GameModeType.VsScreenMode, 15);
 		RunUntil(() => Screen().Contains("VS_SquirtGun: sprite VS_SquirtGun"), 5);
 		Assert.Contains("VS_Runner: sprite VS_Runner", Screen());
 
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.BattleMode, 10);
+		RunUntilMode(GameManagerLogic.GameModeType.BattleMode, 10);
 		RunUntil(() => Battle.enemyObject && Battle.enemyObject.transform.position.x <= 3.5f, 5);
 		Assert.Equal("Boss_SquirtGun(Clone)", Battle.enemyObject.name);
 		Assert.Contains("EnemyHealthBar: slider 1.00", Screen());
@@ -334,7 +321,7 @@ public class BossTests : PlayerTest
 		int maxStamina = Stamina.currentMaxStamina;
 		for (int turn = 0; turn < 2; turn++)
 		{
-			RunUntil(() => { DodgeSquirtGun(); return GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite"); }, 30);
+			RunUntil(() => { DodgeSquirtGun(); return AttackButtonsShown(); }, 30);
 			Run("click ThrowButton");
 			RunUntil(() => Screen().Contains("ThrowCount"), 3);
 			for (int i = 0; i < 10 && GlobalPointer.hudThrowMinigame.gameObject.active; i++)
@@ -342,7 +329,7 @@ public class BossTests : PlayerTest
 				Run("swipe right");
 			}
 		}
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.FightVictoryMode, 10);
+		RunUntilMode(GameManagerLogic.GameModeType.FightVictoryMode, 10);
 		Assert.True(Battle.enemyHealth.isDead);
 		Assert.Equal(0, Battle.lastBeatenEnemyindex);
 		RunUntil(() => Screen().Contains("VictoryBanner: sprite Victory"), 3);
@@ -350,7 +337,7 @@ public class BossTests : PlayerTest
 		RunUntil(() => Runner.maxSpeedInKph > maxSpeed, 5);
 		Assert.Equal(maxSpeed + 1f, Runner.maxSpeedInKph);
 		Assert.Equal(maxStamina + 1, Stamina.currentMaxStamina);
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.ObstacleMode, 10);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
 		Assert.Equal(1, Battle.nextEnemyIndex);
 	}
 
@@ -364,7 +351,7 @@ public class BossTests : PlayerTest
 		HashSet<string> seen = new HashSet<string>();
 		RunUntil(() =>
 		{
-			if (GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite"))
+			if (AttackButtonsShown())
 			{
 				Run("click ThrowButton");
 			}
@@ -380,9 +367,9 @@ public class BossTests : PlayerTest
 	public void B9_PizzaGuyThrowsHighAndRollingPizzasAndTheSuperThrow()
 	{
 		PlayToBossInPlace(1);
+		string[] expected = { "PizzaGuy_Pizza", "PizzaGuy_RollingPizza", "PizzaGuy_SuperThrowPizza" };
 		int hits;
-		HashSet<string> seen = WatchBoss(60, out hits, "PizzaGuy_Pizza", "PizzaGuy_RollingPizza", "PizzaGuy_SuperThrowPizza");
-		Assert.Superset(new HashSet<string> { "PizzaGuy_Pizza", "PizzaGuy_RollingPizza", "PizzaGuy_SuperThrowPizza" }, seen);
+		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
 		Assert.True(hits > 0);
 	}
 
@@ -390,9 +377,9 @@ public class BossTests : PlayerTest
 	public void B10_CarriageThrowsFlowersAndCakesThenChampagneAndBouquets()
 	{
 		PlayToBossInPlace(2);
+		string[] expected = { "Carriage_Flower", "Carriage_Cake" };
 		int hits;
-		HashSet<string> seen = WatchBoss(60, out hits, "Carriage_Flower", "Carriage_Cake");
-		Assert.Superset(new HashSet<string> { "Carriage_Flower", "Carriage_Cake" }, seen);
+		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
 		Assert.True(hits > 0);
 	}
 
@@ -414,9 +401,9 @@ public class BossTests : PlayerTest
 	public void B12_FoodTruckSpraysKetchupAndMustardAndThrowsFood()
 	{
 		PlayToBossInPlace(4);
+		string[] expected = { "FoodTruck_Ketchup", "FoodTruck_KetchupSpray", "FoodTruck_KetchupPuddle" };
 		int hits;
-		HashSet<string> seen = WatchBoss(60, out hits, "FoodTruck_Ketchup", "FoodTruck_KetchupSpray", "FoodTruck_KetchupPuddle");
-		Assert.Superset(new HashSet<string> { "FoodTruck_Ketchup", "FoodTruck_KetchupSpray", "FoodTruck_KetchupPuddle" }, seen);
+		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
 		Assert.True(hits > 0);
 	}
 
@@ -437,7 +424,7 @@ public class BossTests : PlayerTest
 					attackers.Add(minion.name);
 				}
 			}
-			Run(GlobalPointer.runnerChooseAttack.enabled && Screen().Contains("ThrowButton: sprite") ? "click ThrowButton" : "wait 0.0333");
+			Run(AttackButtonsShown() ? "click ThrowButton" : "wait 0.0333");
 			return attackers.Count >= 2 || Game.gameOver;
 		}, 60);
 		Assert.Equal(2, attackers.Count);

@@ -39,6 +39,29 @@ public abstract class PlayerTest : IDisposable
 		return Host.Show();
 	}
 
+	protected GameManagerLogic Game { get { return GlobalPointer.gameManager; } }
+	protected Runner_Movement Runner { get { return GlobalPointer.runnerMovement; } }
+
+	/// <summary>
+	/// Frames until the condition holds (checked once a frame; it may play a frame itself).
+	/// </summary>
+	protected void RunUntil(Func<bool> condition, float maxSeconds)
+	{
+		float end = Time.realtimeSinceStartup + maxSeconds;
+		bool met = condition();
+		while (!met && Time.realtimeSinceStartup < end)
+		{
+			Run("wait 0.0333");
+			met = condition();
+		}
+		Assert.True(met, "condition not met within " + maxSeconds + " s");
+	}
+
+	protected void RunUntilMode(GameManagerLogic.GameModeType mode, float maxSeconds)
+	{
+		RunUntil(() => Game.currentActiveGameMode == mode, maxSeconds);
+	}
+
 	public void Dispose()
 	{
 		Engine.Output = Console.WriteLine;

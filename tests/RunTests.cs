@@ -7,20 +7,6 @@ using Xunit;
 
 public class RunTests : PlayerTest
 {
-	GameManagerLogic Game { get { return GlobalPointer.gameManager; } }
-	Runner_Movement Runner { get { return GlobalPointer.runnerMovement; } }
-
-	void RunUntil(Func<bool> condition, float maxSeconds)
-	{
-		bool met = condition();
-		for (float t = 0; t < maxSeconds && !met; t += Engine.StepSeconds)
-		{
-			Run("wait 0.0333");
-			met = condition();
-		}
-		Assert.True(met, "condition not met within " + maxSeconds + " s");
-	}
-
 	/// <summary>
 	/// PC start, title, Play: the Main level loaded. With tutorialPlayed, the settings' tutorial
 	/// toggle has been turned off before (as T8 does).
@@ -33,6 +19,15 @@ public class RunTests : PlayerTest
 		}
 		Run("click StartButton", "wait 3", "click PlayButton");
 		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
+	}
+
+	/// <summary>
+	/// Play, the tutorial played before: on to the obstacle section.
+	/// </summary>
+	void PlayToObstacles()
+	{
+		Play(true);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
 	}
 
 	/// <summary>
@@ -55,11 +50,6 @@ public class RunTests : PlayerTest
 			return Runner.targetSpeedInKph < before - 1f;
 		}, maxSeconds);
 		return before;
-	}
-
-	void RunUntilMode(GameManagerLogic.GameModeType mode, float maxSeconds)
-	{
-		RunUntil(() => Game.currentActiveGameMode == mode, maxSeconds);
 	}
 
 	// ---- a player who swipes each obstacle away in time ----
@@ -176,8 +166,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M2_SpeedRisesToTheMaximumAndTheHudFollows()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		Transform swatch = ((SwatchBasicLife)UnityEngine.Object.FindObjectsOfType(typeof(SwatchBasicLife))[0]).transform;
 		float swatchX = swatch.position.x;
 		Run("wait 0.5");
@@ -197,8 +186,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M3_ObstaclesComeFromTheirPoolAndUnlockTheirBios()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		UserDataManager userData = GlobalPointer.userDataManager;
 		Assert.False(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
 		DodgeFor(15);
@@ -215,8 +203,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M4_TheRightSwipeInTimeLetsEachObstaclePass()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		RunUntil(() => { DodgeStep(); return Runner.targetSpeedInKph == 10f; }, 15);
 		int before = swipes;
 		float end = Time.realtimeSinceStartup + 8;
@@ -233,8 +220,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M5_AHitLowersTheTargetSpeed()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		float before = RunUntilHit(false, 10);
 
 		Assert.Equal(before - 2f, Runner.targetSpeedInKph, 1);
@@ -246,8 +232,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M6_DodgesInARowShowTheStreakPopup()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		Assert.Equal(10, GlobalPointer.runnerStamina.currentStamina);
 		RunUntil(() => { DodgeStep(); return Screen().Contains("TextPopupLabel: \"X3\""); }, 20);
 
@@ -334,8 +319,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void M10_PauseStopsTimeAndMusicAndItsMenuResumesRestartsAndExits()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		AudioSource music = GlobalPointer.musicManager.GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 
@@ -387,8 +371,7 @@ public class RunTests : PlayerTest
 	[Fact]
 	public void AHitBreaksTheDodgeStreak()
 	{
-		Play(true);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 6);
+		PlayToObstacles();
 		// Two dodges, one obstacle let through, two more dodges: no streak of three yet.
 		RunUntil(() => { DodgeStep(); return swipes == 2; }, 20);
 		RunUntil(() => { Run("wait 0.0333"); return NearestObstacle() != null; }, 5);

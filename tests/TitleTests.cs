@@ -26,7 +26,8 @@ public class TitleTests : PlayerTest
 
 	void StartToSettings()
 	{
-		Run("click StartButton", "wait 0.5", "click SettingsButton");
+		StartToTitle();
+		Run("click SettingsButton");
 	}
 
 	[Fact]

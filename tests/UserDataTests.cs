@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 public class UserDataTests : PlayerTest
