@@ -319,6 +319,23 @@ public class BossTests : PlayerTest
 		PlayToBossInPlace(0);
 		float maxSpeed = Runner.maxSpeedInKph;
 		int maxStamina = Stamina.currentMaxStamina;
+		BeatTheSquirtGun();
+		Assert.True(Battle.enemyHealth.isDead);
+		Assert.Equal(0, Battle.lastBeatenEnemyindex);
+		RunUntil(() => Screen().Contains("VictoryBanner: sprite Victory"), 3);
+
+		RunUntil(() => Runner.maxSpeedInKph > maxSpeed, 5);
+		Assert.Equal(maxSpeed + 1f, Runner.maxSpeedInKph);
+		Assert.Equal(maxStamina + 1, Stamina.currentMaxStamina);
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
+		Assert.Equal(1, Battle.nextEnemyIndex);
+	}
+
+	/// <summary>
+	/// Two throw turns, each with ten swiped hats, down to the victory.
+	/// </summary>
+	void BeatTheSquirtGun()
+	{
 		for (int turn = 0; turn < 2; turn++)
 		{
 			RunUntil(() => { DodgeSquirtGun(); return AttackButtonsShown(); }, 30);
@@ -330,15 +347,22 @@ public class BossTests : PlayerTest
 			}
 		}
 		RunUntilMode(GameManagerLogic.GameModeType.FightVictoryMode, 10);
-		Assert.True(Battle.enemyHealth.isDead);
-		Assert.Equal(0, Battle.lastBeatenEnemyindex);
-		RunUntil(() => Screen().Contains("VictoryBanner: sprite Victory"), 3);
+	}
 
-		RunUntil(() => Runner.maxSpeedInKph > maxSpeed, 5);
-		Assert.Equal(maxSpeed + 1f, Runner.maxSpeedInKph);
-		Assert.Equal(maxStamina + 1, Stamina.currentMaxStamina);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
-		Assert.Equal(1, Battle.nextEnemyIndex);
+	[Fact]
+	public void AfterTheFirstBossTheTutorialPart2ShowsTheDodgesAndSavesItsFlag()
+	{
+		PlayToBossInPlace(0);
+		GlobalPointer.userDataManager.playedDodgeTutorialPart2 = false;
+		BeatTheSquirtGun();
+		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 10);
+		RunUntil(() => Screen().Contains("TutorialDodgeLeftPopup(Clone)"), 15);
+		Run("swipe left");
+		RunUntil(() => Screen().Contains("TutorialDodgeRightPopup(Clone)"), 15);
+		Run("swipe right");
+		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 15);
+		Assert.True(GlobalPointer.userDataManager.playedDodgeTutorialPart2);
+		Assert.Equal(1, PlayerPrefs.GetInt("playedDodgeTutorialPart2"));
 	}
 
 	// ---- B8 to B13: each boss's attacks ----
