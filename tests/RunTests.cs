@@ -191,7 +191,7 @@ public class RunTests : PlayerTest
 		Assert.False(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
 		DodgeFor(15);
 
-		Assert.True(PoolManager.Pools[GlobalValues.obstacleSpawnPool].group.childCount >= 2);
+		Assert.True(PoolManager.Pools[GlobalValues.obstacleSpawnPool].group.GetComponentsInChildren<ObstacleBasicMovement>(true).Length >= 2);
 		Assert.True(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
 		Assert.True(userData.IsBioUnlocked(UserDataManager.UnlockedBioType.RoadBlock));
 		Assert.Equal(1, PlayerPrefs.GetInt("unlockedRoadBlock"));

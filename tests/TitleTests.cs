@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class TitleTests : PlayerTest
@@ -11,12 +12,19 @@ public class TitleTests : PlayerTest
 
 	static AudioSource Music
 	{
-		get { return GameObject.Find("TitleManager").GetComponent<AudioSource>(); }
+		get { return ((TitleScreenManager)Object.FindObjectsOfType(typeof(TitleScreenManager))[0]).GetComponent<AudioSource>(); }
 	}
 
 	static float Slider(string name)
 	{
-		return GameObject.Find(name).GetComponent<UISlider>().sliderValue;
+		foreach (UISlider slider in Object.FindObjectsOfType(typeof(UISlider)))
+		{
+			if (slider.name == name)
+			{
+				return slider.sliderValue;
+			}
+		}
+		throw new System.ArgumentException("no slider " + name);
 	}
 
 	void StartToTitle()
@@ -82,7 +90,7 @@ public class TitleTests : PlayerTest
 		string screen = Screen();
 		Assert.Contains("PlayButton:", screen);
 		Assert.Contains("QuitButton:", screen);
-		Assert.True(GameObject.Find("TitleManager").GetComponent<MusicManagerLogic>().enabled);
+		Assert.True(Music.GetComponent<MusicManagerLogic>().enabled);
 		Assert.True(Music.isPlaying);
 		Assert.False(Music.mute);
 	}

@@ -235,34 +235,6 @@ namespace UnityEngine
 			return received;
 		}
 
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Live)
-			{
-				if (go.activeFlag && !go.destroyed && Matches(go, name))
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
-		static bool Matches(GameObject go, string path)
-		{
-			bool rooted = path.StartsWith("/");
-			string[] parts = path.TrimStart('/').Split('/');
-			Transform t = go.transform;
-			for (int i = parts.Length - 1; i >= 0; i--)
-			{
-				if (t == null || t.gameObject.name != parts[i])
-				{
-					return false;
-				}
-				t = t.parent;
-			}
-			return !rooted || t == null;
-		}
-
 		public static GameObject FindWithTag(string tag)
 		{
 			return FindGameObjectWithTag(tag);
