@@ -5,6 +5,7 @@ using UnityEngine;
 public static class TitleLevels
 {
 	public const string MovieSceneLevel = "PCMovieScene";
+	public const float IntroMovieSeconds = 2f;
 	// Layer of the comic camera and the comics, so that the title's buttons get no clicks while one shows.
 	public const int ComicLayer = 9;
 	public const int ComicPageCount = 3;
@@ -49,7 +50,9 @@ public static class TitleLevels
 
 	static void BuildMovieScene()
 	{
-		Build.Add<MoviePlayer>("MoviePlayer", null);
+		MoviePlayer player = Build.Add<MoviePlayer>("MoviePlayer", null);
+		player.gameObject.AddComponent<AudioSource>();
+		player.introMovie = MovieTexture.Create("Intro", IntroMovieSeconds, AudioClip.Create("IntroSound", IntroMovieSeconds));
 	}
 
 	static void BuildLoader()

@@ -1,20 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The movie scene's only script: plays the intro movie full screen, then goes on to the title
-/// through the loader scene.
+/// The movie scene's only script: plays the intro movie (shown by the scene's screen, whose material
+/// holds it) with its sound, then goes on to the title through the loader scene.
 /// </summary>
 public class MoviePlayer : MonoBehaviour {
 
-	public string introMovieName = "Intro.mp4";
+	public MovieTexture introMovie;
 
 	void Start()
 	{
-		// The engine holds the game while the movie plays, so the next Update comes after its end.
-		Handheld.PlayFullScreenMovie(introMovieName,
-		                             Color.black,
-		                             FullScreenMovieControlMode.CancelOnInput,
-		                             FullScreenMovieScalingMode.AspectFill);
+		introMovie.Play();
+		AudioSource sound = GetComponent<AudioSource>();
+		sound.clip = introMovie.audioClip;
+		sound.Play();
 
 		// The title then skips its own movie state.
 		GlobalPointer.userDataManager.alreadyPlayedIntroMovie = true;
@@ -22,7 +21,10 @@ public class MoviePlayer : MonoBehaviour {
 
 	void Update()
 	{
-		LoaderManager.sceneToLoad = LoaderManager.LoadingScene.Title;
-		Application.LoadLevel(GlobalValues.loaderScreenLevelName);
+		if (!introMovie.isPlaying)
+		{
+			LoaderManager.sceneToLoad = LoaderManager.LoadingScene.Title;
+			Application.LoadLevel(GlobalValues.loaderScreenLevelName);
+		}
 	}
 }

@@ -29,7 +29,7 @@ public class TitleTests : PlayerTest
 
 	void StartToTitle()
 	{
-		Run("click StartButton", "wait 0.5");
+		Run("click StartButton", "wait " + (TitleLevels.IntroMovieSeconds + 1f));
 	}
 
 	void StartToSettings()
@@ -45,7 +45,7 @@ public class TitleTests : PlayerTest
 		Assert.True(UnityEngine.Screen.fullScreen);
 		Assert.Equal("PCMovieScene", Application.loadedLevelName);
 
-		Run("wait 0.5", "click SettingsButton", "click SoundOffButton");
+		Run("wait " + (TitleLevels.IntroMovieSeconds + 1f), "click SettingsButton", "click SoundOffButton");
 		Host.Boot(prefsPath);
 		output.Clear();
 		Run("click StartButton");
@@ -58,8 +58,11 @@ public class TitleTests : PlayerTest
 	[Fact]
 	public void T2_MoviePlaysThenTheTitleShowsWithoutTheMovieDelay()
 	{
-		Run("click StartButton", "wait 0.3");
-		Assert.Contains("movie: Intro.mp4", output.ToString());
+		Run("click StartButton", "wait 1");
+		Assert.Equal("PCMovieScene", Application.loadedLevelName);
+		Assert.Contains("movie: Intro (2 s)", output.ToString());
+		Assert.True(((MoviePlayer)Object.FindObjectsOfType(typeof(MoviePlayer))[0]).GetComponent<AudioSource>().isPlaying);
+		Run("wait " + TitleLevels.IntroMovieSeconds);
 		Assert.True(UserData.alreadyPlayedIntroMovie);
 		Assert.Equal("Title", Application.loadedLevelName);
 		Assert.Contains("PlayButton:", Screen());

@@ -1,8 +1,7 @@
 // Stand-in for Unity's Screen, Resolution, QualitySettings, SystemInfo, DeviceType and Handheld (with its
 // movie enums). The screen starts windowed at 1024x768 on a 1920x1080 desktop (Screen.currentResolution);
-// SetResolution changes the size and full-screen flag at once. The device is a desktop. A full-screen movie
-// shows no picture: Handheld.PlayFullScreenMovie prints "movie: <name>" (Engine.Output) and returns once it
-// has ended, at once.
+// SetResolution changes the size and full-screen flag at once. The device is a desktop, where
+// Handheld.PlayFullScreenMovie plays nothing and returns false, as the engine does off a handheld device.
 // EngineStatics.Reset() (internal, for Engine.Reset) puts back the start values of the statics of Screen,
 // QualitySettings, AudioListener, RenderTexture.active and GUILayout.
 namespace UnityEngine
@@ -91,8 +90,7 @@ namespace UnityEngine
 	{
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
 		{
-			Engine.Output("movie: " + path);
-			return true;
+			return false;
 		}
 	}
 
