@@ -228,6 +228,7 @@ public class UserDataManager : MonoBehaviour {
             this.highscores[i] = -1;
             this.highscoresIconIndex[i] = 0;
         }
+        this.lastLeaderboardIndexAdded = -1;
         this.savedVersionNumber = currentSaveVersionNumber;
         this.SaveDataValues();
     }

@@ -264,8 +264,10 @@ public class TitleTests : PlayerTest
 		Assert.False(UserData.IsBioUnlocked(UserDataManager.UnlockedBioType.ManHole));
 		Assert.Contains("highscores_0\t900", File.ReadAllText(prefsPath));
 		Run("click LeaderboardButton");
-		Assert.Contains("Row1Time: \"15:00\"", Screen());
-		Assert.Contains("Row2Time: \"\"", Screen());
+		string screen = Screen();
+		Assert.Contains("Row1Time: \"15:00\"", screen);
+		Assert.Contains("Row2Time: \"\"", screen);
+		Assert.DoesNotContain("Glow:", screen);
 	}
 
 	[Fact]
