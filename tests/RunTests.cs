@@ -361,10 +361,22 @@ public class RunTests : PlayerTest
 		RunUntil(() => GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashFront), 2);
 		Assert.Equal(3f, Runner.targetSpeedInKph);
 
-		// Obstacle section: a late swipe, after the obstacle has met the runner, does not save it.
+		// Obstacle section: the right swipe made late, as the obstacle comes within 1.5 of the runner
+		// (it meets it at about 1), does not save it.
 		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 15);
-		float before = RunUntilHit(false, 10);
-		Run("swipe up", "swipe down", "wait 0.3");
+		string swipe = null;
+		RunUntil(() =>
+		{
+			Run("wait 0.0333");
+			foreach (MonoBehaviour mover in FindMovers())
+			{
+				float x = mover.transform.position.x - GlobalPointer.runnerObject.transform.position.x;
+				swipe = x > 1.1f && x < 1.5f ? DueSwipe(mover.gameObject, 0f, 0f) : swipe;
+			}
+			return swipe != null;
+		}, 10);
+		float before = Runner.targetSpeedInKph;
+		Run("swipe " + swipe, "wait 0.3");
 		Assert.True(Runner.targetSpeedInKph < before - 1f);
 	}
 
