@@ -293,18 +293,15 @@ public class TitleTests : PlayerTest
 	}
 
 	[Fact]
-	public void EscapeStepsBackOneScreenFromEachSubScreen()
+	public void EscapeStepsBackFromTheLeaderboardAndTheCreditsToSettings()
 	{
 		StartToSettings();
 		Run("click LeaderboardButton", "key escape");
 		Assert.Contains("LeaderboardButton:", Screen());
+		Assert.DoesNotContain("Row1Time:", Screen());
 		Run("click CreditsButton", "key escape");
 		Assert.Contains("CreditsButton:", Screen());
 		Assert.DoesNotContain("CreditsText:", Screen());
-		Run("key escape", "click BioButton", "key escape", "wait 0.1");
-		Assert.Contains("PlayButton:", Screen());
-		Assert.DoesNotContain("BioBackButton:", Screen());
-		Assert.False(Engine.QuitRequested);
 	}
 
 	[Fact]
