@@ -1,23 +1,13 @@
-// Stand-in for NGUI's UISlider: holds sliderValue (0 to 1). When the value changes (and once at Start) it
-// resizes the foreground (its fillAmount if it is a UIFilledSprite, else its scale along the direction,
-// out of fullSize), moves the thumb to the foreground's end, and sends functionName to eventReceiver with
-// the new value.
+// Stand-in for NGUI's UISlider, horizontal: holds sliderValue (0 to 1). When the value changes (and once at
+// Start) it resizes the foreground (its fillAmount if it is a UIFilledSprite, else its x scale, out of
+// fullSize) and moves the thumb to the foreground's end.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	public enum Direction
-	{
-		Horizontal,
-		Vertical,
-	}
-
 	public Transform foreground;
 	public Transform thumb;
-	public Direction direction = Direction.Horizontal;
 	public Vector2 fullSize = Vector2.zero;
-	public GameObject eventReceiver;
-	public string functionName = "OnSliderChange";
 
 	[SerializeField]
 	float rawValue = 1f;
@@ -64,14 +54,7 @@ public class UISlider : MonoBehaviour
 		}
 
 		Vector3 scale = fullSize;
-		if (direction == Direction.Horizontal)
-		{
-			scale.x *= val;
-		}
-		else
-		{
-			scale.y *= val;
-		}
+		scale.x *= val;
 
 		if (foreground != null)
 		{
@@ -89,20 +72,8 @@ public class UISlider : MonoBehaviour
 		if (thumb != null)
 		{
 			Vector3 pos = thumb.localPosition;
-			if (direction == Direction.Horizontal)
-			{
-				pos.x = scale.x;
-			}
-			else
-			{
-				pos.y = scale.y;
-			}
+			pos.x = scale.x;
 			thumb.localPosition = pos;
-		}
-
-		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-		{
-			eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UITweener: the base of the Tween* components. Each Update it advances its factor by
 // the (real or scaled) frame time / duration after the delay, and applies the eased factor to its target
-// through OnUpdate. Style Once disables the tween at its end and sends callWhenFinished to eventReceiver
-// (with the tweener as argument); Loop wraps; PingPong reverses at each end.
+// through OnUpdate. Style Once disables the tween at its end; PingPong reverses at each end.
 using UnityEngine;
 
 public abstract class UITweener : IgnoreTimeScale
@@ -17,7 +16,6 @@ public abstract class UITweener : IgnoreTimeScale
 	public enum Style
 	{
 		Once,
-		Loop,
 		PingPong,
 	}
 
@@ -26,8 +24,6 @@ public abstract class UITweener : IgnoreTimeScale
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	bool mStarted = false;
 	float mStartTime = 0f;
@@ -76,14 +72,7 @@ public abstract class UITweener : IgnoreTimeScale
 
 		mFactor += amountPerDelta * delta;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor -= Mathf.Floor(mFactor);
-			}
-		}
-		else if (style == Style.PingPong)
+		if (style == Style.PingPong)
 		{
 			if (mFactor > 1f)
 			{
@@ -102,11 +91,6 @@ public abstract class UITweener : IgnoreTimeScale
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
-
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			{
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-			}
 
 			if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f))
 			{
@@ -161,8 +145,7 @@ public abstract class UITweener : IgnoreTimeScale
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
-	// Gets or adds the tween of type T on go and starts it from the beginning, forward, style Once, with
-	// no finish callback.
+	// Gets or adds the tween of type T on go and starts it from the beginning, forward, style Once.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
@@ -175,8 +158,6 @@ public abstract class UITweener : IgnoreTimeScale
 		comp.mFactor = 0f;
 		comp.mAmountPerDelta = Mathf.Abs(comp.mAmountPerDelta);
 		comp.style = Style.Once;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
 		comp.enabled = true;
 		return comp;
 	}
