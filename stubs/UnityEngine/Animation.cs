@@ -11,7 +11,7 @@
 //   AnimationClip clip = new AnimationClip();
 //   clip.name = "Run"; clip.length = 1.2f;          // `length` has a setter here (read-only in Unity)
 //   clip.wrapMode = WrapMode.Loop;
-//   clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "OnStep", stringParameter = "left" });
+//   clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "OnStep", intParameter = 1 });
 //   animation.AddClip(clip, clip.name); animation.clip = clip;
 using System;
 using System.Collections;
@@ -54,13 +54,7 @@ namespace UnityEngine
 
 		public string functionName { get; set; }
 
-		public string stringParameter { get; set; }
-
-		public float floatParameter { get; set; }
-
 		public int intParameter { get; set; }
-
-		public Object objectReferenceParameter { get; set; }
 	}
 
 	public sealed class AnimationClip : Object
@@ -525,7 +519,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Sends the event to the scripts of this object, with the argument each receiving method takes.
+		// Sends the event to the scripts of this object, with the argument each receiving method takes: the event
+		// itself or its intParameter (as an int or an enum); any other parameter gets its default.
 		internal void Fire(AnimationEvent e)
 		{
 			GameObject target = gameObject;
@@ -556,14 +551,6 @@ namespace UnityEngine
 			{
 				return e;
 			}
-			if (type == typeof(string))
-			{
-				return e.stringParameter;
-			}
-			if (type == typeof(float))
-			{
-				return e.floatParameter;
-			}
 			if (type == typeof(int))
 			{
 				return e.intParameter;
@@ -571,10 +558,6 @@ namespace UnityEngine
 			if (type.IsEnum)
 			{
 				return Enum.ToObject(type, e.intParameter);
-			}
-			if (type.IsInstanceOfType(e.objectReferenceParameter))
-			{
-				return e.objectReferenceParameter;
 			}
 			return null;
 		}

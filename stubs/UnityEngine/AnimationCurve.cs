@@ -1,5 +1,6 @@
-// Stand-in for Unity's AnimationCurve and Keyframe: keys with tangents, evaluated by cubic Hermite
-// interpolation between neighbouring keys and clamped to the first/last key outside their range.
+// Stand-in for Unity's AnimationCurve and Keyframe: keys with flat tangents (as Keyframe(time, value) makes
+// them), evaluated by cubic Hermite interpolation between neighbouring keys and clamped to the first/last
+// key outside their range.
 using System;
 
 namespace UnityEngine
@@ -8,15 +9,11 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
-		public float inTangent;
-		public float outTangent;
 
 		public Keyframe(float time, float value)
 		{
 			this.time = time;
 			this.value = value;
-			inTangent = 0f;
-			outTangent = 0f;
 		}
 	}
 
@@ -27,17 +24,8 @@ namespace UnityEngine
 
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys;
-		}
-
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])m_Keys.Clone(); }
-			set
-			{
-				m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-				Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-			}
+			m_Keys = (Keyframe[])keys.Clone();
+			Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
 		}
 
 		public float Evaluate(float time)
@@ -67,12 +55,8 @@ namespace UnityEngine
 				return k1.value;
 			}
 			float t = (time - k0.time) / dt;
-			float t2 = t * t, t3 = t2 * t;
-			float h00 = 2f * t3 - 3f * t2 + 1f;
-			float h10 = t3 - 2f * t2 + t;
-			float h01 = -2f * t3 + 3f * t2;
-			float h11 = t3 - t2;
-			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+			float h01 = t * t * (3f - 2f * t);
+			return k0.value + h01 * (k1.value - k0.value);
 		}
 	}
 }

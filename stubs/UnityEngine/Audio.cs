@@ -1,12 +1,10 @@
 // Stand-in for Unity's audio: AudioClip, AudioSource and AudioListener. No sound is made; a source only
 // keeps its play state. A source that is playing stays playing for its clip's length (forever when
-// looping), counted in unscaled frame time x pitch, and holds still while AudioListener.pause is set.
+// looping), counted in unscaled frame time, and holds still while AudioListener.pause is set.
 // Pause keeps the position and a later Play resumes from it. Deactivating the object or disabling the
 // source stops it, as in Unity.
 // Host API (no Unity counterpart): AudioClip.Create(string name, float length) makes a clip of that
 // length in seconds.
-using System;
-
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -35,7 +33,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
 
@@ -122,7 +119,7 @@ namespace UnityEngine
 				Stop();
 				return;
 			}
-			position += Engine.StepSeconds * Math.Abs(pitch);
+			position += Engine.StepSeconds;
 			if (position >= clip.length)
 			{
 				if (loop && clip.length > 0f)

@@ -2,7 +2,8 @@
 // (nothing is drawn). worldToCameraMatrix is the inverse of the transform's position and rotation with z
 // flipped (the camera looks down its -z in camera space); projectionMatrix is the OpenGL-style
 // perspective or orthographic matrix from fieldOfView/orthographicSize, aspect and the clip planes.
-// Either can be set and stays until its Reset call. The pixel rect is `rect` of the target texture, or
+// projectionMatrix can be set and stays until ResetProjectionMatrix (the view matrix is never set, so
+// ResetWorldToCameraMatrix has nothing to undo). The pixel rect is `rect` of the target texture, or
 // of the screen (Screen.width x Screen.height) when there is none.
 // Camera.RenderAll() (internal, for the frame loop: after LateUpdate, before the WaitForEndOfFrame
 // coroutines) "renders" every enabled camera of an active object by depth and sends OnPostRender to the
@@ -37,7 +38,6 @@ namespace UnityEngine
 
 		float? customAspect;
 		Matrix4x4? customProjection;
-		Matrix4x4? customWorldToCamera;
 
 		// Unity 3.5's older names for the field of view and clip planes.
 		public float fov
@@ -114,19 +114,13 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (customWorldToCamera.HasValue)
-				{
-					return customWorldToCamera.Value;
-				}
 				Matrix4x4 world = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
 				return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * world.inverse;
 			}
-			set { customWorldToCamera = value; }
 		}
 
 		public void ResetWorldToCameraMatrix()
 		{
-			customWorldToCamera = null;
 		}
 
 		// Viewport x, y in 0..1 across the camera's rect; z is the distance in front of the camera.

@@ -97,12 +97,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				if (GetComponent(rc.m_Type0) == null)
 				{
-					if (req != null && GetComponent(req) == null)
-					{
-						AddComponent(req);
-					}
+					AddComponent(rc.m_Type0);
 				}
 			}
 			Component c = AddComponentInternal(type);

@@ -20,12 +20,6 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
-		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-
-		public override bool Equals(object other) { return other is Rect r && r == this; }
-		public override int GetHashCode() { return HashCode.Combine(x, y, width, height); }
-
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);

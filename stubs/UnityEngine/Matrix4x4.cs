@@ -13,8 +13,6 @@ namespace UnityEngine
 		public float m02, m12, m22, m32;
 		public float m03, m13, m23, m33;
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
 		public float this[int row, int column]
 		{
 			get { return this[row + column * 4]; }
@@ -131,7 +129,7 @@ namespace UnityEngine
 				float det = m[0] * inv[0] + m[1] * inv[4] + m[2] * inv[8] + m[3] * inv[12];
 				if (det == 0f)
 				{
-					return zero;
+					return new Matrix4x4();
 				}
 				Matrix4x4 r = new Matrix4x4();
 				for (int i = 0; i < 16; i++)
@@ -190,23 +188,6 @@ namespace UnityEngine
 			m.m33 = 1f;
 			return m;
 		}
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
-		{
-			for (int i = 0; i < 16; i++)
-			{
-				if (a[i] != b[i])
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
-
-		public override bool Equals(object other) { return other is Matrix4x4 m && m == this; }
-		public override int GetHashCode() { return HashCode.Combine(m00, m11, m22, m33, m03, m13, m23); }
 
 		public override string ToString()
 		{

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public int width;
 		public int height;
-		public int refreshRate;
 	}
 
 	public sealed class Screen
@@ -33,7 +32,7 @@ namespace UnityEngine
 		// The desktop's display mode.
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; }
+			get { return new Resolution { width = 1920, height = 1080 }; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)
