@@ -1,6 +1,7 @@
 // The developer tools of the "Main" level, built at the end of the Main builder: the DEBUG-tagged
 // object with DebugGameplayOption and its interface (shown while the pause menu is), the FPS counter
-// label, DebugCapture, DebugLoadedObjects, PrintAllObjectOfType and DemoEndScript.
+// label, DebugCapture, DebugLoadedObjects, PrintAllObjectOfType, and DemoEndScript with its buttons on
+// the end game's screen.
 using UnityEngine;
 
 public static class DebugTools
@@ -17,7 +18,8 @@ public static class DebugTools
 		GameObject debug = global::Build.Obj("Debug", null);
 		debug.tag = GlobalValues.debugTag;
 		DebugGameplayOption option = debug.AddComponent<DebugGameplayOption>();
-		option.debugUIRoot = DebugInterface(renderingManager, endGame);
+		option.debugUIRoot = DebugInterface(renderingManager);
+		DemoEnd(endGame);
 
 		DebugCapture capture = debug.AddComponent<DebugCapture>();
 		capture.fpsCounter = fpsCounter;
@@ -31,10 +33,10 @@ public static class DebugTools
 
 	/// <summary>
 	/// The debug interface: its own root and camera (RenderingManager's debug camera), the god mode
-	/// and time scale checkboxes and sliders, and the demo end buttons. It starts hidden;
+	/// and time scale checkboxes and sliders. It starts hidden;
 	/// DebugGameplayOption shows it while the pause menu is up.
 	/// </summary>
-	static UIRoot DebugInterface(RenderingManager renderingManager, EndGameLogic endGame)
+	static UIRoot DebugInterface(RenderingManager renderingManager)
 	{
 		UIRoot root = global::Build.Add<UIRoot>("DebugUI", null);
 		GameObject camera = global::Build.Obj("DebugCamera", root.transform);
@@ -45,13 +47,17 @@ public static class DebugTools
 
 		UICheckbox godMode = Checkbox("GodModeCheckbox", root.transform, "SetGodMode");
 		godMode.gameObject.AddComponent<GodModeCheckbox>();
-		global::Build.Add<UISlider>("GodModeSlider", root.transform).gameObject.AddComponent<GodModeSlider>();
+		// The sliders start at the options' values: god mode's 8 of the runner's 10 kph, time scale 0.5.
+		UISlider godModeSlider = global::Build.Add<UISlider>("GodModeSlider", root.transform);
+		godModeSlider.sliderValue = 0.8f;
+		godModeSlider.gameObject.AddComponent<GodModeSlider>();
 
 		UICheckbox timeScale = Checkbox("TimeScaleCheckbox", root.transform, "SetTimeScale");
 		timeScale.gameObject.AddComponent<TimeScaleCheckbox>();
-		global::Build.Add<UISlider>("TimeScaleSlider", root.transform).gameObject.AddComponent<TimeScaleSlider>();
+		UISlider timeScaleSlider = global::Build.Add<UISlider>("TimeScaleSlider", root.transform);
+		timeScaleSlider.sliderValue = 0.5f;
+		timeScaleSlider.gameObject.AddComponent<TimeScaleSlider>();
 
-		DemoEnd(root.transform, endGame);
 
 		global::Build.SetLayer(root.gameObject, DebugLayer);
 		root.gameObject.SetActiveRecursively(false);
@@ -59,21 +65,23 @@ public static class DebugTools
 	}
 
 	/// <summary>
-	/// DemoEndScript swaps the end game's entry screen and its leaderboard; two buttons reach its
-	/// methods through UIButtonMessage.
+	/// DemoEndScript swaps the end game's entry screen and its leaderboard; two buttons on the end
+	/// game's interface reach its methods through UIButtonMessage.
 	/// </summary>
-	static void DemoEnd(Transform parent, EndGameLogic endGame)
+	static void DemoEnd(EndGameLogic endGame)
 	{
 		DemoEndScript demoEnd = global::Build.Add<DemoEndScript>("DemoEnd", null);
 		demoEnd.endScreen = endGame.leaderboardEntry.gameObject;
 		demoEnd.leaderboardScreen = endGame.leaderboardScreen.gameObject;
-		global::Build.MessageButton("DemoLeaderboardButton", parent, demoEnd.gameObject, "ShowLeaderboard");
-		global::Build.MessageButton("DemoEndScreenButton", parent, demoEnd.gameObject, "OnLeaderboardDone");
+		global::Build.MessageButton("DemoLeaderboardButton", endGame.transform, demoEnd.gameObject, "ShowLeaderboard").layer = MainLevel.EndGameLayer;
+		global::Build.MessageButton("DemoEndScreenButton", endGame.transform, demoEnd.gameObject, "OnLeaderboardDone").layer = MainLevel.EndGameLayer;
 	}
 
 	static UICheckbox Checkbox(string name, Transform parent, string functionName)
 	{
 		UICheckbox checkbox = global::Build.Button(name, parent).AddComponent<UICheckbox>();
+		// Off at the start, as DebugGameplayOption's options are.
+		checkbox.startsChecked = false;
 		checkbox.functionName = functionName;
 		return checkbox;
 	}

@@ -72,16 +72,19 @@ public static class Host
 
 	static void Click(string name)
 	{
+		bool taken = false;
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
 		{
 			if (go.name == name && UICamera.HostClick(go))
 			{
-				Engine.Step();
-				return;
+				taken = true;
+				break;
 			}
 		}
-		GUILayout.HostClick(name);
-		Engine.SendToAll("OnGUI", null);
+		if (!taken && !GUILayout.HostClick(name))
+		{
+			Engine.Output("nothing to click: " + name);
+		}
 		Engine.Step();
 	}
 
@@ -107,17 +110,23 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The screen's stand-in: the loaded level, then each active widget with what it shows.
+	/// The screen's stand-in: the loaded level, what the game camera shows of the world, then each
+	/// active widget that an enabled camera draws, with what it shows.
 	/// </summary>
 	public static string Show()
 	{
 		StringBuilder screen = new StringBuilder("level: " + Application.loadedLevelName + "\n");
+		ShowWorld(screen);
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
 		{
 			List<string> parts = new List<string>();
+			// What no camera draws, is switched off, transparent or scaled to nothing is not on the screen.
+			if (!Drawn(go.layer))
+			{
+				continue;
+			}
 			foreach (UIWidget widget in go.GetComponents<UIWidget>())
 			{
-				// What is switched off, transparent or scaled to nothing is not on the screen.
 				if (!widget.enabled || widget.alpha <= 0f || widget.transform.lossyScale.x == 0f)
 				{
 					continue;
@@ -155,5 +164,76 @@ public static class Host
 			}
 		}
 		return screen.ToString().TrimEnd();
+	}
+
+	static bool Drawn(int layer)
+	{
+		foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
+		{
+			if (camera.enabled && (camera.cullingMask & (1 << layer)) != 0)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The run's world as the game camera shows it: each obstacle and what it drops, each enemy with the
+	/// clip it plays, and each of their projectiles, sprays and puddles, with where it stands from the
+	/// runner (ahead along x, or behind; and how high).
+	/// </summary>
+	static void ShowWorld(StringBuilder screen)
+	{
+		GameObject runner = GameObject.FindWithTag(GlobalValues.playerTag);
+		GameObject cameraObject = GameObject.FindWithTag(GlobalValues.mainCameraTag);
+		Camera camera = cameraObject ? cameraObject.GetComponent<Camera>() : null;
+		if (!runner || !camera || !camera.enabled)
+		{
+			return;
+		}
+		List<Transform> things = new List<Transform>();
+		foreach (string poolName in new string[] { GlobalValues.obstacleSpawnPool, GlobalValues.projectileSpawnPool })
+		{
+			foreach (Transform spawned in PoolManager.Pools[poolName].group)
+			{
+				things.Add(spawned);
+			}
+		}
+		foreach (EnemyBattleManagerInfo enemy in Object.FindObjectsOfType(typeof(EnemyBattleManagerInfo)))
+		{
+			things.Add(enemy.transform);
+		}
+		foreach (Transform thing in things)
+		{
+			Vector3 view = camera.WorldToViewportPoint(thing.position);
+			if (!thing.gameObject.active || (camera.cullingMask & (1 << thing.gameObject.layer)) == 0
+				|| view.z <= 0f || view.x < 0f || view.x > 1f || view.y < 0f || view.y > 1f)
+			{
+				continue;
+			}
+			float ahead = thing.position.x - runner.transform.position.x;
+			screen.Append("  " + thing.name + " (world): " + Mathf.Abs(ahead).ToString("0.0", CultureInfo.InvariantCulture)
+				+ (ahead < 0f ? " behind, " : " ahead, ") + thing.position.y.ToString("0.0", CultureInfo.InvariantCulture) + " high");
+			if (thing.GetComponent<EnemyBattleManagerInfo>())
+			{
+				screen.Append(", plays " + Playing(thing.GetComponent<Animation>()));
+			}
+			screen.Append("\n");
+		}
+	}
+
+	// The name of the clip that weighs most among those playing.
+	static string Playing(Animation animation)
+	{
+		AnimationState playing = null;
+		foreach (AnimationState state in animation)
+		{
+			if (state.enabled && (playing == null || state.weight >= playing.weight))
+			{
+				playing = state;
+			}
+		}
+		return playing != null ? playing.name : "nothing";
 	}
 }

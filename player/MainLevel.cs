@@ -3,7 +3,7 @@
 //
 // The world: the runner stands at x 0 facing +x, obstacles come in from x 16 (off camera) and scroll to
 // -x; the game camera looks down +z from obstacleCameraPosition. Interface layers: HUD 5 (UI), end game
-// 11, game over 12 (each seen by its own UICamera).
+// 11, game over 12 (each seen by its own UICamera); the world's cameras draw the other layers.
 using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
@@ -13,6 +13,8 @@ public static class MainLevel
 	public const int HudLayer = 5;
 	public const int EndGameLayer = 11;
 	public const int GameOverLayer = 12;
+	// What the world's cameras draw: every layer but the interface's.
+	const int WorldLayers = ~(1 << HudLayer | 1 << EndGameLayer | 1 << GameOverLayer | 1 << DebugTools.DebugLayer | 1 << TitleLevels.ComicLayer);
 
 	public static readonly Vector3 ObstacleCameraPosition = new Vector3(2f, 1.5f, -10f);
 
@@ -224,7 +226,7 @@ public static class MainLevel
 		}
 		if (name.StartsWith("Jump") || name.StartsWith("Slide"))
 		{
-			return 0.8f;
+			return 1f;
 		}
 		if (name.StartsWith("Take"))
 		{
@@ -299,6 +301,7 @@ public static class MainLevel
 		Dictionary<string, Camera> cameras = new Dictionary<string, Camera>();
 
 		Camera game = Build.Add<Camera>("GameCamera", null);
+		game.cullingMask = WorldLayers;
 		game.gameObject.tag = GlobalValues.mainCameraTag;
 		game.transform.position = ObstacleCameraPosition;
 		game.gameObject.AddComponent<FrustumPlanes>();
@@ -309,6 +312,7 @@ public static class MainLevel
 		cameras["Game"] = game;
 
 		Camera environment = Build.Add<Camera>("EnvironmentCamera", null);
+		environment.cullingMask = WorldLayers;
 		environment.gameObject.tag = GlobalValues.environmentCameraTag;
 		environment.transform.position = ObstacleCameraPosition;
 		environment.gameObject.AddComponent<EnvironmentCamera>();
@@ -316,11 +320,13 @@ public static class MainLevel
 		cameras["Environment"] = environment;
 
 		Camera battle = Build.Add<Camera>("Battle2DCamera", null);
+		battle.cullingMask = WorldLayers;
 		battle.gameObject.AddComponent<OtherCamera>();
 		cameras["Battle2D"] = battle;
 
 		cameras["FX"] = Build.Add<Camera>("FXCamera", null);
 		cameras["Comic"] = Build.Add<Camera>("ComicCamera", null);
+		cameras["Comic"].cullingMask = 1 << TitleLevels.ComicLayer;
 		// Draws the runner again behind the game-over title.
 		Camera gameOverCamera = Build.Add<Camera>("GameOverCamera", null);
 		gameOverCamera.transform.position = ObstacleCameraPosition;
@@ -510,7 +516,9 @@ public static class MainLevel
 			TutorialStep(lampPost, TutorialManagerLogic.TutorialPopupType.DodgeLeft),
 			TutorialStep(appleTree, TutorialManagerLogic.TutorialPopupType.DodgeRight),
 		};
-		// The droppers' popups wait for the fall to begin.
+		// Each popup shows as a swipe starts to be in time (the droppers' wait for the fall to begin).
+		tutorial.part1Steps[0].popupDistanceFromRunner = 3.7f;
+		tutorial.part1Steps[1].popupDistanceFromRunner = 3.7f;
 		tutorial.part2Steps[0].popupDistanceFromRunner = 1f;
 		tutorial.part2Steps[1].popupDistanceFromRunner = 2f;
 

@@ -7,7 +7,7 @@ public static class TitleLevels
 	public const string MovieSceneLevel = "PCMovieScene";
 	public const float IntroMovieSeconds = 2f;
 	// Layer of the comic camera and the comics, so that the title's buttons get no clicks while one shows.
-	public const int ComicLayer = 9;
+	public const int ComicLayer = 14;
 	public const int ComicPageCount = 3;
 	// Leaderboard icons 0 (none picked) to 3; the boss's first row uses 2.
 	public const int RunIconCount = 4;
@@ -44,7 +44,7 @@ public static class TitleLevels
 
 	static void BuildStart()
 	{
-		Build.Add<UICamera>("UICamera", null);
+		Build.Add<Camera>("UICamera", null).gameObject.AddComponent<UICamera>();
 		Build.Button("StartButton", null).AddComponent<PCInit>();
 	}
 
@@ -57,6 +57,7 @@ public static class TitleLevels
 
 	static void BuildLoader()
 	{
+		Build.Add<Camera>("LoaderCamera", null);
 		LoaderManager loader = Build.Add<LoaderManager>("LoaderManager", null);
 		loader.progressBar = Build.Add<UISlider>("LoaderBar", null);
 		loader.progressBar.sliderValue = 0f;

@@ -13,16 +13,19 @@ public class DebugTests : PlayerTest
 		Application.LoadLevel(GlobalValues.mainLevelName);
 	}
 
-	// The debug interface shows from the frame after the pause menu opens.
+	// The debug interface shows with the pause menu.
 	void Pause(float after)
 	{
-		Run("wait " + after, "click PauseButton", "wait 0.1");
+		Run("wait " + after, "click PauseButton");
 	}
 
 	[Fact]
 	public void GodModeHoldsTheRunnersSpeed()
 	{
 		Pause(8);
+		// Off as the option is, and a click as the menu opens turns it on.
+		Assert.Contains("GodModeCheckbox: sprite GodModeCheckbox, unchecked", Screen());
+		Assert.Contains("TimeScaleCheckbox: sprite TimeScaleCheckbox, unchecked", Screen());
 		Run("click GodModeCheckbox");
 		Assert.Contains("GodModeCheckbox: sprite GodModeCheckbox, checked", Screen());
 		Assert.Contains("GodModeSlider: slider 0.80", Screen());
@@ -78,12 +81,19 @@ public class DebugTests : PlayerTest
 		Console.SetOut(report);
 		try
 		{
-			Run("wait 1", "click List Loaded Sounds");
+			// A click where no report button is drawn is gone, not kept for a later frame.
+			Host.Boot(prefsPath);
+			Run("click List Loaded Sounds");
+			Application.LoadLevel(GlobalValues.mainLevelName);
+			Run("wait 1", "click Mono Garbage Collect");
+			Assert.DoesNotContain("Number loaded", report.ToString());
+			Run("click List Loaded Sounds");
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
+		Assert.Contains("nothing to click: List Loaded Sounds", output.ToString());
 		// The level's one sound, its music.
 		Assert.Contains("Number loaded UnityEngine.AudioClip : 1", report.ToString());
 		Assert.Contains("0. MainMusic (", report.ToString());
@@ -99,7 +109,9 @@ public class DebugTests : PlayerTest
 	[Fact]
 	public void DemoEndButtonsSwapTheEndScreenAndTheLeaderboard()
 	{
-		Pause(1);
+		// A level set for a short run: the end screen comes soon.
+		GlobalPointer.gameManager.marathonDistanceInKm = 0.03f;
+		RunUntil(() => Screen().Contains("DemoLeaderboardButton"), 60);
 		Run("click DemoLeaderboardButton");
 		string leaderboard = Screen();
 		Run("click DemoEndScreenButton");

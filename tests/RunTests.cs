@@ -1,7 +1,8 @@
-// The run (level Main), jobs M1 to M10, played from the title's Play button. The obstacles are not on
-// the interface, so where a test dodges it watches them in the world as a player watches the screen.
+// The run (level Main), jobs M1 to M10, played from the title's Play button. Where a test dodges, it
+// reads the obstacles off the screen's world lines, as a player does.
 using System;
-using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -38,7 +39,6 @@ public class RunTests : PlayerTest
 		float before = Runner.targetSpeedInKph;
 		RunUntil(() =>
 		{
-			before = Runner.targetSpeedInKph;
 			if (dodge)
 			{
 				DodgeStep();
@@ -47,86 +47,62 @@ public class RunTests : PlayerTest
 			{
 				Run("wait 0.0333");
 			}
-			return Runner.targetSpeedInKph < before - 1f;
+			if (Runner.targetSpeedInKph < before - 1f)
+			{
+				return true;
+			}
+			before = Runner.targetSpeedInKph;
+			return false;
 		}, maxSeconds);
 		return before;
 	}
 
-	// ---- a player who swipes each obstacle away in time ----
+	// ---- a player who reads the screen and swipes each obstacle away in time ----
 
-	HashSet<GameObject> swiped = new HashSet<GameObject>();
+	static readonly Regex Seen = new Regex(@"  (\w+)\(Clone\) \(world\): ([\d.]+) ahead");
 	int swipes;
+	// Obstacles to let through without a swipe.
+	int letThrough;
+	bool swipedForTheOneInReach;
 
 	/// <summary>
-	/// One frame of play: the swipe due for the nearest obstacle, if any, else a frame's wait.
+	/// The swipe for an obstacle that the screen shows between from and to ahead of the runner: up over
+	/// a manhole, down under a roadblock or a hang glider; null if none.
+	/// </summary>
+	string SeenSwipe(float from, float to)
+	{
+		string swipe = null;
+		foreach (Match seen in Seen.Matches(Screen()))
+		{
+			float ahead = float.Parse(seen.Groups[2].Value, CultureInfo.InvariantCulture);
+			if (ahead >= from && ahead <= to)
+			{
+				swipe = seen.Groups[1].Value == "Manhole" ? "up" : "down";
+			}
+		}
+		return swipe;
+	}
+
+	/// <summary>
+	/// One step of play: the swipe, once, for an obstacle shown 2.7 to 3.7 ahead (in time from the
+	/// section's start to full speed), else a frame's wait.
 	/// </summary>
 	void DodgeStep()
 	{
-		float runnerX = GlobalPointer.runnerObject.transform.position.x;
-		float speed = Mathf.Abs(GlobalPointer.gameSpeedManager.GetBackgroundSpeed());
-		foreach (MonoBehaviour mover in FindMovers())
+		string swipe = SeenSwipe(2.7f, 3.7f);
+		if (swipe != null && !swipedForTheOneInReach)
 		{
-			GameObject obstacle = mover.gameObject;
-			float x = obstacle.transform.position.x - runnerX;
-			if (x < -3f)
+			swipedForTheOneInReach = true;
+			if (letThrough == 0)
 			{
-				swiped.Remove(obstacle);
-			}
-			if (swiped.Contains(obstacle) || x < -1f)
-			{
-				continue;
-			}
-			string swipe = DueSwipe(obstacle, x, speed);
-			if (swipe != null)
-			{
-				swiped.Add(obstacle);
 				swipes++;
 				Run("swipe " + swipe);
 				return;
 			}
+			letThrough--;
 		}
+		swipedForTheOneInReach = swipe != null;
 		Run("wait 0.0333");
-	}
-
-	static List<MonoBehaviour> FindMovers()
-	{
-		List<MonoBehaviour> movers = new List<MonoBehaviour>();
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(ObstacleBasicMovement)))
-		{
-			movers.Add((MonoBehaviour)o);
-		}
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(HangGliderMovement)))
-		{
-			movers.Add((MonoBehaviour)o);
-		}
-		return movers;
-	}
-
-	// The swipe for that obstacle once it is near enough: x ahead of the runner, at that scroll
-	// speed, for the move to be under way when the obstacle (or what it drops) arrives.
-	static string DueSwipe(GameObject obstacle, float x, float speed)
-	{
-		if (obstacle.GetComponent<ManHoleBasicHit>())
-		{
-			return x < 1f + 0.25f * speed ? "up" : null;
-		}
-		if (obstacle.GetComponent<RoadBlockHit>())
-		{
-			return x < 1f + 0.25f * speed ? "down" : null;
-		}
-		if (obstacle.GetComponent<HangGliderMovement>())
-		{
-			return x < 1f + 0.25f * Mathf.Max(8f, speed) ? "down" : null;
-		}
-		if (obstacle.GetComponent<LampPostLogic>())
-		{
-			return x < 2.5f - (0.5f - 0.04f * speed) * speed ? "left" : null;
-		}
-		if (obstacle.GetComponent<AppleTreeLogic>())
-		{
-			return x < 2.5f - 0.08f * speed ? "right" : null;
-		}
-		return null;
 	}
 
 	void DodgeFor(float seconds)
@@ -251,10 +227,8 @@ public class RunTests : PlayerTest
 	{
 		Play(false);
 		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 6);
-		RunUntil(() => Screen().Contains("TutorialJumpPopup(Clone): sprite TutorialJumpPopup"), 10);
-		Run("swipe up");
-		RunUntil(() => Screen().Contains("TutorialSlidePopup(Clone): sprite TutorialSlidePopup"), 10);
-		Run("swipe down");
+		FollowPopup("TutorialJumpPopup(Clone): sprite TutorialJumpPopup", "up");
+		FollowPopup("TutorialSlidePopup(Clone): sprite TutorialSlidePopup", "down");
 		Assert.False(GlobalPointer.userDataManager.playedDodgeTutorialPart1);
 
 		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
@@ -263,6 +237,22 @@ public class RunTests : PlayerTest
 		Assert.False(GlobalPointer.userDataManager.playedDodgeTutorialPart2);
 		// In the tutorial the speed stayed at the start.
 		Assert.True(Runner.targetSpeedInKph < 4f);
+	}
+
+	/// <summary>
+	/// A player who looks every quarter second sees the popup at most that long after it shows: a swipe
+	/// then is still in time, and no hit plays.
+	/// </summary>
+	void FollowPopup(string popup, string swipe)
+	{
+		RunUntil(() => Screen().Contains(popup), 15);
+		Run("wait 0.25", "swipe " + swipe);
+		for (int frame = 0; frame < 30; frame++)
+		{
+			Run("wait 0.0333");
+			Assert.False(GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashFront)
+				|| GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashBack));
+		}
 	}
 
 	[Fact]
@@ -300,6 +290,10 @@ public class RunTests : PlayerTest
 		string time = string.Format("{0:D2}:{1:D2}", runTime.Minutes, runTime.Seconds);
 		Assert.Contains("RunTime: \"" + time + "\"", Screen());
 		Assert.Contains("AcceptButtonDisabled", Screen());
+		// The HUD's camera is off under the end screen: its pause button is neither shown nor clicked.
+		Assert.DoesNotContain("PauseButton", Screen());
+		Run("click PauseButton");
+		Assert.Contains("nothing to click: PauseButton", output.ToString());
 
 		Run("click IconButton3", "click AcceptButton", "wait 0.2");
 		string screen = Screen();
@@ -310,7 +304,9 @@ public class RunTests : PlayerTest
 		Assert.DoesNotContain("Row2Glow", screen);
 
 		Run("click LeaderboardDoneButton");
-		RunUntil(() => Application.loadedLevelName == GlobalValues.titleScreenLevelName, 10);
+		RunUntil(() => Screen().Contains("PlayButton:"), 10);
+		Run("click PlayButton");
+		Assert.Contains("LoadingBar: slider", Screen());
 		Host.Boot(prefsPath);
 		Assert.Equal(time, GlobalPointer.userDataManager.GetHighscoreString(0));
 		Assert.Equal(3, GlobalPointer.userDataManager.GetHighscoreIconIndex(0));
@@ -368,11 +364,7 @@ public class RunTests : PlayerTest
 		RunUntil(() =>
 		{
 			Run("wait 0.0333");
-			foreach (MonoBehaviour mover in FindMovers())
-			{
-				float x = mover.transform.position.x - GlobalPointer.runnerObject.transform.position.x;
-				swipe = x > 1.1f && x < 1.5f ? DueSwipe(mover.gameObject, 0f, 0f) : swipe;
-			}
+			swipe = SeenSwipe(1.1f, 1.5f);
 			return swipe != null;
 		}, 10);
 		float before = Runner.targetSpeedInKph;
@@ -386,28 +378,12 @@ public class RunTests : PlayerTest
 		PlayToObstacles();
 		// Two dodges, one obstacle let through, two more dodges: no streak of three yet.
 		RunUntil(() => { DodgeStep(); return swipes == 2; }, 20);
-		RunUntil(() => { Run("wait 0.0333"); return NearestObstacle() != null; }, 5);
-		GameObject letThrough = NearestObstacle();
-		swiped.Add(letThrough);
+		letThrough = 1;
 		RunUntilHit(true, 10);
 		RunUntil(() => { DodgeStep(); return swipes == 4; }, 20);
 		Run("wait 0.5");
 		Assert.DoesNotContain("TextPopupLabel", Screen());
 		RunUntil(() => { DodgeStep(); return Screen().Contains("TextPopupLabel: \"X3\""); }, 20);
 		Assert.Equal(5, swipes);
-	}
-
-	GameObject NearestObstacle()
-	{
-		GameObject nearest = null;
-		foreach (MonoBehaviour mover in FindMovers())
-		{
-			float x = mover.transform.position.x;
-			if (x > 3f && !swiped.Contains(mover.gameObject) && (!nearest || x < nearest.transform.position.x))
-			{
-				nearest = mover.gameObject;
-			}
-		}
-		return nearest;
 	}
 }

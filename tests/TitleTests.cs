@@ -89,7 +89,14 @@ public class TitleTests : PlayerTest
 	[Fact]
 	public void T4_TitlePanelShowsAndTheMusicStarts()
 	{
-		StartToTitle();
+		// As the title loads, what its Start hides is not on the screen.
+		Run("click StartButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.titleScreenLevelName, 5);
+		Assert.DoesNotContain("LoadingBar", Screen());
+		Assert.DoesNotContain("SoundOffIcon", Screen());
+		Assert.DoesNotContain("SettingsBackButton", Screen());
+
+		Run("wait 0.1");
 		string screen = Screen();
 		Assert.Contains("PlayButton:", screen);
 		Assert.Contains("QuitButton:", screen);
@@ -101,7 +108,9 @@ public class TitleTests : PlayerTest
 	[Fact]
 	public void T5_PlayShowsTheLoadingBarThenLoadsMainThroughTheLoader()
 	{
-		StartToTitle();
+		// Play is taken as soon as it shows.
+		Run("click StartButton");
+		RunUntil(() => Screen().Contains("PlayButton:"), 5);
 		Run("click PlayButton");
 		string screen = Screen();
 		Assert.Contains("LoadingBar: slider", screen);

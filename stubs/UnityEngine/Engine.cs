@@ -12,10 +12,11 @@
 //                                      (as the engine sends OnGUI, OnApplicationPause)
 //   Engine.PlayerPrefsPath, Engine.QuitRequested, Engine.Output
 // Application.LoadLevel called from the host (outside Step) loads at once; from a script, at the end of
-// the frame.
+// the frame (a load asked for by a Start run then waits for the next frame's end).
 // Frame order: Start of new behaviours, FixedUpdate + Physics.Simulate (not when timeScale is 0), Update,
-// Invoke timers, coroutines, Component.OnEngineFrame, LateUpdate, WaitForEndOfFrame coroutines, pending
-// Destroys, async operations, pending level load.
+// Invoke timers, coroutines, Component.OnEngineFrame, Start of what they enabled, LateUpdate, rendering,
+// WaitForEndOfFrame coroutines, pending Destroys, async operations, pending level load, Start of what
+// these enabled (Start runs before the frame is drawn and before the next frame reads input).
 using System;
 using System.Collections.Generic;
 
@@ -414,21 +415,24 @@ namespace UnityEngine
 						}
 					}
 				}
+				RunStarts();
 				CallAll("LateUpdate");
 				Camera.RenderAll();
 				RunCoroutines(true);
 				RunDestroys();
 				RunOperations();
+				if (pendingLevel != null)
+				{
+					string name = pendingLevel;
+					pendingLevel = null;
+					LoadLevelNow(name);
+				}
+				// What a frame or a level load enabled has started before the next frame reads input.
+				RunStarts();
 			}
 			finally
 			{
 				inFrame = false;
-			}
-			if (pendingLevel != null)
-			{
-				string name = pendingLevel;
-				pendingLevel = null;
-				LoadLevelNow(name);
 			}
 		}
 

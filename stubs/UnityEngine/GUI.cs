@@ -1,28 +1,31 @@
 // Stand-in for Unity's immediate-mode GUILayout (only Button, as OnGUI code calls it). Nothing is drawn.
-// OnGUI runs only when the host sends it (Engine.SendToAll("OnGUI", null)).
-// Host API (no Unity counterpart): GUILayout.HostClick(string caption) makes the next Button call with
-// that caption return true (once), as if the user clicked it.
-using System.Collections.Generic;
-
+// OnGUI runs only when the host clicks.
+// Host API (no Unity counterpart): GUILayout.HostClick(string caption) sends OnGUI to every enabled
+// behaviour (Engine.SendToAll) with the user's click on that caption, which the first Button call with
+// that caption takes (returns true); it returns whether a Button took it. A click no Button takes is gone.
 namespace UnityEngine
 {
 	public sealed class GUILayout
 	{
-		static List<string> clicks = new List<string>();
+		static string click;
 
-		public static void HostClick(string caption)
+		public static bool HostClick(string caption)
 		{
-			clicks.Add(caption);
+			click = caption;
+			Engine.SendToAll("OnGUI", null);
+			bool taken = click == null;
+			click = null;
+			return taken;
 		}
 
 		public static bool Button(string text)
 		{
-			return clicks.Remove(text);
-		}
-
-		internal static void ResetStatics()
-		{
-			clicks.Clear();
+			if (click == null || click != text)
+			{
+				return false;
+			}
+			click = null;
+			return true;
 		}
 	}
 }

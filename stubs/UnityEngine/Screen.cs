@@ -3,7 +3,7 @@
 // SetResolution changes the size and full-screen flag at once. The device is a desktop, where
 // Handheld.PlayFullScreenMovie plays nothing and returns false, as the engine does off a handheld device.
 // EngineStatics.Reset() (internal, for Engine.Reset) puts back the start values of the statics of Screen,
-// QualitySettings, AudioListener, RenderTexture.active and GUILayout.
+// QualitySettings, AudioListener and RenderTexture.active.
 namespace UnityEngine
 {
 	public struct Resolution
@@ -101,7 +101,6 @@ namespace UnityEngine
 			QualitySettings.blendWeights = BlendWeights.TwoBones;
 			AudioListener.ResetStatics();
 			RenderTexture.active = null;
-			GUILayout.ResetStatics();
 		}
 	}
 }

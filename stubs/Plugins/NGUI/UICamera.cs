@@ -3,8 +3,8 @@
 // Host API:
 //   UICamera.HostClick(GameObject go) -> bool
 //     Delivers a click to go if go is active, has an enabled Collider, and some enabled UICamera on an
-//     active object sees go's layer (its Camera's cullingMask has that layer; a UICamera without a Camera
-//     sees every layer). Sends to go, as SendMessage with DontRequireReceiver: OnPress(true),
+//     active object sees go's layer (its Camera is enabled and its cullingMask has that layer, as NGUI
+//     casts only through enabled cameras). Sends to go, as SendMessage with DontRequireReceiver: OnPress(true),
 //     OnPress(false), then OnClick. Returns whether it was delivered.
 //     Disabling a UICamera (as the scripts do while comics show) thus blocks clicks on what it sees.
 using UnityEngine;
@@ -42,7 +42,7 @@ public class UICamera : MonoBehaviour
 				continue;
 			}
 			Camera cam = uiCam.GetComponent<Camera>();
-			if (cam == null || (cam.cullingMask & (1 << layer)) != 0)
+			if (cam != null && cam.enabled && (cam.cullingMask & (1 << layer)) != 0)
 			{
 				return true;
 			}
