@@ -26,6 +26,10 @@ public static class Bosses
 	// Where the runner stands in battle (the bosses' sprays and jets reach it there).
 	const float runnerX = 0f;
 
+	// The battle camera for a boss that stands at x 7 (the truck, the food truck, the final boss): as far back
+	// as the food truck's attack camera, so that the boss, its health bar and the runner are on the screen.
+	static readonly Vector3 farCameraPosition = new Vector3(2.5f, 1.15f, -17f);
+
 	public static void Register()
 	{
 		Engine.Build(delegate
@@ -489,6 +493,7 @@ public static class Bosses
 	{
 		GameObject go = BossRoot("Boss_TruckHelicopter", EnemyBattleManagerInfo.BossType.TruckHelicopter,
 			UserDataManager.UnlockedBioType.Helicopter, TruckClips());
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
 		go.AddComponent<TruckAnimationPlayer>();
 		go.AddComponent<TruckHelicopterManager>().helicopterPrefab = Helicopter();
 		TruckBackForwardAttack backForward = go.AddComponent<TruckBackForwardAttack>();
@@ -549,6 +554,7 @@ public static class Bosses
 				1.6f, "AnimationEvent_SpawnIceCream", 2f, "AnimationEvent_ThrowIceCream",
 				3f, "AnimationEvent_SpawnPretzel", 3.4f, "AnimationEvent_ThrowPretzel"),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
 		GameObject hand = Obj("AttachBone", go, new Vector3(-0.5f, 1.3f, 0f));
 
 		go.AddComponent<FoodTruckAnimationPlayer>();
@@ -679,6 +685,7 @@ public static class Bosses
 			Clip("TakeHit_Dash_Duplicated", 0.6f),
 			Clip("TakeHit_Stomp_Duplicated", 0.6f),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
 		go.AddComponent<FinalBossAnimationPlayer>();
 		FinalBossAttackLogic attack = go.AddComponent<FinalBossAttackLogic>();
 		attack.healthUI_Position = Child(go, "HealthUI_Position");
