@@ -753,8 +753,7 @@ public static class Bosses
 	/// <summary>
 	/// The battle parts of the HUD under parent (the HUD's root, whose layer they take), given to the
 	/// HUD's SetHudGlobalPointers: the boss's health bar, the attack buttons, the
-	/// max damage popup, the throw, dash and stomp minigames, the VS screen holder, and the battle
-	/// background with the victory banner.
+	/// max damage popup, the throw, dash and stomp minigames and the VS screen holder.
 	/// </summary>
 	public static void BuildBattleHud(Transform parent, SetHudGlobalPointers hud)
 	{
@@ -779,9 +778,6 @@ public static class Bosses
 		hud.stompAttackMinigame = StompMinigame(parent);
 		hud.vsManager = Build.Add<VS_Manager>("VS_Holder", parent);
 		hud.vsManager.enemyVsScreenResourceName = VsScreenNames;
-		BattleBackground background = Build.Add<BattleBackground>("BattleBackground", parent);
-		background.fadeTexture = Build.Add<UITexture>("BattleFade", background.transform);
-		background.victoryTextObject = Build.Sprite("VictoryBanner", background.transform, "Victory").gameObject;
 		// The HUD's camera is orthographic, as NGUI's is: the minigames cast rays through it at their
 		// zones, which sit in front of it.
 		parent.GetComponentInChildren<Camera>().orthographic = true;
@@ -875,18 +871,40 @@ public static class Bosses
 	}
 
 	/// <summary>
-	/// The rest of the battle in the level: the comic panel under the comic camera, the enemy's dash collider in the prefab container, and the runner's attacks.
+	/// The rest of the battle in the level: the comic panel under the comic camera, the battle background
+	/// under the battle camera, the enemy's dash collider in the prefab container, and the runner's attacks.
 	/// </summary>
 	public static void BuildBattleLevel(Camera comicCamera, GameObject runner)
 	{
 		GameObject comicPanel = Build.Obj("ComicPanel", comicCamera.transform);
 		comicPanel.AddComponent<UIPanel>();
 		comicPanel.AddComponent<ComicsPanel>();
+		foreach (BackgroundViewLogic view in Object.FindObjectsOfType(typeof(BackgroundViewLogic)))
+		{
+			BuildBattleBackground(view.Battle_2D_Camera.transform);
+		}
 		foreach (PrefabContainer prefabs in Object.FindObjectsOfType(typeof(PrefabContainer)))
 		{
 			prefabs.enemyAttackSphereColliderDelegate = EnemyAttackSphereCollider();
 		}
 		BuildRunnerAttacks(runner);
+	}
+
+	/// <summary>
+	/// The battle's fade and victory banner, on an interface root under the battle camera: the background
+	/// view turns the camera, and with it these, on for the battles only. The fade and the banner come
+	/// before BattleBackground, whose OnEnable hides them once the camera's activation has reached them.
+	/// </summary>
+	static void BuildBattleBackground(Transform battleCamera)
+	{
+		GameObject root = Build.Obj("BattleUI", battleCamera);
+		root.AddComponent<UIRoot>();
+		root.AddComponent<UIPanel>();
+		UITexture fade = Build.Add<UITexture>("BattleFade", root.transform);
+		GameObject banner = Build.Sprite("VictoryBanner", root.transform, "Victory").gameObject;
+		BattleBackground background = Build.Add<BattleBackground>("BattleBackground", root.transform);
+		background.fadeTexture = fade;
+		background.victoryTextObject = banner;
 	}
 
 	/// <summary>
