@@ -352,8 +352,11 @@ public static class Bosses
 		go.AddComponent<SpawnPoolObject>();
 		Trigger(go, Vector3.zero, new Vector3(0.5f, 0.3f, 0.5f));
 		PizzaGuySuperThrowPizza pizza = go.AddComponent<PizzaGuySuperThrowPizza>();
-		// Thrown up steeply, out of the runner's reach until it drops.
+		// Thrown up steeply, out of the runner's reach until it drops: just behind or just ahead of the
+		// runner, as the food truck's bottles and pretzel do, so that a dodge forward or back clears it.
 		pizza.initialYSpeed = 8f;
+		pizza.leftDropInitialPosition = new Vector3(runnerX - 0.45f, 5f, 0f);
+		pizza.rightDropInitialPosition = new Vector3(runnerX + 0.45f, 5f, 0f);
 		pizza.pizzaShadowProjectorPrefab = shadow;
 		pizza.pizzaSauceTrailPrefab = trail;
 		pizza.hitEffectFrontPrefab = Effect("PizzaGuy_SuperThrowHitFront");
