@@ -433,6 +433,8 @@ public static class Bosses
 		GameObject smushed = Obj("SmushedCake", go, Vector3.zero);
 		Anim(smushed, Clip("Carriage_CakeSmushed", 0.5f));
 		CarriageCake cake = go.AddComponent<CarriageCake>();
+		// It slides on the level's floor (its top at y -0.3): the cake's collider reaches into it.
+		cake.groundPosition = -0.15f;
 		cake.originalCake = original;
 		cake.smashedCake = smashed;
 		cake.smushedCake = smushed;
@@ -650,6 +652,8 @@ public static class Bosses
 		smushed.AddComponent<PhysicsDelegate>();
 		Anim(smushed, Clip("FoodTruck_IceCreamSmushed", 0.5f));
 		FoodTruckIceCream iceCream = go.AddComponent<FoodTruckIceCream>();
+		// It slides on the level's floor (its top at y -0.3): the ice cream's collider reaches into it.
+		iceCream.groundPosition = -0.15f;
 		iceCream.originalIceCream = original;
 		iceCream.smushedIceCream = smushed;
 		iceCream.shadowProjectorPrefab = shadow;
