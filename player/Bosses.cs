@@ -560,7 +560,9 @@ public static class Bosses
 				3f, "AnimationEvent_SpawnPretzel", 3.4f, "AnimationEvent_ThrowPretzel"),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
 		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
-		GameObject hand = Obj("AttachBone", go, new Vector3(-0.5f, 1.3f, 0f));
+		// The hand reaches out of the truck's window, clear of its hit box: the hot dog goes at the first
+		// trigger it meets.
+		GameObject hand = Obj("AttachBone", go, new Vector3(-1f, 1.3f, 0f));
 
 		go.AddComponent<FoodTruckAnimationPlayer>();
 		ProjectileShadowProjector shadow = Shadow("FoodShadowProjector");

@@ -272,11 +272,12 @@ public static class MainLevel
 		runner.AddComponent<RunnerProjectileHitAnim>();
 		runner.AddComponent<AudioSource>();
 
-		// The runner's own trigger meets the obstacles' detection colliders.
+		// The runner's own trigger meets the obstacles' detection colliders: a thin slab at the runner's
+		// middle, so that what flies at the runner meets the body bone first.
 		BoxCollider area = runner.AddComponent<BoxCollider>();
 		area.isTrigger = true;
 		area.center = new Vector3(0f, 1f, 0f);
-		area.size = new Vector3(1f, 2f, 1f);
+		area.size = new Vector3(0.2f, 2f, 1f);
 		runner.AddComponent<Rigidbody>().isKinematic = true;
 
 		// The body bone meets the obstacles; the placeholder for the art moves it with the moves.
