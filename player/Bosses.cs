@@ -386,7 +386,8 @@ public static class Bosses
 				1.2f, "AnimationEvent_DespawnChampagne"),
 			Clip("ChampBouquet_BouquetToss_Duplicated", 1f, 0.2f, "AnimationEvent_SpawnBouquet", 0.5f, "AnimationEvent_ThrowBouquet"),
 			Build.Clip("ChampBouquet_Loop_Duplicated", 1f, WrapMode.Loop),
-			Clip("ChampBouquet_End_Duplicated", 0.5f),
+			// Long enough for the last bouquet to come down before the runner's turn.
+			Clip("ChampBouquet_End_Duplicated", 3f),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
 		GameObject hand = Obj("AttachBone", go, new Vector3(-0.4f, 1.3f, 0f));
 
@@ -549,11 +550,12 @@ public static class Bosses
 			Build.Clip("Idle_Duplicated", 1f, WrapMode.Loop),
 			Clip("TakeHit_Hat_Duplicated", 0.4f),
 			Clip("TakeHit_Dash_Duplicated", 0.6f),
-			Clip("SauceAttack_Duplicated", 6f,
+			// Each thrown bottle comes down (about 2.2 s after the throw) before the next thing to dodge.
+			Clip("SauceAttack_Duplicated", 9f,
 				0.2f, "AnimationEvent_SpawnKetchup", 0.6f, "AnimationEvent_SprayKetchupUp", 1.4f, "AnimationEvent_SprayKetchupDown",
 				2.2f, "AnimationEvent_ThrowKetchup", 2.8f, "AnimationEvent_DespawnKetchup",
-				3.2f, "AnimationEvent_SpawnMustard", 3.6f, "AnimationEvent_SprayMustardUp", 4.4f, "AnimationEvent_SprayMustardDown",
-				5.2f, "AnimationEvent_ThrowMustard", 5.8f, "AnimationEvent_DespawnMustard"),
+				4.8f, "AnimationEvent_SpawnMustard", 5.2f, "AnimationEvent_SprayMustardUp", 6f, "AnimationEvent_SprayMustardDown",
+				6.8f, "AnimationEvent_ThrowMustard", 7.4f, "AnimationEvent_DespawnMustard"),
 			Clip("FoodAttack_Duplicated", 4.5f,
 				0.2f, "AnimationEvent_SpawnHotDog", 0.6f, "AnimationEvent_ThrowHotDog",
 				1.6f, "AnimationEvent_SpawnIceCream", 2f, "AnimationEvent_ThrowIceCream",
