@@ -734,8 +734,10 @@ public static class MainLevel
 
 /// <summary>
 /// Placeholder for the runner's art: the runner's clips are blank, so this moves the body bone's
-/// collider as the moves would, while their states play: up for a jump, low for a slide, back or
-/// forward for a dodge. The move clears the way from 10% to 90% of the clip.
+/// collider as the moves would, while their states play: up for a jump, low for a slide, a step back,
+/// or ducking forward under what comes from ahead. The move clears the way from 10% to 90% of the
+/// clip. A dodge takes the body from under what falls just ahead of it (back) or just behind it
+/// (forward), not from under what falls on the side it goes to.
 /// </summary>
 public class RunnerBones : MonoBehaviour
 {
@@ -745,7 +747,8 @@ public class RunnerBones : MonoBehaviour
 	static readonly Vector3 StandingSize = new Vector3(1f, 1.8f, 1f);
 	public float jumpHeight = 1.2f;
 	public float slideHeight = 0.6f;
-	public float dodgeDistance = 2.5f;
+	public float dodgeBackDistance = 1.1f;
+	public float dodgeForwardDistance = 1.3f;
 
 	Animation runnerAnimation;
 
@@ -769,11 +772,12 @@ public class RunnerBones : MonoBehaviour
 		}
 		else if (InMove("Dodge_Backward") || InMove("Dodge_Backward_Slow"))
 		{
-			offset.x = -dodgeDistance;
+			offset.x = -dodgeBackDistance;
 		}
 		else if (InMove("Dodge_Forward") || InMove("Dodge_Forward_Slow"))
 		{
-			offset.x = dodgeDistance;
+			size.y = slideHeight;
+			offset = new Vector3(dodgeForwardDistance, (slideHeight - StandingSize.y) / 2f, 0f);
 		}
 		bone.transform.localPosition = offset;
 		bone.center = StandingCenter;
