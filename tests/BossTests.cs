@@ -1,9 +1,8 @@
 // The boss battles (level Main), jobs B1 to B13, played from the title's Play button. The way to a boss
-// is shortened as the game keeps it: the obstacle section's distance to the next boss is reached at
-// once, and for a later boss the count of bosses met is set. The battle itself is played through the
-// player; where a test dodges it watches the boss as a player watches the screen.
+// is shortened as a level designer would: the level's list of bosses holds only the one under test, and
+// the time before the boss is none, so it comes as the obstacle section starts. The battle itself is
+// played through the player; where a test dodges it watches the boss as a player watches the screen.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,15 +11,10 @@ public class BossTests : PlayerTest
 	BattleManagerLogic Battle { get { return GlobalPointer.battleManager; } }
 	Runner_Stamina Stamina { get { return GlobalPointer.runnerStamina; } }
 
-	static void SetField(object target, string name, object value)
-	{
-		target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-	}
-
 	/// <summary>
-	/// Title, Play, the Main level's obstacle section (tutorials played); then the section's distance to
-	/// the boss is reached, with bossIndex bosses met before. With comicSeen, that boss's comic was
-	/// unlocked by an earlier run.
+	/// Title, Play (tutorials played), the Main level with the boss of that index (Bosses.ResourceNames)
+	/// as its only one and the runner starting at full speed, on to the end of the countdown, where the
+	/// section ends at once into the boss. With comicSeen, the first boss's comic was unlocked before.
 	/// </summary>
 	void PlayToBoss(int bossIndex, bool comicSeen)
 	{
@@ -28,29 +22,30 @@ public class BossTests : PlayerTest
 		userData.ResetTutorial(true, false);
 		if (comicSeen)
 		{
-			userData.SetComicUnlocked(userData.GetUnlockedBioTypeForBoss(bossIndex), true, false);
+			userData.SetComicUnlocked(userData.GetUnlockedBioTypeForBoss(0), true, false);
 		}
 		userData.SaveDataValues();
 		Run("click StartButton", "wait 3", "click PlayButton");
 		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
-		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
-		SetField(Battle, "_nextEnemyindex", bossIndex);
-		SetField(Game, "startPositionOfNextEnemyInKm", 0f);
+		Battle.enemyPrefabResourceNames = new string[] { Bosses.ResourceNames[bossIndex] };
+		Game.minTimeBeforeBoss = 0f;
+		GlobalPointer.gameSpeedManager.initialPlayerSpeed = Runner.maxSpeedInKph;
+		RunUntilMode(GameManagerLogic.GameModeType.TransitionToBattleMode, 10);
 	}
 
 	/// <summary>
-	/// On to the boss standing in place, its first attack to come.
+	/// On to the boss come in and standing still, its first attack to come.
 	/// </summary>
 	void PlayToBossInPlace(int bossIndex)
 	{
 		PlayToBoss(bossIndex, true);
-		RunUntil(() => Game.currentActiveGameMode == GameManagerLogic.GameModeType.BattleMode && Battle.enemyObject
-			&& Battle.enemyObject.transform.position.x <= StartX(Battle.enemyAttackLogic), 30);
-	}
-
-	static float StartX(EnemyAttackLogic attack)
-	{
-		return (float)attack.GetType().GetField("xPositionAtStart").GetValue(attack);
+		float x = float.MaxValue;
+		RunUntil(() =>
+		{
+			float last = x;
+			x = Battle.enemyObject ? Battle.enemyObject.transform.position.x : float.MaxValue;
+			return Game.currentActiveGameMode == GameManagerLogic.GameModeType.BattleMode && x < 10f && x == last;
+		}, 30);
 	}
 
 	void RunUntilTurn(BattleManagerLogic.BattleTurnType turn, float maxSeconds)
@@ -71,38 +66,6 @@ public class BossTests : PlayerTest
 		RunUntil(AttackButtonsShown, maxSeconds);
 	}
 
-	static bool Starting(Animation animation, string state)
-	{
-		AnimationState s = animation[state];
-		return s.enabled && s.time > 0f && s.time <= Engine.StepSeconds * 1.5f;
-	}
-
-	/// <summary>
-	/// One frame against the squirt gun, as a player who knows its moves: slide under the high squirt,
-	/// jump the low one and its puddle, dodge back as the dash comes through, twice.
-	/// </summary>
-	void DodgeSquirtGun()
-	{
-		Animation boss = Battle.enemyObject.GetComponent<Animation>();
-		AnimationState dash = boss["Dash_All_Duplicated"];
-		if (Starting(boss, "Squirt_Up_Duplicated"))
-		{
-			Run("swipe down");
-		}
-		else if (Starting(boss, "Squirt_Down_Duplicated"))
-		{
-			Run("swipe up");
-		}
-		else if (dash.enabled && (Mathf.Abs(dash.normalizedTime - 0.25f) < 0.007f || Mathf.Abs(dash.normalizedTime - 0.65f) < 0.007f))
-		{
-			Run("swipe left");
-		}
-		else
-		{
-			Run("wait 0.0333");
-		}
-	}
-
 	/// <summary>
 	/// The names of the objects the battle's pools hold active now.
 	/// </summary>
@@ -120,26 +83,157 @@ public class BossTests : PlayerTest
 		}
 	}
 
-	/// <summary>
-	/// Plays on without dodging until the boss has spawned each of the names (or the run is over), the
-	/// runner's turns passed with a throw that is not swiped; returns what it spawned and the hits taken.
-	/// </summary>
-	HashSet<string> WatchBoss(float maxSeconds, out int hits, params string[] expected)
+	// ---- a player who knows the bosses' moves ----
+
+	// What comes at the runner from the boss, and its swipe once it is within 2.5 of the runner.
+	static readonly Dictionary<string, string> Incoming = new Dictionary<string, string>
 	{
-		HashSet<string> seen = new HashSet<string>();
-		hits = 0;
-		float end = Time.time + maxSeconds;
-		while (Time.time < end && !Game.gameOver && !seen.IsSupersetOf(expected))
+		{ "PizzaGuy_Pizza", "down" }, { "PizzaGuy_RollingPizza", "up" }, { "Carriage_Flower", "down" },
+		{ "Carriage_Cake", "up" }, { "FoodTruck_HotDog", "down" }, { "FoodTruck_IceCream", "up" },
+	};
+
+	// What the boss throws up to fall just behind or just ahead of the runner: dodged away from it once
+	// it has fallen to y 3.
+	static readonly string[] Drops =
+	{
+		"PizzaGuy_SuperThrowPizza", "Carriage_Bouquet", "FoodTruck_Ketchup", "FoodTruck_Mustard", "FoodTruck_Pretzel",
+	};
+
+	// What reaches the runner straight out of the boss (sprays) or passes through its place (the
+	// helicopter): the boss's clip, the time in it to swipe, the swipe.
+	static readonly object[] ClipMoves =
+	{
+		"Squirt_Up_Duplicated", 0.02f, "down", "Squirt_Down_Duplicated", 0.02f, "up",
+		"Dash_All_Duplicated", 0.6f, "left", "Dash_All_Duplicated", 1.6f, "left",
+		"ChampBouquet_Champagne_Duplicated", 0.3f, "down",
+		"SauceAttack_Duplicated", 0.45f, "down", "SauceAttack_Duplicated", 1.25f, "up",
+		"SauceAttack_Duplicated", 5.05f, "down", "SauceAttack_Duplicated", 5.85f, "up",
+		"Jump_Slide_Duplicated", 0.3f, "up", "Jump_Slide_Duplicated", 1.1f, "down",
+		"Slide_Jump_Duplicated", 0.3f, "down", "Slide_Jump_Duplicated", 1.1f, "up",
+		"Back_Forward_Duplicated", 0.3f, "left", "Back_Forward_Duplicated", 1.1f, "right",
+		"Forward_Back_Duplicated", 0.3f, "right", "Forward_Back_Duplicated", 1.1f, "left",
+	};
+
+	HashSet<Transform> swiped = new HashSet<Transform>();
+
+	/// <summary>
+	/// The swipe due now against the boss, if any.
+	/// </summary>
+	string DueSwipe()
+	{
+		foreach (Transform t in PoolManager.Pools[GlobalValues.projectileSpawnPool].group)
 		{
-			float speed = Runner.targetSpeedInKph;
-			Run(AttackButtonsShown() ? "click ThrowButton" : "wait 0.0333");
-			if (Runner.targetSpeedInKph < speed)
+			string name = t.name.Replace("(Clone)", "");
+			Vector3 p = t.position;
+			if (!t.gameObject.active)
 			{
-				hits++;
+				swiped.Remove(t);
 			}
-			seen.UnionWith(Spawned());
+			else if (!swiped.Contains(t) && (Incoming.ContainsKey(name) && p.x < 2.5f
+				|| System.Array.IndexOf(Drops, name) >= 0 && Mathf.Abs(Mathf.Abs(p.x) - 0.45f) < 0.01f && p.y < 3f))
+			{
+				swiped.Add(t);
+				return Incoming.ContainsKey(name) ? Incoming[name] : p.x < 0f ? "right" : "left";
+			}
 		}
-		return seen;
+		Animation boss = Battle.enemyObject.GetComponent<Animation>();
+		for (int i = 0; i < ClipMoves.Length; i += 3)
+		{
+			AnimationState s = boss[(string)ClipMoves[i]];
+			float at = (float)ClipMoves[i + 1];
+			if (s != null && s.enabled && s.time >= at && s.time < at + 2f * Engine.StepSeconds)
+			{
+				return (string)ClipMoves[i + 2];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// One frame of play against the boss, as a player who knows its moves.
+	/// </summary>
+	void DodgeStep()
+	{
+		string swipe = DueSwipe();
+		Run(swipe != null ? "swipe " + swipe : "wait 0.0333");
+	}
+
+	/// <summary>
+	/// What hit the runner, if a hit starts this frame: the runner's hit clip, what fell on it (for a
+	/// drop) and the boss's clips playing.
+	/// </summary>
+	string HitStarting()
+	{
+		foreach (AnimationState s in GlobalPointer.runnerObject.GetComponent<Animation>())
+		{
+			if (s.name.StartsWith("Take") && s.enabled && s.time > 0f && s.time <= Engine.StepSeconds * 1.5f)
+			{
+				string hit = s.name + " " + GlobalPointer.runnerObject.GetComponent<RunnerProjectileHitAnim>().lastProjectileHitType;
+				foreach (AnimationState b in Battle.enemyObject.GetComponent<Animation>())
+				{
+					hit += b.enabled ? " " + b.name : "";
+				}
+				return hit;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Plays on until done (or the time is up), the runner's turns passed with a stomp left to fail (or
+	/// a rest), the boss's attacks dodged or let through. Adds what the boss sent (its projectiles by
+	/// name and its clips) and the hits taken.
+	/// </summary>
+	void Fight(bool dodge, float maxSeconds, System.Func<bool> done, HashSet<string> sent, List<string> hits)
+	{
+		float end = Time.time + maxSeconds;
+		while (Time.time < end && !Game.gameOver && !done())
+		{
+			string swipe = dodge ? DueSwipe() : null;
+			string screen = AttackButtonsShown() ? Screen() : "";
+			Run(screen.Contains("RestButton: sprite") ? "click RestButton" : screen != "" ? "click StompButton"
+				: swipe != null ? "swipe " + swipe : "wait 0.0333");
+			sent.UnionWith(Spawned());
+			foreach (AnimationState s in Battle.enemyObject.GetComponent<Animation>())
+			{
+				if (s.enabled)
+				{
+					sent.Add(s.name);
+				}
+			}
+			string hit = HitStarting();
+			if (hit != null)
+			{
+				hits.Add(hit);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Against the boss in place, in view with its health bar full: dodged as a player who knows its
+	/// moves, it sends each of the things and none hits, up to the runner's turn after the last; then,
+	/// god mode holding the speed, each of its attacks let through hits: for each of attackHits, some
+	/// hit has all its parts (split at '+').
+	/// </summary>
+	void EachAttackHitsAndIsDodged(int bossIndex, string[] things, params string[] attackHits)
+	{
+		PlayToBossInPlace(bossIndex);
+		Assert.Contains("EnemyHealthBarFill: sprite EnemyHealthBarFill, fill 1.00", Screen());
+		float speed = Runner.targetSpeedInKph;
+		HashSet<string> sent = new HashSet<string>();
+		List<string> hits = new List<string>();
+		Fight(true, 150, () => sent.IsSupersetOf(things) && AttackButtonsShown(), sent, hits);
+		Assert.Superset(new HashSet<string>(things), sent);
+		Assert.Empty(hits);
+		Assert.Equal(speed, Runner.targetSpeedInKph);
+
+		Run("key escape", "wait 0.1", "click GodModeCheckbox", "click ResumeButton");
+		System.Predicate<string> hitBy(string attack)
+		{
+			return hit => System.Array.TrueForAll(attack.Split('+'), part => hit.Contains(part));
+		}
+		Fight(false, 150, () => System.Array.TrueForAll(attackHits, attack => hits.Exists(hitBy(attack))), sent, hits);
+		Assert.True(System.Array.TrueForAll(attackHits, attack => hits.Exists(hitBy(attack))), string.Join("\n", hits));
 	}
 
 	// ---- B1 to B7 ----
@@ -175,14 +269,12 @@ public class BossTests : PlayerTest
 	{
 		PlayToBossInPlace(0);
 		float speed = Runner.targetSpeedInKph;
-		Animation boss = Battle.enemyObject.GetComponent<Animation>();
-		// The first squirts of the turn, each dodged: no speed lost.
-		RunUntil(() => { DodgeSquirtGun(); return boss["Squirt_End_Duplicated"].enabled; }, 20);
+		// The boss's first turn, each attack dodged: no speed lost.
+		RunUntil(() => { DodgeStep(); return AttackButtonsShown(); }, 30);
 		Assert.Equal(speed, Runner.targetSpeedInKph);
 
 		// The runner's turn passes (a throw, no hat thrown); the next attacks, let through: the first hit
 		// takes the squirt gun's damage off the target speed.
-		RunUntilAttackButtons(20);
 		Run("click ThrowButton");
 		RunUntilTurn(BattleManagerLogic.BattleTurnType.EnemyTurn, 15);
 		RunUntil(() => Runner.targetSpeedInKph < speed, 20);
@@ -329,6 +421,9 @@ public class BossTests : PlayerTest
 		Assert.Equal(maxStamina + 1, Stamina.currentMaxStamina);
 		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 10);
 		Assert.Equal(1, Battle.nextEnemyIndex);
+		// The battle's fade and banner are gone with the battle.
+		Assert.DoesNotContain("VictoryBanner", Screen());
+		Assert.DoesNotContain("BattleFade", Screen());
 	}
 
 	/// <summary>
@@ -338,7 +433,7 @@ public class BossTests : PlayerTest
 	{
 		for (int turn = 0; turn < 2; turn++)
 		{
-			RunUntil(() => { DodgeSquirtGun(); return AttackButtonsShown(); }, 30);
+			RunUntil(() => { DodgeStep(); return AttackButtonsShown(); }, 30);
 			Run("click ThrowButton");
 			RunUntil(() => Screen().Contains("ThrowCount"), 3);
 			for (int i = 0; i < 10 && GlobalPointer.hudThrowMinigame.gameObject.active; i++)
@@ -365,70 +460,71 @@ public class BossTests : PlayerTest
 		Assert.Equal(1, PlayerPrefs.GetInt("playedDodgeTutorialPart2"));
 	}
 
+	[Fact]
+	public void OnlyTheTaughtDodgeClearsTheBalloonAndTheApple()
+	{
+		foreach (bool taught in new bool[] { true, false })
+		{
+			Host.Boot(prefsPath);
+			Run("click StartButton", "wait 3", "click PlayButton");
+			RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
+			// The first run's tutorial made of part 2's steps: the lamp post's balloon lands just ahead of
+			// the runner, the apple tree's apple just behind it.
+			TutorialManagerLogic tutorial = (TutorialManagerLogic)UnityEngine.Object.FindObjectsOfType(typeof(TutorialManagerLogic))[0];
+			tutorial.part1Steps = tutorial.part2Steps;
+			foreach (string popup in new string[] { "TutorialDodgeLeftPopup", "TutorialDodgeRightPopup" })
+			{
+				RunUntil(() => Screen().Contains(popup + "(Clone)"), 20);
+				Run("swipe " + ((popup == "TutorialDodgeLeftPopup") == taught ? "left" : "right"));
+				bool hit = false;
+				for (int frame = 0; frame < 45; frame++)
+				{
+					Run("wait 0.0333");
+					hit |= GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitDrop);
+				}
+				Assert.Equal(!taught, hit);
+			}
+		}
+	}
+
 	// ---- B8 to B13: each boss's attacks ----
 
 	[Fact]
 	public void B8_SquirtGunDashesAndSquirtsHighAndLowWithPuddles()
 	{
-		PlayToBossInPlace(0);
-		float speed = Runner.targetSpeedInKph;
-		HashSet<string> seen = new HashSet<string>();
-		RunUntil(() =>
-		{
-			if (AttackButtonsShown())
-			{
-				Run("click ThrowButton");
-			}
-			DodgeSquirtGun();
-			seen.UnionWith(Spawned());
-			return seen.IsSupersetOf(new string[] { "SquirtGun_HighSquirt", "SquirtGun_LowSquirt", "SquirtGun_WaterPuddle", "EnemyAttackSphereCollider" });
-		}, 60);
-		// Each was dodged.
-		Assert.Equal(speed, Runner.targetSpeedInKph);
+		EachAttackHitsAndIsDodged(0, new string[] { "SquirtGun_HighSquirt", "SquirtGun_LowSquirt", "SquirtGun_WaterPuddle", "EnemyAttackSphereCollider" },
+			"Takehit_SquirtShoot+Squirt_Up", "Takehit_SquirtShoot+Squirt_Down", "Takehit_SquirtDash_Front", "Takehit_SquirtDash_Back");
 	}
 
 	[Fact]
 	public void B9_PizzaGuyThrowsHighAndRollingPizzasAndTheSuperThrow()
 	{
-		PlayToBossInPlace(1);
-		string[] expected = { "PizzaGuy_Pizza", "PizzaGuy_RollingPizza", "PizzaGuy_SuperThrowPizza" };
-		int hits;
-		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
-		Assert.True(hits > 0);
+		EachAttackHitsAndIsDodged(1, new string[] { "PizzaGuy_Pizza", "PizzaGuy_RollingPizza", "PizzaGuy_SuperThrowPizza" },
+			"TakeHit_PizzaThrown", "Takehit_SquirtDash_Front+Attack_Throw_Roll", "TakeHit_BossDrop_Duplicated Pizza");
 	}
 
 	[Fact]
 	public void B10_CarriageThrowsFlowersAndCakesThenChampagneAndBouquets()
 	{
-		PlayToBossInPlace(2);
-		string[] expected = { "Carriage_Flower", "Carriage_Cake" };
-		int hits;
-		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
-		Assert.True(hits > 0);
+		EachAttackHitsAndIsDodged(2, new string[] { "Carriage_Flower", "Carriage_Cake", "Carriage_ChampagneSpray", "Carriage_Bouquet" },
+			"TakeHit_FlowersThrown", "Takehit_SquirtDash_Front+FlowerCake_Cake", "Takehit_SquirtShoot+ChampBouquet_Champagne",
+			"TakeHit_BossDrop_Duplicated Flower");
 	}
 
 	[Fact]
 	public void B11_TruckAndHelicopterAttackBackForwardAndJumpSlide()
 	{
-		PlayToBossInPlace(3);
-		HelicopterAnimationPlayer helicopter = Battle.enemyObject.GetComponent<TruckHelicopterManager>().helicopterAnimationPlayer;
-		float speed = Runner.targetSpeedInKph;
-		RunUntil(() => helicopter.GetAnimationState(HelicopterAnimationPlayer.HelicopterAnimationType.HelicopterJumpSlideAttack).enabled
-			|| helicopter.GetAnimationState(HelicopterAnimationPlayer.HelicopterAnimationType.HelicopterBackForwardAttack).enabled
-			|| helicopter.GetAnimationState(HelicopterAnimationPlayer.HelicopterAnimationType.HelicopterSlideJumpAttack).enabled
-			|| helicopter.GetAnimationState(HelicopterAnimationPlayer.HelicopterAnimationType.HelicopterForwardBackAttack).enabled, 10);
-		RunUntil(() => Runner.targetSpeedInKph < speed, 5);
-		Assert.Equal(speed - GlobalPointer.runnerDefenseLogic.helicopterDamageValue, Runner.targetSpeedInKph);
+		EachAttackHitsAndIsDodged(3, new string[] { "Back_Forward_Duplicated", "Forward_Back_Duplicated", "Jump_Slide_Duplicated", "Slide_Jump_Duplicated" },
+			"Back_Forward", "Forward_Back", "Jump_Slide", "Slide_Jump");
 	}
 
 	[Fact]
 	public void B12_FoodTruckSpraysKetchupAndMustardAndThrowsFood()
 	{
-		PlayToBossInPlace(4);
-		string[] expected = { "FoodTruck_Ketchup", "FoodTruck_KetchupSpray", "FoodTruck_KetchupPuddle" };
-		int hits;
-		Assert.Superset(new HashSet<string>(expected), WatchBoss(60, out hits, expected));
-		Assert.True(hits > 0);
+		EachAttackHitsAndIsDodged(4, new string[] { "FoodTruck_KetchupSpray", "FoodTruck_KetchupSprayDown", "FoodTruck_Ketchup",
+			"FoodTruck_MustardSpray", "FoodTruck_MustardSprayDown", "FoodTruck_Mustard", "FoodTruck_HotDog", "FoodTruck_IceCream", "FoodTruck_Pretzel" },
+			"Takehit_SquirtShoot+SauceAttack", "TakeHit_BossDrop_Duplicated Sauce", "TakeHit_HotDogThrown",
+			"Takehit_SquirtDash_Front+FoodAttack", "TakeHit_BossDrop_Duplicated Pretzel");
 	}
 
 	[Fact]
@@ -436,6 +532,7 @@ public class BossTests : PlayerTest
 	{
 		PlayToBossInPlace(5);
 		Assert.True(Battle.isFinalBoss);
+		Assert.Contains("EnemyHealthBarFill: sprite EnemyHealthBarFill, fill 1.00", Screen());
 		// The minions wait off screen; each order brings one in to attack, then it goes back out.
 		List<string> attackers = new List<string>();
 		float speed = Runner.targetSpeedInKph;
