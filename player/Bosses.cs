@@ -26,6 +26,10 @@ public static class Bosses
 	// Where the runner stands in battle (the bosses' sprays and jets reach it there).
 	const float runnerX = 0f;
 
+	// The battle camera for a boss that stands at x 7 (the truck, the food truck, the final boss): as far back
+	// as the food truck's attack camera, so that the boss, its health bar and the runner are on the screen.
+	static readonly Vector3 farCameraPosition = new Vector3(2.5f, 1.15f, -17f);
+
 	public static void Register()
 	{
 		Engine.Build(delegate
@@ -348,8 +352,11 @@ public static class Bosses
 		go.AddComponent<SpawnPoolObject>();
 		Trigger(go, Vector3.zero, new Vector3(0.5f, 0.3f, 0.5f));
 		PizzaGuySuperThrowPizza pizza = go.AddComponent<PizzaGuySuperThrowPizza>();
-		// Thrown up steeply, out of the runner's reach until it drops.
+		// Thrown up steeply, out of the runner's reach until it drops: just behind or just ahead of the
+		// runner, as the food truck's bottles and pretzel do, so that a dodge forward or back clears it.
 		pizza.initialYSpeed = 8f;
+		pizza.leftDropInitialPosition = new Vector3(runnerX - 0.45f, 5f, 0f);
+		pizza.rightDropInitialPosition = new Vector3(runnerX + 0.45f, 5f, 0f);
 		pizza.pizzaShadowProjectorPrefab = shadow;
 		pizza.pizzaSauceTrailPrefab = trail;
 		pizza.hitEffectFrontPrefab = Effect("PizzaGuy_SuperThrowHitFront");
@@ -379,7 +386,8 @@ public static class Bosses
 				1.2f, "AnimationEvent_DespawnChampagne"),
 			Clip("ChampBouquet_BouquetToss_Duplicated", 1f, 0.2f, "AnimationEvent_SpawnBouquet", 0.5f, "AnimationEvent_ThrowBouquet"),
 			Build.Clip("ChampBouquet_Loop_Duplicated", 1f, WrapMode.Loop),
-			Clip("ChampBouquet_End_Duplicated", 0.5f),
+			// Long enough for the last bouquet to come down before the runner's turn.
+			Clip("ChampBouquet_End_Duplicated", 3f),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
 		GameObject hand = Obj("AttachBone", go, new Vector3(-0.4f, 1.3f, 0f));
 
@@ -426,6 +434,8 @@ public static class Bosses
 		GameObject smushed = Obj("SmushedCake", go, Vector3.zero);
 		Anim(smushed, Clip("Carriage_CakeSmushed", 0.5f));
 		CarriageCake cake = go.AddComponent<CarriageCake>();
+		// It slides on the level's floor (its top at y -0.3): the cake's collider reaches into it.
+		cake.groundPosition = -0.15f;
 		cake.originalCake = original;
 		cake.smashedCake = smashed;
 		cake.smushedCake = smushed;
@@ -489,6 +499,7 @@ public static class Bosses
 	{
 		GameObject go = BossRoot("Boss_TruckHelicopter", EnemyBattleManagerInfo.BossType.TruckHelicopter,
 			UserDataManager.UnlockedBioType.Helicopter, TruckClips());
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
 		go.AddComponent<TruckAnimationPlayer>();
 		go.AddComponent<TruckHelicopterManager>().helicopterPrefab = Helicopter();
 		TruckBackForwardAttack backForward = go.AddComponent<TruckBackForwardAttack>();
@@ -539,17 +550,21 @@ public static class Bosses
 			Build.Clip("Idle_Duplicated", 1f, WrapMode.Loop),
 			Clip("TakeHit_Hat_Duplicated", 0.4f),
 			Clip("TakeHit_Dash_Duplicated", 0.6f),
-			Clip("SauceAttack_Duplicated", 6f,
+			// Each thrown bottle comes down (about 2.2 s after the throw) before the next thing to dodge.
+			Clip("SauceAttack_Duplicated", 9f,
 				0.2f, "AnimationEvent_SpawnKetchup", 0.6f, "AnimationEvent_SprayKetchupUp", 1.4f, "AnimationEvent_SprayKetchupDown",
 				2.2f, "AnimationEvent_ThrowKetchup", 2.8f, "AnimationEvent_DespawnKetchup",
-				3.2f, "AnimationEvent_SpawnMustard", 3.6f, "AnimationEvent_SprayMustardUp", 4.4f, "AnimationEvent_SprayMustardDown",
-				5.2f, "AnimationEvent_ThrowMustard", 5.8f, "AnimationEvent_DespawnMustard"),
+				4.8f, "AnimationEvent_SpawnMustard", 5.2f, "AnimationEvent_SprayMustardUp", 6f, "AnimationEvent_SprayMustardDown",
+				6.8f, "AnimationEvent_ThrowMustard", 7.4f, "AnimationEvent_DespawnMustard"),
 			Clip("FoodAttack_Duplicated", 4.5f,
 				0.2f, "AnimationEvent_SpawnHotDog", 0.6f, "AnimationEvent_ThrowHotDog",
 				1.6f, "AnimationEvent_SpawnIceCream", 2f, "AnimationEvent_ThrowIceCream",
 				3f, "AnimationEvent_SpawnPretzel", 3.4f, "AnimationEvent_ThrowPretzel"),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
-		GameObject hand = Obj("AttachBone", go, new Vector3(-0.5f, 1.3f, 0f));
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
+		// The hand reaches out of the truck's window, clear of its hit box: the hot dog goes at the first
+		// trigger it meets.
+		GameObject hand = Obj("AttachBone", go, new Vector3(-1f, 1.3f, 0f));
 
 		go.AddComponent<FoodTruckAnimationPlayer>();
 		ProjectileShadowProjector shadow = Shadow("FoodShadowProjector");
@@ -641,6 +656,8 @@ public static class Bosses
 		smushed.AddComponent<PhysicsDelegate>();
 		Anim(smushed, Clip("FoodTruck_IceCreamSmushed", 0.5f));
 		FoodTruckIceCream iceCream = go.AddComponent<FoodTruckIceCream>();
+		// It slides on the level's floor (its top at y -0.3): the ice cream's collider reaches into it.
+		iceCream.groundPosition = -0.15f;
 		iceCream.originalIceCream = original;
 		iceCream.smushedIceCream = smushed;
 		iceCream.shadowProjectorPrefab = shadow;
@@ -679,6 +696,7 @@ public static class Bosses
 			Clip("TakeHit_Dash_Duplicated", 0.6f),
 			Clip("TakeHit_Stomp_Duplicated", 0.6f),
 			Clip("TakeHit_Defeated_Duplicated", 1.5f));
+		go.GetComponent<EnemyBattleManagerInfo>().cameraPositionAtStart = farCameraPosition;
 		go.AddComponent<FinalBossAnimationPlayer>();
 		FinalBossAttackLogic attack = go.AddComponent<FinalBossAttackLogic>();
 		attack.healthUI_Position = Child(go, "HealthUI_Position");
@@ -746,8 +764,7 @@ public static class Bosses
 	/// <summary>
 	/// The battle parts of the HUD under parent (the HUD's root, whose layer they take), given to the
 	/// HUD's SetHudGlobalPointers: the boss's health bar, the attack buttons, the
-	/// max damage popup, the throw, dash and stomp minigames, the VS screen holder, and the battle
-	/// background with the victory banner.
+	/// max damage popup, the throw, dash and stomp minigames and the VS screen holder.
 	/// </summary>
 	public static void BuildBattleHud(Transform parent, SetHudGlobalPointers hud)
 	{
@@ -772,9 +789,6 @@ public static class Bosses
 		hud.stompAttackMinigame = StompMinigame(parent);
 		hud.vsManager = Build.Add<VS_Manager>("VS_Holder", parent);
 		hud.vsManager.enemyVsScreenResourceName = VsScreenNames;
-		BattleBackground background = Build.Add<BattleBackground>("BattleBackground", parent);
-		background.fadeTexture = Build.Add<UITexture>("BattleFade", background.transform);
-		background.victoryTextObject = Build.Sprite("VictoryBanner", background.transform, "Victory").gameObject;
 		// The HUD's camera is orthographic, as NGUI's is: the minigames cast rays through it at their
 		// zones, which sit in front of it.
 		parent.GetComponentInChildren<Camera>().orthographic = true;
@@ -868,18 +882,40 @@ public static class Bosses
 	}
 
 	/// <summary>
-	/// The rest of the battle in the level: the comic panel under the comic camera, the enemy's dash collider in the prefab container, and the runner's attacks.
+	/// The rest of the battle in the level: the comic panel under the comic camera, the battle background
+	/// under the battle camera, the enemy's dash collider in the prefab container, and the runner's attacks.
 	/// </summary>
 	public static void BuildBattleLevel(Camera comicCamera, GameObject runner)
 	{
 		GameObject comicPanel = Build.Obj("ComicPanel", comicCamera.transform);
 		comicPanel.AddComponent<UIPanel>();
 		comicPanel.AddComponent<ComicsPanel>();
+		foreach (BackgroundViewLogic view in Object.FindObjectsOfType(typeof(BackgroundViewLogic)))
+		{
+			BuildBattleBackground(view.Battle_2D_Camera.transform);
+		}
 		foreach (PrefabContainer prefabs in Object.FindObjectsOfType(typeof(PrefabContainer)))
 		{
 			prefabs.enemyAttackSphereColliderDelegate = EnemyAttackSphereCollider();
 		}
 		BuildRunnerAttacks(runner);
+	}
+
+	/// <summary>
+	/// The battle's fade and victory banner, on an interface root under the battle camera: the background
+	/// view turns the camera, and with it these, on for the battles only. The fade and the banner come
+	/// before BattleBackground, whose OnEnable hides them once the camera's activation has reached them.
+	/// </summary>
+	static void BuildBattleBackground(Transform battleCamera)
+	{
+		GameObject root = Build.Obj("BattleUI", battleCamera);
+		root.AddComponent<UIRoot>();
+		root.AddComponent<UIPanel>();
+		UITexture fade = Build.Add<UITexture>("BattleFade", root.transform);
+		GameObject banner = Build.Sprite("VictoryBanner", root.transform, "Victory").gameObject;
+		BattleBackground background = Build.Add<BattleBackground>("BattleBackground", root.transform);
+		background.fadeTexture = fade;
+		background.victoryTextObject = banner;
 	}
 
 	/// <summary>
