@@ -223,7 +223,7 @@ public static class Host
 		}
 	}
 
-	// The name of the clip that weighs most among those playing.
+	// The clip that weighs most among those playing, and how far into it the move is.
 	static string Playing(Animation animation)
 	{
 		AnimationState playing = null;
@@ -234,6 +234,6 @@ public static class Host
 				playing = state;
 			}
 		}
-		return playing != null ? playing.name : "nothing";
+		return playing == null ? "nothing" : playing.name + " at " + playing.time.ToString("0.00", CultureInfo.InvariantCulture) + " s";
 	}
 }

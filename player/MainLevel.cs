@@ -220,11 +220,7 @@ public static class MainLevel
 
 	static float RunnerClipLength(string name)
 	{
-		if (name.StartsWith("Dodge_"))
-		{
-			return 0.6f;
-		}
-		if (name.StartsWith("Jump") || name.StartsWith("Slide"))
+		if (name.StartsWith("Dodge_") || name.StartsWith("Jump") || name.StartsWith("Slide"))
 		{
 			return 1f;
 		}
@@ -517,11 +513,11 @@ public static class MainLevel
 			TutorialStep(lampPost, TutorialManagerLogic.TutorialPopupType.DodgeLeft),
 			TutorialStep(appleTree, TutorialManagerLogic.TutorialPopupType.DodgeRight),
 		};
-		// Each popup shows as a swipe starts to be in time (the droppers' wait for the fall to begin).
+		// Each popup shows as a swipe starts to be in time.
 		tutorial.part1Steps[0].popupDistanceFromRunner = 3.7f;
 		tutorial.part1Steps[1].popupDistanceFromRunner = 3.7f;
-		tutorial.part2Steps[0].popupDistanceFromRunner = 1f;
-		tutorial.part2Steps[1].popupDistanceFromRunner = 2f;
+		tutorial.part2Steps[0].popupDistanceFromRunner = 5.5f;
+		tutorial.part2Steps[1].popupDistanceFromRunner = 5.5f;
 
 		// The kinds come in the order of the bios: two from the start, two after the first boss, the
 		// glider after the second.

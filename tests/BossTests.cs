@@ -1,8 +1,11 @@
 // The boss battles (level Main), jobs B1 to B13, played from the title's Play button. The way to a boss
 // is shortened as a level designer would: the level's list of bosses holds only the one under test, and
 // the time before the boss is none, so it comes as the obstacle section starts. The battle itself is
-// played through the player; where a test dodges it watches the boss as a player watches the screen.
+// played through the player; where a test dodges, it reads the boss's move off the screen and watches
+// what the boss throws.
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -114,6 +117,7 @@ public class BossTests : PlayerTest
 		"Forward_Back_Duplicated", 0.3f, "right", "Forward_Back_Duplicated", 1.1f, "left",
 	};
 
+	static readonly Regex BossMove = new Regex(@"  Boss_\w+\(Clone\) \(world\): .*, plays (\w+) at ([\d.]+) s");
 	HashSet<Transform> swiped = new HashSet<Transform>();
 
 	/// <summary>
@@ -136,12 +140,13 @@ public class BossTests : PlayerTest
 				return Incoming.ContainsKey(name) ? Incoming[name] : p.x < 0f ? "right" : "left";
 			}
 		}
-		Animation boss = Battle.enemyObject.GetComponent<Animation>();
-		for (int i = 0; i < ClipMoves.Length; i += 3)
+		// The boss's move as the screen shows it, and how far into it.
+		Match move = BossMove.Match(Screen());
+		for (int i = 0; move.Success && i < ClipMoves.Length; i += 3)
 		{
-			AnimationState s = boss[(string)ClipMoves[i]];
+			float into = float.Parse(move.Groups[2].Value, CultureInfo.InvariantCulture);
 			float at = (float)ClipMoves[i + 1];
-			if (s != null && s.enabled && s.time >= at && s.time < at + 2f * Engine.StepSeconds)
+			if ((string)ClipMoves[i] == move.Groups[1].Value && into >= at && into < at + 2f * Engine.StepSeconds)
 			{
 				return (string)ClipMoves[i + 2];
 			}
@@ -269,16 +274,18 @@ public class BossTests : PlayerTest
 	{
 		PlayToBossInPlace(0);
 		float speed = Runner.targetSpeedInKph;
-		// The boss's first turn, each attack dodged: no speed lost.
-		RunUntil(() => { DodgeStep(); return AttackButtonsShown(); }, 30);
-		Assert.Equal(speed, Runner.targetSpeedInKph);
-
-		// The runner's turn passes (a throw, no hat thrown); the next attacks, let through: the first hit
-		// takes the squirt gun's damage off the target speed.
-		Run("click ThrowButton");
-		RunUntilTurn(BattleManagerLogic.BattleTurnType.EnemyTurn, 15);
+		// The boss's first turn let through: the first hit takes the squirt gun's damage off the target speed.
 		RunUntil(() => Runner.targetSpeedInKph < speed, 20);
 		Assert.Equal(speed - GlobalPointer.runnerDefenseLogic.squirtGunDamageValue, Runner.targetSpeedInKph);
+
+		// The runner's turn passes (a throw, no hat thrown); the next turn, each attack dodged as the
+		// screen shows it: no speed lost.
+		RunUntilAttackButtons(30);
+		Run("click ThrowButton");
+		RunUntilTurn(BattleManagerLogic.BattleTurnType.EnemyTurn, 15);
+		speed = Runner.targetSpeedInKph;
+		RunUntil(() => { DodgeStep(); return AttackButtonsShown(); }, 30);
+		Assert.Equal(speed, Runner.targetSpeedInKph);
 	}
 
 	[Fact]
@@ -451,10 +458,8 @@ public class BossTests : PlayerTest
 		GlobalPointer.userDataManager.playedDodgeTutorialPart2 = false;
 		BeatTheSquirtGun();
 		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 10);
-		RunUntil(() => Screen().Contains("TutorialDodgeLeftPopup(Clone)"), 15);
-		Run("swipe left");
-		RunUntil(() => Screen().Contains("TutorialDodgeRightPopup(Clone)"), 15);
-		Run("swipe right");
+		FollowPopup("TutorialDodgeLeftPopup(Clone)", "left");
+		FollowPopup("TutorialDodgeRightPopup(Clone)", "right");
 		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 15);
 		Assert.True(GlobalPointer.userDataManager.playedDodgeTutorialPart2);
 		Assert.Equal(1, PlayerPrefs.GetInt("playedDodgeTutorialPart2"));
@@ -472,6 +477,9 @@ public class BossTests : PlayerTest
 			// the runner, the apple tree's apple just behind it.
 			TutorialManagerLogic tutorial = (TutorialManagerLogic)UnityEngine.Object.FindObjectsOfType(typeof(TutorialManagerLogic))[0];
 			tutorial.part1Steps = tutorial.part2Steps;
+			// Their popups where a swipe starts to be in time at the first run's speed.
+			tutorial.part1Steps[0].popupDistanceFromRunner = 2.4f;
+			tutorial.part1Steps[1].popupDistanceFromRunner = 3.3f;
 			foreach (string popup in new string[] { "TutorialDodgeLeftPopup", "TutorialDodgeRightPopup" })
 			{
 				RunUntil(() => Screen().Contains(popup + "(Clone)"), 20);

@@ -62,6 +62,24 @@ public abstract class PlayerTest : IDisposable
 		RunUntil(() => Game.currentActiveGameMode == mode, maxSeconds);
 	}
 
+	/// <summary>
+	/// A player who looks every quarter second sees a tutorial popup at most that long after it shows:
+	/// a swipe then is still in time, and no hit plays.
+	/// </summary>
+	protected void FollowPopup(string popup, string swipe)
+	{
+		RunUntil(() => Screen().Contains(popup), 15);
+		Run("wait 0.25", "swipe " + swipe);
+		for (int frame = 0; frame < 45; frame++)
+		{
+			Run("wait 0.0333");
+			foreach (AnimationState state in GlobalPointer.runnerObject.GetComponent<Animation>())
+			{
+				Assert.False(state.enabled && state.name.StartsWith("Take"), state.name);
+			}
+		}
+	}
+
 	public void Dispose()
 	{
 		Engine.Output = Console.WriteLine;

@@ -239,22 +239,6 @@ public class RunTests : PlayerTest
 		Assert.True(Runner.targetSpeedInKph < 4f);
 	}
 
-	/// <summary>
-	/// A player who looks every quarter second sees the popup at most that long after it shows: a swipe
-	/// then is still in time, and no hit plays.
-	/// </summary>
-	void FollowPopup(string popup, string swipe)
-	{
-		RunUntil(() => Screen().Contains(popup), 15);
-		Run("wait 0.25", "swipe " + swipe);
-		for (int frame = 0; frame < 30; frame++)
-		{
-			Run("wait 0.0333");
-			Assert.False(GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashFront)
-				|| GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.TakeHitSquirtDashBack));
-		}
-	}
-
 	[Fact]
 	public void M8_AtZeroSpeedTheGameOverScreenShowsTheRunAndGoesToTheTitle()
 	{

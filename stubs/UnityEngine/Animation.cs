@@ -4,6 +4,8 @@
 // is passed are sent as messages to the Animation's object; a state that plays once is stopped (disabled and
 // rewound) at its end, Loop and PingPong go on, ClampForever stays enabled past the end (normalizedTime > 1).
 // CrossFade behaves like Play (no blending); queued plays start when the states of their layer have stopped.
+// A queued play is a copy in Unity, never the state itself: here a state played at once drops its queued
+// plays, so that stopping it later does not start it again.
 // The default clip plays on the component's first frame if playAutomatically and nothing was played or
 // stopped before.
 //
@@ -351,6 +353,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
+			queue.RemoveAll(q => q.state == s);
 			StartState(s, mode == PlayMode.StopAll);
 			return true;
 		}
