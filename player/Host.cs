@@ -119,12 +119,12 @@ public static class Host
 		ShowWorld(screen);
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
 		{
-			List<string> parts = new List<string>();
 			// What no camera draws, is switched off, transparent or scaled to nothing is not on the screen.
 			if (!Drawn(go.layer))
 			{
 				continue;
 			}
+			List<string> parts = new List<string>();
 			foreach (UIWidget widget in go.GetComponents<UIWidget>())
 			{
 				if (!widget.enabled || widget.alpha <= 0f || widget.transform.lossyScale.x == 0f)
