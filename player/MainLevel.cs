@@ -513,11 +513,12 @@ public static class MainLevel
 			TutorialStep(lampPost, TutorialManagerLogic.TutorialPopupType.DodgeLeft),
 			TutorialStep(appleTree, TutorialManagerLogic.TutorialPopupType.DodgeRight),
 		};
-		// Each popup shows as a swipe starts to be in time.
-		tutorial.part1Steps[0].popupDistanceFromRunner = 3.7f;
-		tutorial.part1Steps[1].popupDistanceFromRunner = 3.7f;
-		tutorial.part2Steps[0].popupDistanceFromRunner = 5.5f;
-		tutorial.part2Steps[1].popupDistanceFromRunner = 5.5f;
+		// Each popup shows where a swipe from then to a quarter second after is in time at every speed
+		// of its part: part 1 at the start's, part 2 from 3 kph to the maximum after the first boss.
+		tutorial.part1Steps[0].popupDistanceFromRunner = 3.6f;
+		tutorial.part1Steps[1].popupDistanceFromRunner = 3.6f;
+		tutorial.part2Steps[0].popupDistanceFromRunner = 3f;
+		tutorial.part2Steps[1].popupDistanceFromRunner = 3.9f;
 
 		// The kinds come in the order of the bios: two from the start, two after the first boss, the
 		// glider after the second.

@@ -418,7 +418,7 @@ public class BossTests : PlayerTest
 		PlayToBossInPlace(0);
 		float maxSpeed = Runner.maxSpeedInKph;
 		int maxStamina = Stamina.currentMaxStamina;
-		BeatTheSquirtGun();
+		BeatTheSquirtGun(true);
 		Assert.True(Battle.enemyHealth.isDead);
 		Assert.Equal(0, Battle.lastBeatenEnemyindex);
 		RunUntil(() => Screen().Contains("VictoryBanner: sprite Victory"), 3);
@@ -434,13 +434,14 @@ public class BossTests : PlayerTest
 	}
 
 	/// <summary>
-	/// Two throw turns, each with ten swiped hats, down to the victory.
+	/// Two throw turns, each with ten swiped hats, down to the victory; the boss's attacks dodged or let
+	/// through.
 	/// </summary>
-	void BeatTheSquirtGun()
+	void BeatTheSquirtGun(bool dodge)
 	{
 		for (int turn = 0; turn < 2; turn++)
 		{
-			RunUntil(() => { DodgeStep(); return AttackButtonsShown(); }, 30);
+			RunUntil(() => { if (dodge) { DodgeStep(); } return AttackButtonsShown(); }, 30);
 			Run("click ThrowButton");
 			RunUntil(() => Screen().Contains("ThrowCount"), 3);
 			for (int i = 0; i < 10 && GlobalPointer.hudThrowMinigame.gameObject.active; i++)
@@ -456,8 +457,11 @@ public class BossTests : PlayerTest
 	{
 		PlayToBossInPlace(0);
 		GlobalPointer.userDataManager.playedDodgeTutorialPart2 = false;
-		BeatTheSquirtGun();
+		// Come at 8 kph, the squirt gun's attacks let through: part 2 comes at the low speed they leave.
+		Runner.currentSpeedInKph = Runner.targetSpeedInKph = 8f;
+		BeatTheSquirtGun(false);
 		RunUntilMode(GameManagerLogic.GameModeType.TutorialMode, 10);
+		Assert.InRange(Runner.currentSpeedInKph, 3f, 4f);
 		FollowPopup("TutorialDodgeLeftPopup(Clone)", "left");
 		FollowPopup("TutorialDodgeRightPopup(Clone)", "right");
 		RunUntilMode(GameManagerLogic.GameModeType.ObstacleMode, 15);
@@ -477,9 +481,6 @@ public class BossTests : PlayerTest
 			// the runner, the apple tree's apple just behind it.
 			TutorialManagerLogic tutorial = (TutorialManagerLogic)UnityEngine.Object.FindObjectsOfType(typeof(TutorialManagerLogic))[0];
 			tutorial.part1Steps = tutorial.part2Steps;
-			// Their popups where a swipe starts to be in time at the first run's speed.
-			tutorial.part1Steps[0].popupDistanceFromRunner = 2.4f;
-			tutorial.part1Steps[1].popupDistanceFromRunner = 3.3f;
 			foreach (string popup in new string[] { "TutorialDodgeLeftPopup", "TutorialDodgeRightPopup" })
 			{
 				RunUntil(() => Screen().Contains(popup + "(Clone)"), 20);
