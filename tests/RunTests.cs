@@ -84,12 +84,12 @@ public class RunTests : PlayerTest
 	}
 
 	/// <summary>
-	/// One step of play: the swipe, once, for an obstacle shown 2.7 to 3.7 ahead (in time from the
+	/// One step of play: the swipe, once, for an obstacle shown 2.7 to 3.6 ahead (in time from the
 	/// section's start to full speed), else a frame's wait.
 	/// </summary>
 	void DodgeStep()
 	{
-		string swipe = SeenSwipe(2.7f, 3.7f);
+		string swipe = SeenSwipe(2.7f, 3.6f);
 		if (swipe != null && !swipedForTheOneInReach)
 		{
 			swipedForTheOneInReach = true;
