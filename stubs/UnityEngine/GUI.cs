@@ -20,7 +20,7 @@ namespace UnityEngine
 
 		public static bool Button(string text)
 		{
-			if (click == null || click != text)
+			if (click != text)
 			{
 				return false;
 			}
