@@ -1013,12 +1013,15 @@ public class BossArtPasses : MonoBehaviour
 		restPosition = part.localPosition;
 	}
 
-	void LateUpdate()
+	// An animated part moves in the frame's animation step, before any LateUpdate (a follower's too): here
+	// in Update, to the time that step takes the clip to.
+	void Update()
 	{
 		for (int i = 0; i < passClips.Length; i++)
 		{
 			AnimationState state = clips[passClips[i]];
-			if (state != null && state.enabled && state.normalizedTime >= passFrom[i] && state.normalizedTime <= passTo[i])
+			float time = state == null ? 0f : (state.time + Time.deltaTime * state.speed) / state.length;
+			if (state != null && state.enabled && time >= passFrom[i] && time <= passTo[i])
 			{
 				part.position = passPositions[i];
 				return;

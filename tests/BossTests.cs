@@ -31,6 +31,9 @@ public class BossTests : PlayerTest
 		Run("click StartButton", "wait 3", "click PlayButton");
 		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName, 10);
 		Battle.enemyPrefabResourceNames = new string[] { Bosses.ResourceNames[bossIndex] };
+		// A collider in its pool from before the boss, as an earlier battle leaves it.
+		Transform collider = PoolManager.Pools[GlobalValues.colliderSpawnPool].Spawn(GlobalPointer.prefabContainer.enemyAttackSphereColliderDelegate.transform);
+		PoolManager.Pools[GlobalValues.colliderSpawnPool].Despawn(collider);
 		Game.minTimeBeforeBoss = 0f;
 		GlobalPointer.gameSpeedManager.initialPlayerSpeed = Runner.maxSpeedInKph;
 		RunUntilMode(GameManagerLogic.GameModeType.TransitionToBattleMode, 10);
@@ -107,7 +110,7 @@ public class BossTests : PlayerTest
 	static readonly object[] ClipMoves =
 	{
 		"Squirt_Up_Duplicated", 0.02f, "down", "Squirt_Down_Duplicated", 0.02f, "up",
-		"Dash_All_Duplicated", 0.6f, "left", "Dash_All_Duplicated", 1.6f, "left",
+		"Dash_All_Duplicated", 0.6f, "left", "Dash_All_Duplicated", 1.1f, "left",
 		"ChampBouquet_Champagne_Duplicated", 0.3f, "down",
 		"SauceAttack_Duplicated", 0.45f, "down", "SauceAttack_Duplicated", 1.25f, "up",
 		"SauceAttack_Duplicated", 5.05f, "down", "SauceAttack_Duplicated", 5.85f, "up",
