@@ -1020,8 +1020,12 @@ public class BossArtPasses : MonoBehaviour
 		for (int i = 0; i < passClips.Length; i++)
 		{
 			AnimationState state = clips[passClips[i]];
-			float time = state == null ? 0f : (state.time + Time.deltaTime * state.speed) / state.length;
-			if (state != null && state.enabled && time >= passFrom[i] && time <= passTo[i])
+			if (state == null || !state.enabled)
+			{
+				continue;
+			}
+			float time = (state.time + Time.deltaTime * state.speed) / state.length;
+			if (time >= passFrom[i] && time <= passTo[i])
 			{
 				part.position = passPositions[i];
 				return;
