@@ -58,6 +58,7 @@ public class CarriageChampBouquetAttack : MonoBehaviour
 	
 	private void OnDisable()
 	{
+		CancelInvoke("EndWaitBetweenAttackState");
 	}
 	
 	public void ActivateAttack()
@@ -69,6 +70,7 @@ public class CarriageChampBouquetAttack : MonoBehaviour
 	
 	public void DeactivateAttack()
 	{
+		CancelInvoke("EndWaitBetweenAttackState");
 		currentAttackState = AttackState.WaitingForActivation;
 	}
 	

@@ -55,6 +55,7 @@ public class CarriageFlowerCakeAttack : MonoBehaviour
 	
 	private void OnDisable()
 	{
+		CancelInvoke("EndWaitBetweenAttackState");
 	}
 	
 	public void ActivateAttack()
@@ -68,8 +69,9 @@ public class CarriageFlowerCakeAttack : MonoBehaviour
 	
 	public void DeactivateAttack()
 	{
-		// Any pending EndWaitBetweenAttackState invoke is not cancelled here and can still start a
-		// new throw after deactivation.
+		// A pending EndWaitBetweenAttackState invoke is cancelled, so no new throw starts after
+		// deactivation.
+		CancelInvoke("EndWaitBetweenAttackState");
 		currentAttackState = AttackState.WaitingForActivation;
 	}
 	

@@ -18,9 +18,9 @@ public class CriticalStompAttack_AnimEvent : MonoBehaviour  {
 	}
 	
 	private void OnDespawned(bool preload) {
-		// Skipped for preload despawns, and while the saved mask is still -1, the value before any
-		// spawn.
-		if(!preload && initialGameCameraCull >= 0) {
+		// Skipped for preload despawns; any other despawn follows the spawn that saved the mask,
+		// which may be -1 (every layer).
+		if(!preload) {
 			GlobalPointer.gameCamera.cullingMask = initialGameCameraCull;	
 		}
 	}

@@ -72,7 +72,8 @@ public class EnemyHealthLogic : MonoBehaviour
 	
 	public virtual void OnEnable () 
 	{		
-		// Health refills on every enable, so a pooled enemy comes back at full health.
+		// Health refills on every enable, so a pooled enemy comes back alive at full health.
+		_isDead = false;
 		currentHealth = maxHealth;
 	}
 		

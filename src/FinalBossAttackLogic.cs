@@ -62,9 +62,19 @@ public class FinalBossAttackLogic : EnemyAttackLogic
       Vector3 newPosition = transform.position;
       newPosition.x = xPositionOffScreen;
       transform.position = newPosition;
+      // OnDisable destroyed the minions; a re-enable after Start makes them again as Start does.
+      if (spawnedMinions != null)
+      {
+         Start();
+      }
    }
    void OnDisable()
    {
+      // Before Start there are no minions to destroy.
+      if (spawnedMinions == null)
+      {
+         return;
+      }
       for (int i = 0; i < spawnedMinions.Length; i++)
       {  
          if (spawnedMinions[i] != null)  
@@ -80,7 +90,7 @@ public class FinalBossAttackLogic : EnemyAttackLogic
    // Use this for initialization  
    void Start ()  
    {
-      // Minions are created once under one container, which OnDisable destroys together with them.
+      // Minions are created under one container, which OnDisable destroys together with them.
       minionsContainer = new GameObject("FinalBoss_MinionsContainer");
       minionsContainer.transform.position = Vector3.zero;
       minionsContainer.transform.rotation = Quaternion.identity;
@@ -204,6 +214,7 @@ public class FinalBossAttackLogic : EnemyAttackLogic
       {  
          timeWaitedBeforeAttack = 0;  
          EndWaitingForAttackState();  
+         return;
       }  
 	 // The idle-down loop stops while paused and resumes afterwards.
 	 if (idleDownAudioSource)

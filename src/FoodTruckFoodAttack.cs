@@ -57,7 +57,7 @@ public class FoodTruckFoodAttack : MonoBehaviour
 
     private void OnDisable()
     {
-
+        CancelInvoke();
     }
 
     private void Update()
@@ -89,6 +89,8 @@ public class FoodTruckFoodAttack : MonoBehaviour
 
     public void DeactivateAttack()
     {
+        // The camera move's and the ending's timed calls are cancelled with the attack.
+        CancelInvoke();
         currentAttackState = AttackState.WaitingForActivation;
     }
     #endregion

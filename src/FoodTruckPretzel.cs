@@ -124,6 +124,7 @@ public class FoodTruckPretzel : MonoBehaviour
 		//despawn the shadow too
 		if (spawnedShadowProjector)
 			PoolManager.Pools[GlobalValues.projectorSpawnPool].Despawn(spawnedShadowProjector.transform);
+		spawnedShadowProjector = null;
 	}
 
 
@@ -165,8 +166,7 @@ public class FoodTruckPretzel : MonoBehaviour
 			//despawn only if this go down until the ground level
 			if (transform.position.y <= -2)
 			{
-				// Despawn runs before the shadow update in this same frame, so the shadow work
-				// after it still touches a returned shadow.
+				// Despawn clears the shadow, so the shadow update below leaves the returned one alone.
 				PoolManager.Pools[spawnPoolName].Despawn(transform);
 			}
 

@@ -45,7 +45,7 @@ public class FoodTruckSauceAttack : MonoBehaviour
 	
 	void OnDisable()
 	{
-		
+		CancelInvoke();
 	}
 	
 	void Update()
@@ -83,6 +83,8 @@ public class FoodTruckSauceAttack : MonoBehaviour
 	/// </summary>
 	public void DeactivateAttack()
 	{
+		// The camera move's and the ending's timed calls are cancelled with the attack.
+		CancelInvoke();
 		currentAttackState = AttackState.WaitingForActivation;
 	}
 	

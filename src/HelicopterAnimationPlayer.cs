@@ -98,7 +98,7 @@ public class HelicopterAnimationPlayer : MonoBehaviour
 
     /// <summary>
     /// A clamped clip is rewound before fading in; otherwise a second request would start at the
-    /// held last frame and finish at once.
+    /// held last frame and finish at once. One still playing is left to run on.
     /// </summary>
     public bool RequestCrossfade(HelicopterAnimationType animType, bool queued)
     {
@@ -109,7 +109,7 @@ public class HelicopterAnimationPlayer : MonoBehaviour
         {
             // Looping clips are left at their current time so idle does not jump when requested
             // again.
-            if(state.wrapMode == WrapMode.ClampForever)
+            if(state.wrapMode == WrapMode.ClampForever && !animationComponent.IsPlaying(GetAnimationName(animType)))
             {
                 // Reset timing //
                 state.time = 0;

@@ -375,8 +375,8 @@ public class PizzaGuySuperThrowPizza : MonoBehaviour
 		}		
 		else if(!alreadyHit && other.tag == GlobalValues.floorColliderTag)
 		{	//spawn ground hit effect at collision position
-			// Floor contact before falling only splashes and marks the pizza hit; it does not
-			// despawn it.
+			// Floor contact before falling only splashes; it neither despawns the pizza nor marks it
+			// hit, so the fall still lands.
 			if(currentPizzaState == pizzaState.falling )
 			{	
 				if(groundHitPizzaPrefab)
@@ -412,6 +412,7 @@ public class PizzaGuySuperThrowPizza : MonoBehaviour
 				}
 				
 				PoolManager.Pools[GetComponent<SpawnPoolObject>().spawnedPoolName].Despawn(transform);
+				alreadyHit = true;
 			}
 		
 			if(hitSplashEffectPrefab)
@@ -421,9 +422,6 @@ public class PizzaGuySuperThrowPizza : MonoBehaviour
 				
 				PoolManager.Pools[GlobalValues.fxSpawnPool].Spawn(hitSplashEffectPrefab.transform, transform.position, rotation);
 			}
-			
-			// Set after any floor contact, so a later player contact in this fall is ignored.
-			alreadyHit = true;
 		}
 	}
 	#endregion

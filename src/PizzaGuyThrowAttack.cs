@@ -271,6 +271,11 @@ public class PizzaGuyThrowAttack : MonoBehaviour {
 	
 	public void DeactivateAttack() {
 		currentAttackState = AttackState.WaitingForActivation;
+		// A pizza still on the bone goes back to the pool with the attack, so the next spawn is free.
+		if(lastSpawnedPizza) {
+			PoolManager.Pools[GlobalValues.projectileSpawnPool].Despawn(lastSpawnedPizza.transform);
+			lastSpawnedPizza = null;
+		}
 	}
 	#endregion
 	#endregion

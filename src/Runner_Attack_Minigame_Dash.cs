@@ -37,6 +37,12 @@ public class Runner_Attack_Minigame_Dash : MonoBehaviour {
 		if(currentMinigameState != MinigameState.NotStarted){
 			GlobalPointer.runnerAnimationPlayer.PlayCurrentRunAnim();
 		}
+		// The minigame shown in the looping state goes with it, and its handlers.
+		if(currentMinigameState == MinigameState.Looping){
+			GlobalPointer.hudDashAttackMinigame.onHitZone -= OnMinigameHitZone;
+			GlobalPointer.hudDashAttackMinigame.onMinigameDone -= OnMinigameDone;
+			GlobalPointer.hudDashAttackMinigame.DeactivateMinigame();
+		}
 		currentMinigameState = MinigameState.NotStarted;
 		currentMinigameResult = UIDashAttackMinigame.MinigameResultType.Failed;
 	}

@@ -39,6 +39,10 @@ public class Runner_Attack_Minigame_Stomp : MonoBehaviour {
 		if(currentMinigameState != MinigameState.NotStarted){
 			GlobalPointer.runnerAnimationPlayer.PlayCurrentRunAnim();
 		}
+		// The minigame shown in the starting state goes with it.
+		if(currentMinigameState == MinigameState.Starting){
+			GlobalPointer.hudStompAttackMinigame.DeactivateMinigame();
+		}
 		currentMinigameState = MinigameState.NotStarted;
 		currentMinigameResult = UIStompAttackMinigame.MinigameResultType.Failed;
 		

@@ -60,6 +60,12 @@ public class Runner_Attack_Minigame_Throw : MonoBehaviour {
 			if(currentMinigameState == MinigameState.ThrowingState){
 				EndThrowingState(false);
 			}
+			// The critical throw's listener and timed end go with it.
+			CancelInvoke("GoToEndingState");
+			if(spawnedCriticalThrow){
+				spawnedCriticalThrow.onCriticalThrowDone -= OnCriticalThrowDone;
+				spawnedCriticalThrow = null;
+			}
 			GlobalPointer.runnerAnimationPlayer.PlayCurrentRunAnim();
 		}
 		currentMinigameState = MinigameState.NotStarted;

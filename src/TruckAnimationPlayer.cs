@@ -88,8 +88,8 @@ public class TruckAnimationPlayer : EnemyAnimationPlayer
     }
 
     /// <summary>
-    /// Clamped clips are rewound to 0 first, otherwise a repeat request would resume at the held
-    /// final frame and end immediately.
+    /// Clamped clips are rewound to 0 before fading in, otherwise a repeat request would resume at
+    /// the held final frame and end immediately. One still playing is left to run on.
     /// </summary>
     public bool RequestCrossfade(TruckAnimationType animType, bool queued)
     {
@@ -98,7 +98,7 @@ public class TruckAnimationPlayer : EnemyAnimationPlayer
         AnimationState state = GetAnimationState(animType);
         if(state != null)
         {
-            if(state.wrapMode == WrapMode.ClampForever)
+            if(state.wrapMode == WrapMode.ClampForever && !animationComponent.IsPlaying(GetAnimationName(animType)))
             {
                 // Reset timing //
                 state.time = 0;

@@ -70,6 +70,7 @@ public class TruckAttackLogic : EnemyAttackLogic
     private Vector3 waitingForBossOrderHelicopterPosition;
 
     private bool finishLineReached = false;
+    private bool started = false;
 
     public AudioClip movingInSFX;
     public AudioSource helicopterIdleAudioSource;
@@ -130,6 +131,13 @@ public class TruckAttackLogic : EnemyAttackLogic
         }
 
         transform.position = position;
+        finishLineReached = false;
+
+        // A respawn from the pool enters its first state as Start does, which runs only once.
+        if(started)
+        {
+            Start();
+        }
     }
 
     // This function is called when the behaviour becomes disabled or inactive.
@@ -140,10 +148,10 @@ public class TruckAttackLogic : EnemyAttackLogic
     // This function is called on the frame when a script is enabled just before any of the Update methods are is called the first time.
     void Start()
     {
+        started = true;
         if(GlobalPointer.battleManager.isFinalBoss)
         {
-            // Start runs once per instance while OnEnable runs on every spawn, so later pool
-            // respawns rely on the state OnEnable set.
+            // Start runs once per instance; OnEnable calls it again on each later pool respawn.
             GoToWaitForFinalBossOrder();
         }
         else

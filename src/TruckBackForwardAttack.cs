@@ -55,6 +55,7 @@ public class TruckBackForwardAttack : MonoBehaviour
 
     void OnDisable()
     {
+        DeactivateAttack();
     }
 
     void Update()
@@ -95,6 +96,11 @@ public class TruckBackForwardAttack : MonoBehaviour
 
     public void DeactivateAttack()
     {
+        // Pending timed calls and the attacking state's handlers go with the attack.
+        CancelInvoke();
+        helicopterManager.helicopterPhysicsDelegate.onTriggerEnter -= OnHelicopterTriggerEnter;
+        helicopterManager.helicoperAnimEventDelegate.animationEvent_AttackingFront -= AttackingFront;
+        helicopterManager.helicoperAnimEventDelegate.animationEvent_AttackingBack -= AttackingBack;
         currentAttackState = AttackState.WaitingForActivation;
     }
 
@@ -196,7 +202,7 @@ public class TruckBackForwardAttack : MonoBehaviour
             {
                 PoolManager.Pools[GlobalValues.playerFxSpawnPool].Spawn(hitEffectFrontPrefab.transform, helicopterManager.helicopterAnimationPlayer.hitLocationBone.position, hitEffectFrontPrefab.transform.rotation);
             }
-            else if(hitEffectBackPrefab) // Back attack //
+            else if(!attackingFront && hitEffectBackPrefab) // Back attack //
             {
                 PoolManager.Pools[GlobalValues.playerFxSpawnPool].Spawn(hitEffectBackPrefab.transform, helicopterManager.helicopterAnimationPlayer.hitLocationBone.position, hitEffectBackPrefab.transform.rotation);
             }

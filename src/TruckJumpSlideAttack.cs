@@ -72,7 +72,7 @@ public class TruckJumpSlideAttack : MonoBehaviour
 	
 	void OnEnable () 
     {
-        // Resets the state on re-enable but does not cancel pending Invoke calls.
+        // Resets the state on re-enable; OnDisable has cancelled pending Invoke calls.
         currentAttackState = AttackState.WaitingForActivation;
 	}
     #endregion
@@ -81,6 +81,7 @@ public class TruckJumpSlideAttack : MonoBehaviour
     #region UNITY LOOP
     void OnDisable() 
     {
+		DeactivateAttack();
 	}
 
 	
@@ -110,8 +111,12 @@ public class TruckJumpSlideAttack : MonoBehaviour
 	
 	public void DeactivateAttack()
 	{
-		// Only resets the state; the helicopter event subscriptions made in the attacking state
-		// stay in place until EndAttackingState runs.
+		// Pending timed calls and the helicopter event subscriptions made in the attacking state go
+		// with the attack.
+		CancelInvoke();
+		helicopterManager.helicopterPhysicsDelegate.onTriggerEnter -= OnHelicopterTriggerEnter;
+		helicopterManager.helicoperAnimEventDelegate.animationEvent_AttackingFront -= AttackingFront;
+		helicopterManager.helicoperAnimEventDelegate.animationEvent_AttackingBack -= AttackingBack;
 		currentAttackState = AttackState.WaitingForActivation;
 	}
     #endregion
@@ -226,15 +231,14 @@ public class TruckJumpSlideAttack : MonoBehaviour
 				GlobalPointer.runnerDefenseLogic.HelicopterJumpSlideAttackHit(true);
 			}
 		
-			// When the front effect prefab is missing, a front hit falls through to the back
-			// effect.
+			// Each swing shows its own effect, none when its prefab is missing.
 			if(attackingFront && hitEffectFrontPrefab)
 			{
 				// Spawned from the pool at the helicopter's hit bone so the effect appears where
 				// contact happened.
 				PoolManager.Pools[GlobalValues.playerFxSpawnPool].Spawn(hitEffectFrontPrefab.transform, helicopterManager.helicopterAnimationPlayer.hitLocationBone.position, hitEffectFrontPrefab.transform.rotation);
 			}
-			else if(hitEffectBackPrefab)
+			else if(!attackingFront && hitEffectBackPrefab)
 			{
 				PoolManager.Pools[GlobalValues.playerFxSpawnPool].Spawn(hitEffectBackPrefab.transform, helicopterManager.helicopterAnimationPlayer.hitLocationBone.position, hitEffectBackPrefab.transform.rotation);
 			}
