@@ -413,6 +413,12 @@ public class BossTests : PlayerTest
 		RunUntil(() => GlobalPointer.runnerAnimationPlayer.IsAnimationPlaying(Runner_AnimationPlayer.RunnerAnimationType.Stomp_Fail), 5);
 		RunUntilTurn(BattleManagerLogic.BattleTurnType.EnemyTurn, 10);
 		Assert.Equal(health, Battle.enemyHealth.currentHealth);
+
+		// Paused as the next stomp starts and restarted: the run starts again, the stomp's bar closed
+		// on the way with nothing raised.
+		RunUntilAttackButtons(30);
+		Run("click StompButton", "key escape", "click RestartButton");
+		RunUntil(() => Application.loadedLevelName == GlobalValues.mainLevelName && Game.currentActiveGameMode == GameManagerLogic.GameModeType.CountdownMode, 10);
 	}
 
 	[Fact]

@@ -296,6 +296,15 @@ namespace UnityEngine
 			Component comp = obj as Component;
 			if (go != null)
 			{
+				// As in the engine, the whole tree is disabled before any of it is destroyed.
+				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+				{
+					if (mb.live)
+					{
+						mb.live = false;
+						Messages.Call(mb, "OnDisable", null);
+					}
+				}
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is Transform))
