@@ -51,7 +51,7 @@ public class HangGliderMovement : MonoBehaviour
 		tempPos.x -= moveAmount;
 		transform.position = tempPos;
 		
-		if(!alreadyGaveRunnerDirectionHint)
+		if(!alreadyGaveRunnerDirectionHint && GlobalPointer.runnerObject)
 		{
 			// Fires once when the glider is within distanceFromPlayerBeforeHint units to the right
 			// of the runner, or anywhere to its left.

@@ -370,4 +370,15 @@ public class RunTests : PlayerTest
 		RunUntil(() => { DodgeStep(); return Screen().Contains("TextPopupLabel: \"X3\""); }, 20);
 		Assert.Equal(5, swipes);
 	}
+
+	[Fact]
+	public void AHangGliderLeavesWhenTheRunnerIsGone()
+	{
+		Play(true);
+		Transform prefab = Game.GetComponent<ObstacleManagerLogic>().obstacles[4].obstaclePrefab;
+		Transform glider = PoolManager.Pools[GlobalValues.obstacleSpawnPool].Spawn(prefab, new Vector3(30f, 1f, 0f), Quaternion.identity);
+		UnityEngine.Object.Destroy(GlobalPointer.runnerObject);
+		Run("wait 0.1");
+		Assert.False(glider.gameObject.active);
+	}
 }
