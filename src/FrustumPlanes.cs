@@ -53,7 +53,7 @@ public class FrustumPlanes : MonoBehaviour
 	void SetCamInternals(float fov, float aspectRatio, float near, float far) 
 	{		
 		// The near-plane half sizes are recomputed only when fov, aspect or a clip distance
-		// changes.
+		// changes, and SetCamDef then rebuilds the planes.
 		if(!didFirstComputation || 
 			!Mathf.Approximately(fov, angle) ||
 			!Mathf.Approximately(aspectRatio, ratio) ||
@@ -69,6 +69,7 @@ public class FrustumPlanes : MonoBehaviour
 			// ≈ 0.26.
 			nh = nearD * tang;
 		    nw = nh * ratio;
+			didFirstComputation = false;
 		}
 		
 	}

@@ -381,4 +381,15 @@ public class RunTests : PlayerTest
 		Run("wait 0.1");
 		Assert.False(glider.gameObject.active);
 	}
+
+	[Fact]
+	public void AfterAResizeTheCullingTestSeesWhatTheGameCameraShows()
+	{
+		Play(true);
+		// From the full screen (16:9) to a 4:3 window: the view grows taller.
+		UnityEngine.Screen.SetResolution(1024, 768, false);
+		Run("wait 0.0333");
+		Vector3 nearTheTop = GlobalPointer.gameCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.95f, 10f));
+		Assert.True(GlobalUtils.IsObjectVisibleByCamera(new Bounds(nearTheTop, Vector3.one * 0.01f), GlobalPointer.gameCameraFrustumPlanes));
+	}
 }
