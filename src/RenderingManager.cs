@@ -146,6 +146,7 @@ public class RenderingManager : MonoBehaviour {
         // 1350.
         int rtWidth = (int)(Screen.width * widthMultiplier);
         int rtHeight = (int)(Screen.height * widthMultiplier);
+        fullSizeRt = CreateRenderTexture(rtWidth, rtHeight, 24, RenderTextureFormat.Default);
 
         // Records the size used, so Update stops rebuilding until the screen changes again.
         currentScreenWidthUsed = Screen.width;

@@ -392,4 +392,12 @@ public class RunTests : PlayerTest
 		Vector3 nearTheTop = GlobalPointer.gameCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.95f, 10f));
 		Assert.True(GlobalUtils.IsObjectVisibleByCamera(new Bounds(nearTheTop, Vector3.one * 0.01f), GlobalPointer.gameCameraFrustumPlanes));
 	}
+
+	[Fact]
+	public void TheFxCameraTurnedOnGetsTheWorldCamerasTexture()
+	{
+		Play(true);
+		GlobalPointer.renderingManager.EnableFxCamera(true);
+		Assert.NotNull(GlobalPointer.renderingManager.gameRenderTexture);
+	}
 }
