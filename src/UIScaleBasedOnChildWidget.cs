@@ -90,7 +90,7 @@ public class UIScaleBasedOnChildWidget : MonoBehaviour
 			scale.y = 1f;
 			
 			// This branch uses pixel ratios and is not capped by maxScaleValue.
-			if (mRoot.automatic)
+			if (mRoot && mRoot.automatic)
 			{
 				// scale it on both
 				var finalScaleValue = Mathf.Min(widthRatio, heightRatio);
