@@ -119,7 +119,10 @@ public class SpawnPoolObject : MonoBehaviour
             if (preload)
             {
                 // probably not needed
-                animationObject.animation.Sample();
+                if (animationObjectAnimComponent)
+                {
+                    animationObjectAnimComponent.Sample();
+                }
 
                 // sample the first frame to avoid weird artifacts like shadow popping
                 if (animationObjectAnimComponent && animationObjectAnimComponent.clip)
