@@ -23,7 +23,7 @@ public class SplineUtil
 	public static int WrapIndex(int idx, int len) {
 		
 		if (idx < 0) {
-			idx = len + (idx % len);
+			idx = (len + (idx % len)) % len;
 		}
 		else if (idx >= (len  - 1)) {
 			idx %= len;
