@@ -32,9 +32,9 @@ public class ComicManagerLogic : MonoBehaviour {
 	
 	void OnDisable() {
 		currentState = ComicState.NotEnabled;
-		// Only acts when the camera is already disabled, so this assignment changes nothing.
+		// Turns the HUD camera back on if the comic left it off.
 		if (hudUICamera && !hudUICamera.enabled) {
-			hudUICamera.enabled = false;
+			hudUICamera.enabled = true;
 		}
 	}
 	
