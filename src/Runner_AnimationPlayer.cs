@@ -461,9 +461,8 @@ public class Runner_AnimationPlayer : MonoBehaviour {
 				if(!queued && success) {
 					animationComponent.Stop(GetAnimationName(currentRunAnimType));
 
-					// The original state is tracked even when the "_2" copy is the one chosen to
-					// play.
-					animStatesListToWaitBeforeRun.Add(GetAnimationState(animType));
+					// The state chosen to play is tracked, the "_2" copy when it is the one chosen.
+					animStatesListToWaitBeforeRun.Add(animationComponent[animationName]);
 				}
 			}
 		}
