@@ -126,7 +126,8 @@ public class SimpleAnimatedSpritePopup : MonoBehaviour {
 			return;
 		}
 		
-		SimpleAnimatedSpritePopup newPopup = Instantiate(Resources.Load(resourcePath, typeof(SimpleAnimatedSpritePopup))) as SimpleAnimatedSpritePopup;
+		Object popupPrefab = Resources.Load(resourcePath, typeof(SimpleAnimatedSpritePopup));
+		SimpleAnimatedSpritePopup newPopup = popupPrefab ? Instantiate(popupPrefab) as SimpleAnimatedSpritePopup : null;
 		
 		if (newPopup)
 		{
