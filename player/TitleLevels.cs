@@ -156,9 +156,8 @@ public static class TitleLevels
 		GameObject bioGlow = BioButton("BioButtonGlow", t, true);
 		bioGlow.AddComponent<TitleBioButtonGlow>();
 
-		// UnHide shows only the array, so the quit button is in it as well as in pcQuitButton.
 		panel.pcQuitButton = Button<TitlePCQuitButton>("QuitButton", t);
-		panel.objectToHideArray = new GameObject[] { play, settings, bio, bioGlow, panel.pcQuitButton };
+		panel.objectToHideArray = new GameObject[] { play, settings, bio, bioGlow };
 		return panel;
 	}
 

@@ -74,7 +74,6 @@ public class TitleScreenPanel : MonoBehaviour
 			}
 		}
 		
-		// UnHide never turns the PC quit button back on.
 		if (titleObject)
 		{
 			NGUITools.SetActive(titleObject, true);
@@ -83,6 +82,11 @@ public class TitleScreenPanel : MonoBehaviour
 		if (copyrightObject)
 		{
 			NGUITools.SetActive(copyrightObject, true);
+		}
+		
+		if (pcQuitButton)
+		{
+			NGUITools.SetActive(pcQuitButton, true);
 		}
 		
 		if (uiPanel)
