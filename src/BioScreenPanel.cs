@@ -244,7 +244,7 @@ public class BioScreenPanel : UnityEngine.MonoBehaviour {
   
   // unload the resources
   // unload the old race bio resource
-  if (currentlyLoadedTexture != null && !endBioScreenNextFrame){
+  if (currentlyLoadedTexture != null){
    // only do this when we load, and not when we are startign on blank
    UnityEngine.Resources.UnloadAsset(currentlyLoadedTexture);
   }
