@@ -81,6 +81,15 @@ public class FXCamera : MonoBehaviour
 	{	
 	}
 	
+	private void OnDestroy()
+	{
+		Destroy(desaturateMaterial);
+		Destroy(pixelateMaterial);
+		Destroy(blurHorizontalMaterial);
+		Destroy(blurVerticalMaterial);
+		Destroy(glowMaterial);
+	}
+	
 	private void Start () 
 	{
 	}
