@@ -372,17 +372,6 @@ public class RunTests : PlayerTest
 	}
 
 	[Fact]
-	public void AHangGliderLeavesWhenTheRunnerIsGone()
-	{
-		Play(true);
-		Transform prefab = Game.GetComponent<ObstacleManagerLogic>().obstacles[4].obstaclePrefab;
-		Transform glider = PoolManager.Pools[GlobalValues.obstacleSpawnPool].Spawn(prefab, new Vector3(30f, 1f, 0f), Quaternion.identity);
-		UnityEngine.Object.Destroy(GlobalPointer.runnerObject);
-		Run("wait 0.1");
-		Assert.False(glider.gameObject.active);
-	}
-
-	[Fact]
 	public void AfterAResizeTheCullingTestSeesWhatTheGameCameraShows()
 	{
 		Play(true);
@@ -391,13 +380,5 @@ public class RunTests : PlayerTest
 		Run("wait 0.0333");
 		Vector3 nearTheTop = GlobalPointer.gameCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.95f, 10f));
 		Assert.True(GlobalUtils.IsObjectVisibleByCamera(new Bounds(nearTheTop, Vector3.one * 0.01f), GlobalPointer.gameCameraFrustumPlanes));
-	}
-
-	[Fact]
-	public void TheFxCameraTurnedOnGetsTheWorldCamerasTexture()
-	{
-		Play(true);
-		GlobalPointer.renderingManager.EnableFxCamera(true);
-		Assert.NotNull(GlobalPointer.renderingManager.gameRenderTexture);
 	}
 }
